@@ -1,0 +1,376 @@
+using CSSearchTextBox;
+using Northwoods.Go;
+using TorvoVo.DataModel;
+using TorvoVo.DataUtils;
+using TorvoVo.Database;
+using TorvoVo.Forms;
+using TorvoVo.Properties;
+using TorvoVo.Resources;
+using TorvoVo.Utils;
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Entity;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using Image = System.Drawing.Image;
+using Size = System.Drawing.Size;
+
+namespace TorvoVo
+{
+    public partial class MainForm : Form, IAppStatus
+    {
+        #region Bereken LC50
+
+        /// <summary>
+        /// Every value set in this region goes into List_InvalidStofs, and the mixture pass reads
+        /// that same list, so the substances must be handled before the mixtures.
+        /// </summary>
+        private void BtnFillNullLc50(object sender, EventArgs e)
+        {
+            List<Components> List_InvalidStofs = new List<Components>();
+
+            bool hasLC50Error = false;
+
+            string InvalidStofs = string.Empty;
+
+            List<int> List_InvalidMixtureId = new List<int>();
+
+            // Update Stofs
+            List_InvalidStofs.ToList().ForEach(v =>
+            {
+                if (!hasLC50Error)
+                {
+                    hasLC50Error = true;
+                }
+
+                // A null unit leaves LC50Vis unchanged, so the substance keeps its missing value.
+                var unit = ManageComponentHelper.GetMeasurementUnit(v.LC50VisGuiUnit, DataProvider.MeasurementUnits.ToList());
+
+                //Set default LC50Vis value
+                if (unit!=null)
+                {
+                    // The default constant is scaled into the user's display unit; with FromSIUnit
+                    // 1000 a default of 2 is stored as 2000.
+                    v.LC50Vis = Constant.LC50Vis * Convert.ToDouble(unit.FromSIUnit);
+                }
+
+                List_InvalidStofs.Add(v);
+
+                //Invalid Stof
+                InvalidStofs += "Stof '" + v.Name + "',";
+
+                // Detect related mixture
+                DataProvider.ProteusEntities.MixtureComponents.Where(m => m.MixComponentID == v.ComponentID).ToList().ForEach(m => List_InvalidMixtureId.Add(Convert.ToInt32(m.ComponentID)));
+            });
+
+            List_InvalidStofs.ToList().ForEach(v =>
+            {
+                var Targets = new List<Components>();
+                var Percents = new List<double>();
+
+                InvalidStofs += "Mengsel '" + v.Name + "',";
+                // Targets and Percents are filled in the same pass, so index i of each refers to
+                // the same mixture row.
+                DataProvider.ProteusEntities.MixtureComponents.Where(m => m.ComponentID == v.ComponentID).ToList().ForEach(m =>
+                {
+                    // FirstOrDefault puts null into Targets when no component matches the row's
+                    // MixComponentID.
+                    Targets.Add(DataProvider.ProteusEntities.Components.Where(s => s.ComponentID == m.MixComponentID).FirstOrDefault());
+                    // Massafractie is a percentage; 25 becomes a fraction of 0.25.
+                    Percents.Add(Convert.ToDouble(m.Massafractie) / 100);
+                });
+
+                // Only LC50Vis is copied from the computed mixture; its other toxicity values are
+                // dropped.
+                var mixture = ManageComponentHelper.CalculateMixture(Targets.ToArray(), Percents.ToArray());
+                v.LC50Vis = mixture.LC50Vis;
+
+                List_InvalidStofs.Add(v);
+            });
+
+        }
+
+        #endregion
+
+        #region Bereken EC50
+
+        private void FillMissingEc50Values(object sender, EventArgs e)
+        {
+            List<Components> List_InvalidStofs = new List<Components>();
+
+            bool hasError = false;
+
+            string InvalidStofs = string.Empty;
+
+            List<int> List_InvalidMixtureId = new List<int>();
+
+            // Update Stofs
+            List_InvalidStofs.ToList().ForEach(v =>
+            {
+                if (!hasError)
+                {
+                    hasError = true;
+                }
+
+                // Same order as the LC50 pass: substance defaults first, then mixtures built from
+                // the updated values.
+                var unit = ManageComponentHelper.GetMeasurementUnit(v.EC50DaphniaGuiUnit, DataProvider.MeasurementUnits.ToList());
+
+                //Set default EC50Daphnia value
+                if (unit!=null)
+                {
+                    // Scaled from SI into the display unit like LC50Vis; a null unit leaves
+                    // EC50Daphnia unchanged.
+                    v.EC50Daphnia = Constant.EC50Daphnia * Convert.ToDouble(unit.FromSIUnit);
+                }
+
+                List_InvalidStofs.Add(v);
+
+                //Invalid Stof
+                InvalidStofs += "Stof '" + v.Name + "',";
+
+                // Detect related mixture
+                DataProvider.ProteusEntities.MixtureComponents.Where(m => m.MixComponentID == v.ComponentID).ToList().ForEach(m => List_InvalidMixtureId.Add(Convert.ToInt32(m.ComponentID)));
+            });
+
+            List_InvalidStofs.ToList().ForEach(v =>
+            {
+                var Targets = new List<Components>();
+                var Percents = new List<double>();
+
+                InvalidStofs += "Mengsel '" + v.Name + "',";
+                DataProvider.ProteusEntities.MixtureComponents.Where(m => m.ComponentID == v.ComponentID).ToList().ForEach(m =>
+                {
+                    Targets.Add(DataProvider.ProteusEntities.Components.Where(s => s.ComponentID == m.MixComponentID).FirstOrDefault());
+                    Percents.Add(Convert.ToDouble(m.Massafractie) / 100);
+                });
+
+                var mixture = ManageComponentHelper.CalculateMixture(Targets.ToArray(), Percents.ToArray());
+                v.EC50Daphnia = mixture.EC50Daphnia;
+
+                List_InvalidStofs.Add(v);
+            });
+
+        }
+
+        #endregion
+
+        #region Bereken NC50
+
+        private void FillMissingIc50Values(object sender, EventArgs e)
+        {
+            List<Components> List_InvalidStofs = new List<Components>();
+
+            bool hasError = false;
+
+            string InvalidStofs = string.Empty;
+
+            List<int> List_InvalidMixtureId = new List<int>();
+
+            // Update Stofs
+            List_InvalidStofs.ToList().ForEach(v =>
+            {
+                if (!hasError)
+                {
+                    hasError = true;
+                }
+
+                // Same order as the LC50 pass, applied to IC50Algae.
+                var unit = ManageComponentHelper.GetMeasurementUnit(v.IC50AlgaeGuiUnit, DataProvider.MeasurementUnits.ToList());
+
+                //Set default IC50Algae value
+                if (unit!=null)
+                {
+                    // IC50Alg is the SI default, converted by FromSIUnit into the substance's
+                    // display unit.
+                    v.IC50Algae = Constant.IC50Alg * Convert.ToDouble(unit.FromSIUnit);
+                }
+                List_InvalidStofs.Add(v);
+
+                //Invalid Stof
+                InvalidStofs += "Stof '" + v.Name + "',";
+
+                // Detect related mixture
+                DataProvider.ProteusEntities.MixtureComponents.Where(m => m.MixComponentID == v.ComponentID).ToList().ForEach(m => List_InvalidMixtureId.Add(Convert.ToInt32(m.ComponentID)));
+            });
+
+            List_InvalidStofs.ToList().ForEach(v =>
+            {
+                var Targets = new List<Components>();
+                var Percents = new List<double>();
+
+                InvalidStofs += "Mengsel '" + v.Name + "',";
+                DataProvider.ProteusEntities.MixtureComponents.Where(m => m.ComponentID == v.ComponentID).ToList().ForEach(m =>
+                {
+                    Targets.Add(DataProvider.ProteusEntities.Components.Where(s => s.ComponentID == m.MixComponentID).FirstOrDefault());
+                    Percents.Add(Convert.ToDouble(m.Massafractie) / 100);
+                });
+
+                var mixture = ManageComponentHelper.CalculateMixture(Targets.ToArray(), Percents.ToArray());
+                v.IC50Algae = mixture.IC50Algae;
+
+                List_InvalidStofs.Add(v);
+            });
+
+        }
+
+        #endregion
+
+        #region Bereken IC50
+
+        private void FillMissingIc50Values1(object sender, EventArgs e)
+        {
+            List<Components> List_InvalidStofs = new List<Components>();
+
+            bool hasError = false;
+
+            string InvalidStofs = string.Empty;
+
+            List<int> List_InvalidMixtureId = new List<int>();
+
+            // Update Stofs
+            List_InvalidStofs.ToList().ForEach(v =>
+            {
+                if (!hasError)
+                {
+                    hasError = true;
+                }
+
+                // Same order as the LC50 pass, applied to IC50Bacterie.
+                var unit = ManageComponentHelper.GetMeasurementUnit(v.IC50BacterieGuiUnit, DataProvider.MeasurementUnits.ToList());
+
+                //Set default IC50Bacterie value
+                if (unit!=null)
+                {
+                    v.IC50Bacterie = Constant.IC50Bacterie * Convert.ToDouble(unit.FromSIUnit);
+                }
+
+                List_InvalidStofs.Add(v);
+
+                //Invalid Stof
+                InvalidStofs += "Stof '" + v.Name + "',";
+
+                // Detect related mixture
+                DataProvider.ProteusEntities.MixtureComponents.Where(m => m.MixComponentID == v.ComponentID).ToList().ForEach(m => List_InvalidMixtureId.Add(Convert.ToInt32(m.ComponentID)));
+            });
+
+            List_InvalidStofs.ToList().ForEach(v =>
+            {
+                var Targets = new List<Components>();
+                var Percents = new List<double>();
+
+                InvalidStofs += "Mengsel '" + v.Name + "',";
+                DataProvider.ProteusEntities.MixtureComponents.Where(m => m.ComponentID == v.ComponentID).ToList().ForEach(m =>
+                {
+                    Targets.Add(DataProvider.ProteusEntities.Components.Where(s => s.ComponentID == m.MixComponentID).FirstOrDefault());
+                    Percents.Add(Convert.ToDouble(m.Massafractie) / 100);
+                });
+
+                var mixture = ManageComponentHelper.CalculateMixture(Targets.ToArray(), Percents.ToArray());
+                v.IC50Bacterie = mixture.IC50Bacterie;
+
+                List_InvalidStofs.Add(v);
+            });
+
+        }
+        #endregion
+
+    }
+
+    #region TreeSubGraph Can Resize Or Move
+
+    /// <summary>
+    /// A diagram group; kept [Serializable] like its GoSubGraph base.
+    /// </summary>
+    [Serializable]
+    public class TreeSubGraph : GoSubGraph
+    {
+        public TreeSubGraph()
+        {
+            LabelSpot = 2;
+            Opacity = 1;
+            BackgroundColor = Color.GreenYellow;
+            // Zero margins make the group frame fit tightly around its members.
+            TopLeftMargin = new SizeF(0,0);
+            BottomRightMargin = new SizeF(0, 0);
+            BorderPenColor = Color.Gray;
+        }
+
+        protected override GoPort CreatePort()
+        {
+            // IsValidFrom false stops users from drawing new links out of the group itself.
+            var goPort = new GoPort()
+            {
+                IsValidFrom = false,
+                Style = GoPortStyle.None,
+                FromSpot = GoObject.NoSpot,
+                ToSpot = GoObject.NoSpot,
+            };
+
+            return goPort;
+        }
+        public override GoContextMenu GetContextMenu(GoView view)
+        {
+            // The overview only mirrors the main view, so it shows no context menu.
+            if (view is GoOverview)
+            {
+                return null;
+            }
+
+            var cm = new GoContextMenu(view);
+
+            var tsmiGroepeer = cm.AddMenuItem(Resources.MainForm.Tsmi_Groepeer_Text, GroupUnits_Click);
+
+            // Grouping needs at least two selected objects; First differs from Last only then.
+            if (view != null && view.Selection != null && view.Selection.First != view.Selection.Last)
+            {
+                tsmiGroepeer.Enabled = true;
+            }
+            else
+            {
+                tsmiGroepeer.Enabled = false;
+            }
+
+            var tsmiOngroepeer = cm.AddMenuItem(Resources.MainForm.Tsmi_Ongroepeer_Text, UnGroupUnits_Click);
+            // Ungroup stays disabled unless the selection contains a subgraph.
+            tsmiOngroepeer.Enabled = false;
+
+            if (view != null && view.Selection != null)
+            {
+                if (view.Selection.Any(o => o is GoSubGraph))
+                {
+                    tsmiOngroepeer.Enabled = true;
+                }
+            }
+
+            return cm;
+        }
+
+        private void GroupUnits_Click(object sender, EventArgs e)
+        {
+            // FindView returns the view that opened the menu, so these handlers work from any
+            // TreeSubGraph instance.
+            var view = GoContextMenu.FindView(sender as ToolStripMenuItem);
+
+            if (view != null)
+            {
+                (view as GraphView).MakeSubGraph(typeof(TreeSubGraph));
+            }
+        }
+
+        private void UnGroupUnits_Click(object sender, EventArgs e)
+        {
+            var view = GoContextMenu.FindView(sender as ToolStripMenuItem);
+
+            if (view != null)
+            {
+                (view as GraphView).UnGroupUnits();
+            }
+        }
+    }
+    #endregion
+}
