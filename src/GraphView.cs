@@ -264,8 +264,8 @@ namespace TorvoVo
         {
             base.OnBackgroundContextClicked(evt);
             GoContextMenu contextMenu = new GoContextMenu(this);
-            GoUtils.AddMenuItem(contextMenu, MainForm.Tsmi_Copy_Text, null).Enabled = false;
-            ToolStripMenuItem item = GoUtils.AddMenuItem(contextMenu, MainForm.Tsmi_Paste_Text, new EventHandler(this.Paste_Command));
+            GoUtils.AddMenuItem(contextMenu, Resources.MainForm.Tsmi_Copy_Text, null).Enabled = false;
+            ToolStripMenuItem item = GoUtils.AddMenuItem(contextMenu, Resources.MainForm.Tsmi_Paste_Text, new EventHandler(this.Paste_Command));
             // Paste is enabled only when insertion is allowed and the clipboard holds data under
             // the GraphDoc type-name format. Copy is always disabled on the background.
             object data = Clipboard.GetData(typeof(GraphDoc).ToString());
@@ -281,7 +281,7 @@ namespace TorvoVo
             // "goProteusDiagramView".
             if (base.Name == "goProteusDiagramView")
             {
-                ToolStripMenuItem item2 = GoUtils.AddMenuItem(contextMenu, MainForm.Tsmi_ToggleOnvolledigeUnitsIndicator_Text, new EventHandler(this.ShowIncompleteUnits));
+                ToolStripMenuItem item2 = GoUtils.AddMenuItem(contextMenu, Resources.MainForm.Tsmi_ToggleOnvolledigeUnitsIndicator_Text, new EventHandler(this.ShowIncompleteUnits));
                 if (this.showDefaultValuesIndication)
                 {
                     item2.Checked = true;
@@ -290,7 +290,7 @@ namespace TorvoVo
                 {
                     item2.Checked = false;
                 }
-                ToolStripMenuItem item3 = GoUtils.AddMenuItem(contextMenu, MainForm.Tsmi_ToggleSnap_Text, new EventHandler(this.SnapStyleOn));
+                ToolStripMenuItem item3 = GoUtils.AddMenuItem(contextMenu, Resources.MainForm.Tsmi_ToggleSnap_Text, new EventHandler(this.SnapStyleOn));
                 if (base.GridSnapDrag == GoViewSnapStyle.Jump)
                 {
                     item3.Checked = true;
@@ -299,7 +299,7 @@ namespace TorvoVo
                 {
                     item3.Checked = false;
                 }
-                ToolStripMenuItem item4 = GoUtils.AddMenuItem(contextMenu, MainForm.Tsmi_GridAan_Text, new EventHandler(this.GridStyleOn));
+                ToolStripMenuItem item4 = GoUtils.AddMenuItem(contextMenu, Resources.MainForm.Tsmi_GridAan_Text, new EventHandler(this.GridStyleOn));
                 if (base.GridStyle == GoViewGridStyle.Line)
                 {
                     item4.Checked = true;
@@ -308,8 +308,8 @@ namespace TorvoVo
                 {
                     item4.Checked = false;
                 }
-                GoUtils.AddMenuItem(contextMenu, MainForm.Tsmi_ZoomIn_Text, new EventHandler(this.DoZoomIn));
-                GoUtils.AddMenuItem(contextMenu, MainForm.Tsmi_ZoomUit_Text, new EventHandler(this.DoZoomOut));
+                GoUtils.AddMenuItem(contextMenu, Resources.MainForm.Tsmi_ZoomIn_Text, new EventHandler(this.DoZoomIn));
+                GoUtils.AddMenuItem(contextMenu, Resources.MainForm.Tsmi_ZoomUit_Text, new EventHandler(this.DoZoomOut));
             }
             contextMenu.Show(this, evt.ViewPoint);
         }

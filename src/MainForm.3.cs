@@ -14,17 +14,12 @@ using TorvoVo.Database;
 using System.Xml;
 using System.Drawing.Printing;
 using System.Xml.Serialization;
-using System.Windows.Forms.DataVisualization.Charting;
-using ES.CustomSearchTextBox;
 using TorvoVo.DataUtils;
-using System.Data.Objects;
 using WeifenLuo.WinFormsUI.Docking;
 using TorvoVo.Exporter.Endpoint.Model_3_4;
 using TorvoVo.Database.Bag;
 using TorvoVo.DataModel.G_LANBEDEX;
 using TorvoVo.Exporter.Endpoint.Model_3_5;
-using Microsoft.Reporting.WinForms;
-using System.Web.UI;
 using Control = System.Windows.Forms.Control;
 using TorvoVo.My;
 

@@ -541,11 +541,11 @@ namespace TorvoVo
 
         private void Tsmi_ToggleName_Click(object sender, EventArgs e)
         {
-            // Cycles the bottom label through the enum, wrapping from Name back to ID. This relies
-            // on ID..Name being consecutive values.
+            // Cycles the bottom label through the enum, wrapping from Name back to ShortName (the
+            // ID). This relies on ShortName..Name being consecutive values.
             int temp = (int)NodeBottomLabelType + 1;
             if (temp > (int)UnitBottomLabelType.Name)
-                temp = (int)UnitBottomLabelType.ID;
+                temp = (int)UnitBottomLabelType.ShortName;
             NodeBottomLabelType = (UnitBottomLabelType)temp;
 
             myView.SetBottomLabelText(NodeBottomLabelType);

@@ -1,4 +1,3 @@
-using CSSearchTextBox;
 using Northwoods.Go;
 using TorvoVo.DataModel;
 using TorvoVo.DataUtils;
@@ -10,7 +9,6 @@ using TorvoVo.Utils;
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.Entity;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Linq;

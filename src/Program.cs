@@ -4,7 +4,6 @@ using TorvoVo.Resources;
 using TorvoVo.Utils;
 using System;
 using System.Configuration;
-using System.Data.Entity;
 using System.Globalization;
 using System.Reflection;
 using System.Threading;

@@ -1,5 +1,4 @@
 using TorvoVo.BaseModel;
-using TorvoVo.Database.Proteus;
 using TorvoVo.Model;
 using TorvoVo.subgraphing;
 using System;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.ComponentModel;
-using Fendalor.Data;
 
 namespace TorvoVo.DataModel
 {
@@ -88,7 +87,7 @@ namespace TorvoVo.DataModel
         /// <summary>
         /// Parses the enum value; returns the defaultValue if parsing fails.
         /// </summary>
-        public static T Parse<T>(string value, T defaultValue)
+        public static T Parse<T>(this string value, T defaultValue)
         {
             return Parse<T>(value, true, defaultValue);
         }

@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Linq;
-using Fendalor.Config;
-using Fendalor.Data;
 using TorvoVo.Resources;
 
 namespace TorvoVo.DataModel

@@ -59,9 +59,9 @@ namespace TorvoVo.DataModel
             // Afsluiter values are stored as the enum's integer as text, unlike the enum-name
             // strings used for selections in RWZIData. Doorstromen starts open and bufferen starts
             // closed.
-            this.afsluiterDoorstromen = new PropertyDataStruct("Afsluiter(doorstromen)", ((int)TAfsluiterSet.atOpen).ToString(), null,
+            this.afsluiterDoorstromen = new PropertyDataStruct("Afsluiter(doorstromen)", ((int)TAfsluiterSet.HandafsluiterOpen).ToString(), null,
                 APUData.AfsluiterSelectionItems, null, typeof(TAfsluiterSet));
-            this.afsluiterBufferen = new PropertyDataStruct("Afsluiter(bufferen)", ((int)TAfsluiterSet.atDicht).ToString(), null,
+            this.afsluiterBufferen = new PropertyDataStruct("Afsluiter(bufferen)", ((int)TAfsluiterSet.HandafsluiterGesloten).ToString(), null,
                 APUData.AfsluiterSelectionItems, null, typeof(TAfsluiterSet));
 
             // Both afsluiter rows are hidden by default. PutOrRioolData turns them on for its

@@ -38,6 +38,12 @@ namespace TorvoVo.DataModel
         OVERSLAGSCHIPAANVARINGGEMEERDSCHIPkl,
         TOPPINGBrand,
         LEIDINGBREUK,
-        LEIDINGLEK
+        LEIDINGLEK,
+        Overstroom,
+        ToppingOverstroom,
+        ToppingOverstroomBrand,
+        Fire,
+        FireBleve,
+        SCE_KRAKEN
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Fendalor.Config;
 using System.Windows.Forms;
 using TorvoVo.Database;
 

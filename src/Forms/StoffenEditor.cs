@@ -269,7 +269,7 @@ namespace TorvoVo.Forms
                 oldRow.Delete();
                 this.dataGridView1.Rows[rowIndex - 1].Selected = true;
 
-                this.ReSetIndexColumn(this.DataSource);
+                ReSetIndexColumn(this.DataSource);
             }
             catch (Exception ex)
             {
@@ -546,7 +546,7 @@ namespace TorvoVo.Forms
                     this.DataSource.Rows.InsertAt(newRow, index);
                 }
 
-                this.ReSetIndexColumn(this.DataSource);
+                ReSetIndexColumn(this.DataSource);
             }
             catch (Exception ex)
             {

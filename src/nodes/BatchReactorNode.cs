@@ -1,6 +1,7 @@
 using Northwoods.Go;
 using TorvoVo.DataModel;
 using TorvoVo.DataUtils;
+using TorvoVo.Database;
 using TorvoVo.Resources;
 using System;
 using System.Collections.Generic;

@@ -210,7 +210,7 @@ namespace TorvoVo.nodes
                 QMFT CurQMFT = tankResult[i];
                 QMFT QMFTOverstroom = null;
 
-                if (CurQMFT.scenarioID == ((int)TScenarios.Topping).ToString())
+                if (CurQMFT.scenarioID == ((int)TScenarios.TOPPING).ToString())
                 {
                     CalculationLog.LogMethodName("   calculating Topping using QMFT: ", CurQMFT);
                     Topping(CurQMFT, ref QMFTOverstroom, tank);
@@ -224,7 +224,7 @@ namespace TorvoVo.nodes
                         CalculationLog.LogMethodName("No topping results", CurQMFT);
                     }
                 }
-                else if (CurQMFT.scenarioID == ((int)TScenarios.Spigot).ToString())
+                else if (CurQMFT.scenarioID == ((int)TScenarios.SPIGOT).ToString())
                 {
                     //Then Spigot is done
                     Spigot(CurQMFT, ref QMFTOverstroom, tank);
@@ -582,7 +582,7 @@ namespace TorvoVo.nodes
                     // One ToppingBrand entry per Topping entry, each with the same F and extra
                     // water. qmftNextResult is the last fire entry made; POpHerst > 0 means at
                     // least one exists.
-                    if (curQmft.scenarioID == ((int)TScenarios.Topping).ToString())
+                    if (curQmft.scenarioID == ((int)TScenarios.TOPPING).ToString())
                     {
                         //Create a new QMFT for scenario brand/spillover
                         QmftAdjust = curQmft.Copy();
@@ -590,7 +590,7 @@ namespace TorvoVo.nodes
                         //Add the scenario after the fire scenario in case that was determined by the user
                         QmftAdjust.Remark = $"{QmftAdjust.Remark}Bronscenario = {(((TScenarios)(int.Parse(qmftNextResult.scenarioID))))}|";
 
-                        QmftAdjust.scenarioID = ((int)TScenarios.ToppingBrand).ToString();
+                        QmftAdjust.scenarioID = ((int)TScenarios.TOPPINGBrand).ToString();
                         //Adjust theassigned Pover to represent this scenario in event tree
                         QmftAdjust.F = POpHerst;
                         //Add the extinguishing water to the earlier determined volume of the scenario 'topping' 

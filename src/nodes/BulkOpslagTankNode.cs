@@ -100,7 +100,7 @@ namespace TorvoVo.nodes
 
                 // Throughput is fixed at 1 in the Weight unit at index "2", converted to the
                 // standard unit.
-                stofStroom.Doorzet = GetToStandardValue(1, GetUnitNameByTypeAndIndex("Weight", "2"));
+                stofStroom.Doorzet = GetToStandardValue(1d, GetUnitNameByTypeAndIndex("Weight", "2"));
                 var component = FindComponent(dr["col01"].ToString(), parent);
                 APUNode.BindStofFromDB(stofStroom.stof, component);
 

@@ -58,6 +58,14 @@ namespace TorvoVo.nodes
             Unit = 0,
             Stof,
         }
+
+        /// <summary>
+        /// Returned by the unit calculations, whose success code is 0.
+        /// </summary>
+        public enum ErrorCode
+        {
+            APPEND_PATH_FAIL = 1
+        }
         /// <summary>
         /// The increment happens before the return, so after ResetUnitID(n) the next id is n + 1.
         /// </summary>

@@ -19,7 +19,7 @@ namespace TorvoVo.nodes
     {
         public LeidingNode()
         {
-            Initialize(null, "MR_INTRANS", "", GeneralForm.Node_Pipeline, objectsMin: 0, objectsMax: 1);
+            Initialize(null, "MR_INTRANS", "", GeneralForm.Node_Pipeline, numinports: 0, numoutports: 1);
             
             data = new LeidingData();
             data.naam.propertyValue = GeneralForm.Node_Pipeline;
@@ -70,7 +70,7 @@ namespace TorvoVo.nodes
                 stofData.vullingsGraad =UnitHelper.GetToStandardValue(Convert.ToDouble(row["col03"].ToString()), head[1]);
                 // Throughput is fixed at 1 in the Weight unit with index "2", converted to the
                 // standard unit, for every substance.
-                stofData.Doorzet = UnitHelper.GetToStandardValue(1, UnitHelper.GetUnitNameByTypeAndIndex("Weight", "2"));
+                stofData.Doorzet = UnitHelper.GetToStandardValue(1d, UnitHelper.GetUnitNameByTypeAndIndex("Weight", "2"));
                 component = FindComponent(row["col01"].ToString(), parent);
 
                 APUNode.BindStofFromDB(stofData.stof, component);

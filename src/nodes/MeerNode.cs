@@ -7,7 +7,6 @@ using System;
 using System.Linq;
 using System.Resources;
 using System.Drawing;
-using System.Windows;
 using System.Runtime.CompilerServices;
 
 namespace TorvoVo.nodes

@@ -51,8 +51,8 @@ namespace TorvoVo.nodes
                 {
                     bResult = false;
                     string ProperyName = string.Format("{0}:{1}", data.naam.propertyValue, UnitData.Recepten.propertyName);
-                    TorvoVo.Calculation.AddPropertyError(ProperyName);
-                    TorvoVo.Calculation.AddErrorInfo(ProperyName, this, TorvoVo.Calculation.ErrorComponentType.Unit, null);
+                    Calculation.AddPropertyError(ProperyName);
+                    Calculation.AddErrorInfo(ProperyName, this, Calculation.ErrorComponentType.Unit, null);
                 }
             }
             return bResult;
@@ -346,8 +346,8 @@ namespace TorvoVo.nodes
 
                 string ProperyName = string.Format("{0}:{1}", data.naam.propertyValue, UnitData.Stoffen.propertyName);
 
-                TorvoVo.Calculation.AddErrorInfo(ProperyName, this, TorvoVo.Calculation.ErrorComponentType.Unit, null);
-                TorvoVo.Calculation.AddPropertyError(ProperyName);
+                Calculation.AddErrorInfo(ProperyName, this, Calculation.ErrorComponentType.Unit, null);
+                Calculation.AddPropertyError(ProperyName);
             }
             
             return bResult;

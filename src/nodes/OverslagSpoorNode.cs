@@ -19,7 +19,7 @@ namespace TorvoVo.nodes
     {
         public OverslagSpoorNode():base()
         {
-            Initialize(null, "MR_OverslagSpoor", "", GeneralForm.Node_TransferTrain, objectsMin: 0, objectsMax: 2);
+            Initialize(null, "MR_OverslagSpoor", "", GeneralForm.Node_TransferTrain, numinports: 0, numoutports: 2);
             
             data = new OverslagSpoorData();
             data.naam.propertyValue = GeneralForm.Node_TransferTrain;

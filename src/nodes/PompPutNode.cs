@@ -144,7 +144,7 @@ namespace TorvoVo.nodes
 
             pompPutVolumeCalculator.LogOutputValues(); 
 
-            if (!this.OverflowOccurs(newQMFT))
+            if (!OverflowOccurs(newQMFT))
             {
                 CalculationLog.LogMethodName("Result PompUnit Scenario 3.: Pump operational, pump flow; NO RESULTS. V <= 0 or M <= 0 or F <= 0 or T <= 0");   
                 return;
@@ -184,7 +184,7 @@ namespace TorvoVo.nodes
             pompPutVolumeCalculator.LogOutputValues(); 
 
             CalculationLog.LogMethodName("Result PompUnit Scenario 2.: Pump operational, overflow; Intermediate result = ", newQMFT); 
-            if (!this.OverflowOccurs(newQMFT))
+            if (!OverflowOccurs(newQMFT))
             {
                 CalculationLog.LogMethodName("Result PompUnit Scenario 2.: Pump operational; NO OVERFLOW. F < 0 or T < 0");   
                 return;
@@ -232,7 +232,7 @@ namespace TorvoVo.nodes
             newQMFT.M = newQMFT.V * newQMFT.Stof.Dichtheid;
             newQMFT.T = newQMFT.T - timeConsumedForWellfill; //[tijd]
             CalculationLog.LogMethodName("Result PompUnit Scenario 1.: Pump fails, Overflow; Intermediate result = ", newQMFT); 
-            if (!this.OverflowOccurs(newQMFT))
+            if (!OverflowOccurs(newQMFT))
             {
                 CalculationLog.LogMethodName("Result PompUnit Scenario 1.: Pump fails, Overflow; NO RESULTS. Complete volume of spill stored in Bergend Volume or F < 0 or T < 0");   
                 return;

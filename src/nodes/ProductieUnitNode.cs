@@ -149,7 +149,7 @@ namespace TorvoVo.nodes
                     }
                     // Internal heat exchanger leak and rupture go only through the buffer route
                     // and get no fire scenarios.
-                    if (scenarioID == (int)TScenarios.SCE_WARMTEWISSELAARINTERNLEK || scenarioID == (int)TScenarios.SCE_WARMTEWISSELAARINTERNBREUK)
+                    if (scenarioID == (int)TScenarios.WARMTEWISSELAARINTERNLEK || scenarioID == (int)TScenarios.WARMTEWISSELAARINTERNBREUK)
                     {
                         CalculationLog.Add("productieUnit: scenario SCE_WARMTEWISSELAARINTERNLEK or SCE_WARMTEWISSELAARINTERNBREUK");
                         result = BerekenBufferStroomOntwikkeling(ref QMFTIn);

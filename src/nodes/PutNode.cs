@@ -28,7 +28,7 @@ namespace TorvoVo.nodes
 
         public PutNode()
         {
-            Initialize(null, "MR_Put", "", GeneralForm.Node_StandardWell, objectsMin: 1, objectsMax: 3);
+            Initialize(null, "MR_Put", "", GeneralForm.Node_StandardWell, numinports: 1, numoutports: 3);
             
             data = new PutData("put 1");
             data.naam.propertyValue = GeneralForm.Node_StandardWell;

@@ -1,4 +1,5 @@
 using TorvoVo;
+using TorvoVo.DataModel;
 
 
 namespace TorvoVo.Model.Constants

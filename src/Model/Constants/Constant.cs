@@ -4,8 +4,9 @@ using System.Linq;
 using TorvoVo;
 using TorvoVo.Database;
 using TorvoVo.Utils;
+using TorvoVo.Model.Constants;
 
-namespace TorvoVo.Model.Constants
+namespace TorvoVo.DataModel
 {
     /// <summary>
     /// Static fields are initialised in textual order, before the static constructor body runs.

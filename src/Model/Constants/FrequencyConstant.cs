@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using TorvoVo;
+using TorvoVo.DataModel;
 using TorvoVo.Database;
 using TorvoVo.Utils;
 
