@@ -1,5 +1,4 @@
 using TorvoVo.Database;
-using TorvoVo.Database.Tables;
 using TorvoVo.DataUtils;
 using TorvoVo.Forms;
 using TorvoVo.nodes;

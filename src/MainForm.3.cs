@@ -3,25 +3,17 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Northwoods.Go;
-using TorvoVo.Exporter.Endpoint;
 using TorvoVo.Utils;
 using System.Linq.Expressions;
 using TorvoVo.nodes;
-using TorvoVo.nodes.infors;
 using TorvoVo.DataModel;
-using TorvoVo.GoModified;
 using TorvoVo.Database;
 using System.Xml;
 using System.Drawing.Printing;
 using System.Xml.Serialization;
 using TorvoVo.DataUtils;
 using WeifenLuo.WinFormsUI.Docking;
-using TorvoVo.Exporter.Endpoint.Model_3_4;
-using TorvoVo.Database.Bag;
-using TorvoVo.DataModel.G_LANBEDEX;
-using TorvoVo.Exporter.Endpoint.Model_3_5;
 using Control = System.Windows.Forms.Control;
-using TorvoVo.My;
 
 namespace TorvoVo
 {

@@ -1,5 +1,4 @@
 using Northwoods.Go;
-using TorvoVo.Controllers;
 using TorvoVo.DataModel;
 using TorvoVo.DataUtils;
 using TorvoVo.Forms;

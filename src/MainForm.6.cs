@@ -16,11 +16,9 @@ using CustomSearchTextbox;
 using TorvoVo.DataModel;
 using TorvoVo.Database;
 using TorvoVo.Utils;
-using TorvoVo.Database.DataSource;
 using System.Drawing;
 using TorvoVo.DataUtils;
 using TorvoVo.Database.ProteusTableAdapters;
-using Message = TorvoVo.DataModel.Message;
 
 namespace TorvoVo
 {

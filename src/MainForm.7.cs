@@ -6,7 +6,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using TorvoVo.DataUtils;
-using TorvoVo.DataUtils.Splash;
 using WeifenLuo.WinFormsUI.Docking;
 
 

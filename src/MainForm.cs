@@ -3,7 +3,6 @@ using TorvoVo.DataModel;
 using TorvoVo.DataUtils;
 using TorvoVo.Database;
 using TorvoVo.nodes;
-using TorvoVo.Reports;
 using TorvoVo.Resources;
 using TorvoVo.subgraphing;
 using TorvoVo.Utils;
@@ -21,7 +20,6 @@ using CustomSearchTextbox;
 using TorvoVo.Properties;
 using System.Data;
 using System.Configuration;
-using TorvoVo.Database.Models;
 
 namespace TorvoVo
 {

@@ -4,10 +4,6 @@ using System.Data;
 using System.Windows.Forms;
 
 using TorvoVo.BaseModel;
-using TorvoVo.DataModel.Bmpp;
-using TorvoVo.DataModel.Makkink;
-using TorvoVo.DataModel.Poel;
-using TorvoVo.Enumerators;
 using TorvoVo.Forms;
 using TorvoVo.Resources;
 using TorvoVo.subgraphing;

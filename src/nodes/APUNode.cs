@@ -12,7 +12,6 @@ using TorvoVo.Database;
 using TorvoVo.Utils;
 using System.Reflection;
 using TorvoVo.subgraphing;
-using TorvoVo.UI.HelpClass;
 using TorvoVo.Resources;
 using Resources = TorvoVo.Resources;
 

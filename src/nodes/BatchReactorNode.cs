@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using static TorvoVo.DataModel.DatamodelStruct;
 using static TorvoVo.DataModel.UnitHelper;
 
 namespace TorvoVo.nodes

@@ -7,9 +7,7 @@ using Northwoods.Go;
 using TorvoVo.DataModel;
 using TorvoVo.Database;
 using TorvoVo.DataUtils;
-using TorvoVo.nodeutils;
 using TorvoVo.Resources;
-using TorvoVo.Validation;
 using ResourcesData = TorvoVo.Resources.GeneralForm;
 
 namespace TorvoVo.nodes

@@ -9,7 +9,6 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using System.Xml.Serialization;
-using static TorvoVo.DataModel.DatamodelStruct;
 using static TorvoVo.DataModel.UnitHelper;
 
 namespace TorvoVo.nodes

@@ -2,7 +2,6 @@ using Northwoods.Go;
 using TorvoVo.DataModel;
 using TorvoVo.DataUtils;
 using TorvoVo.Forms;
-using TorvoVo.Nodes;
 using TorvoVo.Resources;
 using TorvoVo.Utils;
 using System;

@@ -5,9 +5,7 @@ using System.Xml.Serialization;
 using Northwoods.Go;
 using TorvoVo.DataModel;
 using TorvoVo.DataUtils;
-using TorvoVo.nodeutils;
 using TorvoVo.Resources;
-using TorvoVo.Validation;
 
 namespace TorvoVo.nodes
 {

@@ -6,7 +6,6 @@ using TorvoVo.DataModel;
 using Northwoods.Go;
 using System.Resources;
 using TorvoVo.Resources;
-using TorvoVo.CustomControls;
 using TorvoVo.DataUtils;
 using TorvoVo.subgraphing;
 

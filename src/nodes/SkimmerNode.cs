@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Northwoods.Go;
 using TorvoVo.DataModel;
-using TorvoVo.DataModel.ProteusCustomGraphNode;
 using TorvoVo.DataUtils;
 using TorvoVo.Resources;
 

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Northwoods.Go;
 using System.Collections.Generic;
 using TorvoVo.DataModel;
-using TorvoVo.DataModel.ProteusCustomGraphNode;
 using TorvoVo.DataUtils;
 using TorvoVo.Resources;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using Northwoods.Go;
-using TorvoVo.Tools;
 using TorvoVo.DataModel;
 using TorvoVo.DataUtils;
 using TorvoVo.Resources;

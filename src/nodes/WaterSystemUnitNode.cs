@@ -1,7 +1,6 @@
 using Northwoods.Go;
 using TorvoVo.DataModel;
 using TorvoVo.DataUtils;
-using TorvoVo.SerialisableClasses;
 using TorvoVo.subgraphing;
 using TorvoVo.Utils;
 using System;
