@@ -198,7 +198,7 @@ namespace TorvoVo.nodes
             CalculationLog.LogMethodName("Nett volume resulting from Breuk = " + QmftOut.V.ToString());
             QmftOut.V = QmftOut.V + EnclosedVolumeSpill(QmftIn);
             QmftOut.M = QmftOut.V * QmftIn.Stof.Dichtheid;
-            QmftOut.scenarioID = ((int)TScenario.ITCBreuk).ToString();
+            QmftOut.scenarioID = ((int)TScenarios.LEIDINGBREUK).ToString();
 
             CalculationLog.LogMethodName("   Breuk Resulting QMFT: ", QmftOut);
             return QmftOut;

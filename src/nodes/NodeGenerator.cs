@@ -235,7 +235,7 @@ namespace TorvoVo.nodes
 			DataUtils.CalculationLog.LogMethodName(data.naam.propertyValue, basisQMFT);
             int hResult = 0;
 			DataModel.QMFT QmftTmp = basisQMFT.Copy();
-			QmftTmp.scenarioID = ((int)DataModel.ScenariosEnum.continu_falen).ToString();
+			QmftTmp.scenarioID = ((int)DataModel.TScenarios.CONTINUFALEN).ToString();
             // The recipe time fraction already stored in F is multiplied by the failure frequency,
             // taken from the questionnaire or from the nominal cell [1, 1].
             if (Calculation.CalculationWithQuestionnaire)
@@ -274,7 +274,7 @@ namespace TorvoVo.nodes
 			DataUtils.CalculationLog.LogMethodName(data.naam.propertyValue, basisQMFT);
 			int hResult = 0;
 			DataModel.QMFT QmftTmp = basisQMFT.Copy();
-            QmftTmp.scenarioID = ((int)DataModel.ScenariosEnum.instantaan_falen).ToString();
+            QmftTmp.scenarioID = ((int)DataModel.TScenarios.INSTANTAANFALEN).ToString();
             if (Calculation.CalculationWithQuestionnaire)
                 QmftTmp.F *= Questionnaire.GetFrequency(DataModel.Constant.CPVC.freqInstantaanFalen);
             else
@@ -466,7 +466,7 @@ namespace TorvoVo.nodes
 
 			int hResult = 0;
             DataModel.QMFT QmftTmp = basisQMFT.Copy();
-            QmftTmp.scenarioID = ((int)DataModel.ScenariosEnum.overvullen).ToString();
+            QmftTmp.scenarioID = ((int)DataModel.TScenarios.OVERVULLEN).ToString();
             if (Calculation.CalculationWithQuestionnaire)
                 QmftTmp.F = ffactor * aantalVullingen * Questionnaire.GetFrequency(DataModel.Constant.TAC.freqOvervullen);
             else
@@ -491,7 +491,7 @@ namespace TorvoVo.nodes
 
 			int hResult = 0;
             DataModel.QMFT QmftTmp = basisQMFT.Copy();
-            QmftTmp.scenarioID = ((int)DataModel.ScenariosEnum.incorrect_aansluiten).ToString();
+            QmftTmp.scenarioID = ((int)DataModel.TScenarios.INCORRECTAANSLUITEN).ToString();
             if (Calculation.CalculationWithQuestionnaire)
                 QmftTmp.F = ffactor * aantalVullingen * (Questionnaire.GetFrequency(DataModel.Constant.TAC.freqIncorrectAansluiten));
             else
@@ -512,7 +512,7 @@ namespace TorvoVo.nodes
             DataUtils.CalculationLog.LogMethodName(data.naam.propertyValue, basisQMFT);
             int hResult = 0;
             DataModel.QMFT QmftTmp = basisQMFT.Copy();
-            QmftTmp.scenarioID = ((int)DataModel.ScenariosEnum.instantaan_falen).ToString();
+            QmftTmp.scenarioID = ((int)DataModel.TScenarios.INSTANTAANFALEN).ToString();
             if (Calculation.CalculationWithQuestionnaire)
 				QmftTmp.F = ffactor * aantalVullingen * (Questionnaire.GetFrequency(DataModel.Constant.TAC.freqInstantaanFalen));
 			else

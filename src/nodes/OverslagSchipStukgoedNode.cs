@@ -131,7 +131,7 @@ namespace TorvoVo.nodes
             for (int i = RescQMFT.Count - 1; i >= 0; i--)
             {
                 QMFTWRK2 = RescQMFT[i];
-                if (QMFTWRK2.scenarioID == ((int)SCENARIO.FalenVerpakking).ToString())
+                if (QMFTWRK2.scenarioID == ((int)TScenarios.FALEN_VERPAKKING).ToString())
                 {
                     // Failure within the packaging scenario splits the release between the three
                     // ports, and the shares always add up to 1. With SgPfractieLozingOpSchip =
@@ -192,7 +192,7 @@ namespace TorvoVo.nodes
             // values, leaves the index at 0.
             int IndexFreq = 0;
             QMFTWRK1 = BasisQMFT.Copy();
-            QMFTWRK1.scenarioID = ((int)SCENARIO.FalenVerpakking).ToString();
+            QMFTWRK1.scenarioID = ((int)TScenarios.FALEN_VERPAKKING).ToString();
             TClustering clustering = QMFTWRK1.ss.Clustering.Parse(TClustering.clusNietIngevuld);
             TEmballage emballage = QMFTWRK1.ss.Emballage.Parse(TEmballage.twNietIngevuld);
 

@@ -126,7 +126,7 @@ namespace TorvoVo.nodes
 
             // Breuk
             QmftOut = BasisQMFT.Copy();
-            QmftOut.scenarioID = ((int)TScenario.obSpoorFalenOverslagverbindingBreuk).ToString();
+            QmftOut.scenarioID = ((int)TScenarios.FALENOVERSLAGVERBINDING_SKW).ToString();
             if (sType == TTypeVerbinding.tvlaadarm.ToString())
             {
                 if(Calculation.CalculationWithQuestionnaire)
@@ -161,7 +161,7 @@ namespace TorvoVo.nodes
 
             // Lek
             QmftOut = BasisQMFT.Copy();
-            QmftOut.scenarioID = ((int)TScenario.obSpoorFalenOverslagverbindingLek).ToString();
+            QmftOut.scenarioID = ((int)TScenarios.LEKOVERSLAGVERBINDING_SKW).ToString();
             if (sType == TTypeVerbinding.tvlaadarm.ToString())
             {
                 if (Calculation.CalculationWithQuestionnaire)
@@ -220,7 +220,7 @@ namespace TorvoVo.nodes
                 QmftOut.F = TorvoVo.DataModel.Constant.TTC.freqFalen[1, 1] * QmftOut.ss.tijdfractie * AantalOverslagen/ 31557600.0;
             }
 
-            QmftOut.scenarioID = ((int)TScenario.obSpoorFalenTaskW).ToString();
+            QmftOut.scenarioID = ((int)TScenarios.FALEN_SKW).ToString();
             QmftOut.T = TorvoVo.DataModel.Constant.TIGroteVolumina;
             QmftOut.M = QmftOut.ss.MperO;
             QmftOut.V = QmftOut.M / QmftOut.Stof.Dichtheid;
@@ -248,7 +248,7 @@ namespace TorvoVo.nodes
             TPomp = Pompflow(diameterOverslagMap);
 
             QmftOut = BasisQMFT.Copy();
-            QmftOut.scenarioID = ((int)TScenario.obSpoorOvervullen).ToString();
+            QmftOut.scenarioID = ((int)TScenarios.OVERVULLEN_SKW).ToString();
             if (Calculation.CalculationWithQuestionnaire)
             {
                 QmftOut.F = AantalOverslagen * Questionnaire.GetFrequency(TorvoVo.DataModel.Constant.TTC.freqOvervullen);
@@ -335,10 +335,10 @@ namespace TorvoVo.nodes
                     }
                     QmftOutDomino = QmftOut.Copy();
                     QmftOutDomino.brand = true;
-                    QmftOutDomino.scenarioID = ((int)TScenario.obSpoorBrand).ToString();
+                    QmftOutDomino.scenarioID = ((int)TScenarios.KLEINEBRAND).ToString();
                     if (Tbrand > TorvoVo.DataModel.Constant.TTC.BrandMediumT)
                     {
-                        QmftOutDomino.scenarioID = ((int)TScenario.obSpoorBrandBluswaterVerval).ToString();
+                        QmftOutDomino.scenarioID = ((int)TScenarios.GROTEBRAND).ToString();
                     }
                     // Remaining mass is the spilled mass minus what burns during Tbrand; volume
                     // adds the extinguishing water.
@@ -357,7 +357,7 @@ namespace TorvoVo.nodes
                     if (Tbrand >= TorvoVo.DataModel.Constant.TTC.BrandGrootT)
                     {
                         QmftOutVerval = QmftOut.Copy();
-                        QmftOutVerval.scenarioID = ((int)TScenario.obSpoorBrandBluswaterVerval).ToString();
+                        QmftOutVerval.scenarioID = ((int)TScenarios.GROTEBRAND).ToString();
                         QmftOutVerval.brand = true;
                         // Mass is at least the basic mass, or the remaining mass plus half of
                         // MperO if that is larger.
