@@ -148,7 +148,16 @@ namespace TorvoVo
                 // callback assigns the panel fields. Any panel the layout file does not restore is
                 // still null afterwards and gets created by the checks below.
                 DeserializeDockContent m_deserializeDockContent = new DeserializeDockContent(GetContentFromPersistString);
-                DP_MainPanel.LoadFromXml(userAppPath, m_deserializeDockContent);
+                try
+                {
+                    DP_MainPanel.LoadFromXml(userAppPath, m_deserializeDockContent);
+                }
+                catch (Exception ex)
+                {
+                    // An unreadable layout file fails before any panel is made, so every panel
+                    // gets its default place below.
+                    LogHelper.LogError("Load layout error:" + ex.Message);
+                }
             }
             if (viewPanel == null)
             {
