@@ -333,13 +333,14 @@ namespace TorvoVo.subgraphing
 
         private void Grid_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
         {
-            // A handler that ends the edit makes the grid validate again: that is not passed on.
-            if (handlerGrid != null)
+            // A handler that ends the edit makes the grid validate again: that is not passed on,
+            // nor is anything from a grid no longer shown.
+            var grid = (PropertyGrid)sender;
+            if (handlerGrid != null || !myGrids.Contains(grid))
             {
                 return;
             }
 
-            var grid = (PropertyGrid)sender;
             // An edit committed inside the grid is validated with the grid focused, so that a
             // handler that refuses the value can tell it from focus leaving the grid.
             if (!grid.Leaving && grid.CurrentCell is DataGridViewTextBoxCell
@@ -362,12 +363,12 @@ namespace TorvoVo.subgraphing
 
         private void Grid_CellValidated(object sender, DataGridViewCellEventArgs e)
         {
-            if (handlerGrid != null)
+            var grid = (DataGridView)sender;
+            if (handlerGrid != null || !myGrids.Contains(grid))
             {
                 return;
             }
 
-            var grid = (DataGridView)sender;
             handlerGrid = grid;
             try
             {
@@ -379,6 +380,10 @@ namespace TorvoVo.subgraphing
             }
         }
 
+        /// <summary>
+        /// Puts back the value the handlers wrote into the edited cell where the grid committed
+        /// the typed text over it.
+        /// </summary>
         private void Grid_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
             if (handlerGrid != null || handlerValueGrid != sender)

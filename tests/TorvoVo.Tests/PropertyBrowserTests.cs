@@ -1,0 +1,142 @@
+using System;
+using System.Configuration;
+using System.Linq;
+using System.Reflection;
+using System.Resources;
+using System.Windows.Forms;
+using TorvoVo.Database;
+using TorvoVo.DataModel;
+using TorvoVo.subgraphing;
+using TorvoVo.Utils;
+using Xunit;
+
+namespace TorvoVo.Tests
+{
+    /// <summary>
+    /// A unit's data shown and edited in the property browser, joined as MainForm joins them
+    /// (SetUnitProperties), with the template database behind the unit lists.
+    /// </summary>
+    public class PropertyBrowserTests
+    {
+        static PropertyBrowserTests()
+        {
+            // As Program and MainForm.Registers do at start.
+            if (DataProvider.ProteusEntities == null)
+            {
+                CommonPath.Initialize();
+                AppDomain.CurrentDomain.SetData("DataDirectory", CommonPath.GetUserAppPath(null));
+                var config = ConfigurationManager.OpenExeConfiguration(typeof(APUData).Assembly.Location);
+                DataProvider.ProteusEntities = new ProteusEntities(config.ConnectionStrings.ConnectionStrings["ProteusEntities"].ConnectionString);
+            }
+
+            PropertyDataStruct.Register(UnitHelper.GetToStandardValue);
+            PropertyDataStruct.Register(EnumHelper.GetEnumDescriptionByValue);
+        }
+
+        [Fact]
+        public void AValueInAnotherUnitIsStoredAndReadInTheStandardUnit()
+        {
+            var sloot = new SlootData();
+            var grid = sloot.getDataGridViewByName(Show(sloot).myGrids, "Lengte");
+
+            Choose(grid, 1, LengthUnitEnum.km);
+            Assert.Equal(LengthUnitEnum.km, sloot.lengte.propertyUnit);
+            Assert.Equal(0.5.ToString(), sloot.lengte.propertyValue);
+
+            // Stored as the unit data's validating handler rewrites the number.
+            Assert.True(Type(grid, "2e0"));
+            Assert.Equal("2", sloot.lengte.propertyValue);
+            Assert.Equal(2000, sloot.lengte.ToDouble(), 6);
+        }
+
+        [Fact]
+        public void AnInvalidEntryIsRefusedWithTheUnitDataMessage()
+        {
+            var sloot = new SlootData();
+            var grid = sloot.getDataGridViewByName(Show(sloot).myGrids, "Breedte");
+            string message = null;
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                if (dialog != null)
+                {
+                    timer.Stop();
+                    // Mono's message box paints its text: it is in a field, not in a control.
+                    message = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(dialog) as string
+                        ?? string.Join(" ", dialog.Controls.Cast<Control>().Select(c => c.Text));
+                    dialog.Close();
+                }
+            };
+            timer.Start();
+
+            Assert.False(Type(grid, "drie"));
+            timer.Dispose();
+            Assert.Equal("3", sloot.breedte.propertyValue);
+            Assert.Contains(new ResourceManager("TorvoVo.Resources.GeneralForm", typeof(APUData).Assembly).GetString("MSG_InvalidInput"), message);
+        }
+
+        [Fact]
+        public void ASelectionListShowsTheEnumDescriptions()
+        {
+            var rivier = new RivierData();
+            var grid = rivier.getDataGridViewByName(Show(rivier).myGrids, "Haven aanwezig");
+            var cell = (DataGridViewComboBoxCell)grid.Rows[0].Cells[2];
+            Assert.Equal(new[] { "Nee", "Ja" }, cell.Items.Cast<string>());
+            Assert.Equal("Nee", cell.FormattedValue);
+
+            Choose(grid, 2, "Ja");
+            Assert.Equal(TTrueFalse.True.ToString(), rivier.haven.propertyValue);
+            Assert.Equal("Ja", rivier.haven.PropertyValueDescription);
+        }
+
+        [Fact]
+        public void UnitDataWithAButtonIsCopiedWithoutIt()
+        {
+            var sloot = new SlootData();
+            sloot.breedte.propertyButton = new Button();
+            var copy = DataUtil.DeepCopy<APUData>(sloot) as SlootData;
+            Assert.Equal("3", copy.breedte.propertyValue);
+            Assert.Null(copy.breedte.propertyButton);
+        }
+
+        private static ProteusPropertyBrowser Show(APUData data)
+        {
+            var form = new Form();
+            var browser = new ProteusPropertyBrowser { Dock = DockStyle.Fill };
+            form.Controls.Add(browser);
+            form.Show();
+            browser.SelectedObject = data;
+            browser.validating += data.PropertyValueValidating;
+            browser.validated += data.PropertyValueValidated;
+            browser.UnitSelectedIndexChanged += data.UnitSelectedIndexChanged;
+            browser.PropertySelectedIndexChanged += data.PropertySelectedIndexChanged;
+            return browser;
+        }
+
+        private static void Edit(DataGridView grid, int column)
+        {
+            grid.Focus();
+            grid.CurrentCell = grid.Rows[0].Cells[column];
+            if (!grid.IsCurrentCellInEditMode)
+            {
+                grid.BeginEdit(true);
+            }
+        }
+
+        /// <summary>Types a value and commits it; false when it was refused.</summary>
+        private static bool Type(DataGridView grid, string text)
+        {
+            Edit(grid, 2);
+            grid.EditingControl.Text = text;
+            return grid.EndEdit();
+        }
+
+        private static void Choose(DataGridView grid, int column, string text)
+        {
+            Edit(grid, column);
+            var combo = (ComboBox)grid.EditingControl;
+            combo.SelectedIndex = combo.Items.IndexOf(text);
+        }
+    }
+}
