@@ -1,0 +1,183 @@
+// Stand-in for the diagram library used by the program (Northwoods.Go): texts and images.
+namespace Northwoods.Go
+{
+    using System;
+    using System.Drawing;
+    using System.IO;
+    using System.Resources;
+
+    /// <summary>A one-line text whose size follows its text and font size.</summary>
+    [Serializable]
+    public class GoText : GoObject
+    {
+        public const int ChangedText = 1501;
+        public const int ChangedFontSize = 1502;
+        public const int ChangedShadowed = 1503;
+
+        private string text = "";
+        private int fontSize = 10;
+        private bool shadowed;
+
+        public GoText()
+        {
+            FitText();
+        }
+
+        public string Text
+        {
+            get { return this.text; }
+            set
+            {
+                string old = this.text;
+                if (old == (value ?? ""))
+                {
+                    return;
+                }
+                this.text = value ?? "";
+                FitText();
+                RaiseChanged(ChangedText, old, this.text);
+            }
+        }
+
+        /// <summary>Font size in points.</summary>
+        public int FontSize
+        {
+            get { return this.fontSize; }
+            set
+            {
+                int old = this.fontSize;
+                if (old != value)
+                {
+                    this.fontSize = value;
+                    FitText();
+                    RaiseChanged(ChangedFontSize, old, value);
+                }
+            }
+        }
+
+        public bool Shadowed
+        {
+            get { return this.shadowed; }
+            set
+            {
+                if (this.shadowed != value)
+                {
+                    this.shadowed = value;
+                    RaiseChanged(ChangedShadowed, !value, value);
+                }
+            }
+        }
+
+        /// <summary>Ends in-place editing of this text in <paramref name="view"/>, which reports the edit.</summary>
+        public virtual void DoEndEdit(GoView view)
+        {
+            view?.RaiseObjectEdited(this);
+        }
+
+        /// <summary>Keeps the top-left corner and sizes the text from its length and font size.</summary>
+        private void FitText()
+        {
+            this.Size = new SizeF(Math.Max(1, this.text.Length) * this.fontSize * 0.6f + 2, this.fontSize * 1.6f);
+        }
+    }
+
+    /// <summary>The text beside a <see cref="GoGeneralNodePort"/>.</summary>
+    [Serializable]
+    public class GoGeneralNodePortLabel : GoText
+    {
+    }
+
+    /// <summary>
+    /// An image named by <see cref="Name"/>: an image resource of the resource manager it was given
+    /// (else of <see cref="DefaultResourceManager"/>), or else an image file of that path.
+    /// </summary>
+    [Serializable]
+    public class GoImage : GoObject
+    {
+        private string name;
+        [NonSerialized]
+        private ResourceManager resourceManager;
+        [NonSerialized]
+        private Image image;
+        [NonSerialized]
+        private bool loaded;
+
+        /// <summary>Where images are looked up when an image has no resource manager of its own.</summary>
+        public static ResourceManager DefaultResourceManager { get; set; }
+
+        internal ResourceManager ResourceManager
+        {
+            get { return this.resourceManager; }
+            set { this.resourceManager = value; }
+        }
+
+        /// <summary>Loads the image; an image without a size yet takes the image's size.</summary>
+        public string Name
+        {
+            get { return this.name; }
+            set
+            {
+                this.name = value;
+                this.image = null;
+                this.loaded = false;
+                Image img = this.Image;
+                if (img != null && this.Size.IsEmpty)
+                {
+                    this.Size = img.Size;
+                }
+            }
+        }
+
+        /// <summary>The loaded image, or null when <see cref="Name"/> names none.</summary>
+        public Image Image
+        {
+            get
+            {
+                if (!this.loaded)
+                {
+                    this.loaded = true;
+                    this.image = LoadImage();
+                }
+                return this.image;
+            }
+        }
+
+        private Image LoadImage()
+        {
+            if (string.IsNullOrEmpty(this.name))
+            {
+                return null;
+            }
+            ResourceManager rm = this.resourceManager ?? DefaultResourceManager;
+            if (rm != null)
+            {
+                try
+                {
+                    if (rm.GetObject(this.name) is Image img)
+                    {
+                        return img;
+                    }
+                }
+                catch (MissingManifestResourceException)
+                {
+                    // The resource file is not there; the name may still be a file.
+                }
+            }
+            if (File.Exists(this.name))
+            {
+                using (FileStream stream = File.OpenRead(this.name))
+                using (Image img = Image.FromStream(stream))
+                {
+                    return new Bitmap(img);
+                }
+            }
+            return null;
+        }
+    }
+
+    /// <summary>The icon of a <see cref="GoGeneralNode"/>.</summary>
+    [Serializable]
+    public class GoNodeIcon : GoImage
+    {
+    }
+}
