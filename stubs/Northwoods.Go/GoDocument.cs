@@ -223,12 +223,12 @@ namespace Northwoods.Go
         }
 
         /// <summary>
-        /// Reports a change to the <see cref="Changed"/> handlers. Unless skipped, a change
-        /// marks the document modified and the running transaction as changed.
+        /// Reports a change to the <see cref="Changed"/> handlers. Unless skipped, a change of the
+        /// layers or objects marks the document modified and the running transaction as changed.
         /// </summary>
         public virtual void RaiseChanged(int hint, int subHint, object obj, object oldValue, object newValue)
         {
-            if (hint != RepaintAll && hint != ChangedModified && !this.skipsUndoManager)
+            if (hint >= InsertedLayer && hint <= RemovedObject && !this.skipsUndoManager)
             {
                 if (this.transactionLevel > 0)
                 {
