@@ -22,6 +22,14 @@ namespace TorvoVo
         private string location = "";
 
         /// <summary>
+        /// Every document records its transactions, also the one a new project starts with.
+        /// </summary>
+        public GraphDoc()
+        {
+            UndoManager = new GoUndoManager();
+        }
+
+        /// <summary>
         /// The file path of the last Load or Store; empty for a new document.
         /// </summary>
         public string Location
@@ -55,10 +63,15 @@ namespace TorvoVo
         }
 
         /// <summary>
-        /// A document from the bytes ToBytes made.
+        /// A document from the bytes ToBytes made; an empty document when there are none yet (a
+        /// new project file, or a unit whose inside was never edited).
         /// </summary>
         public static GoDocument ToGrapDoc(byte[] bytes)
         {
+            if (bytes == null)
+            {
+                return new GraphDoc();
+            }
             using (var stream = new MemoryStream(bytes))
             {
                 return new BinaryFormatter().Deserialize(stream) as GoDocument;
