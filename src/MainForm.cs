@@ -69,7 +69,7 @@ namespace TorvoVo
         private string OriginalDataSource;
         // the actual document modification flag
         private bool isModified = false;
-        private const string _proteusVersion = "Proteus 5.3";
+        internal const string _proteusVersion = "Proteus 5.3";
 
         private WeifenLuo.WinFormsUI.Docking.VisualStudioToolStripExtender toolStripExtender;
 
