@@ -384,7 +384,6 @@ namespace TorvoVo
                 APUNode.CalculateHighLightPath = Tsmi_CalculateHighlightPath_Click;
 
                 ValidateHelper.DeleteAllUnit();
-                WindowState = FormWindowState.Maximized;
                 // The help and document calls below use myView, so it must be set by this point.
                 LoadDockPanel();
 
@@ -445,6 +444,9 @@ namespace TorvoVo
             finally
             {
                 Visible = true;
+                // Maximized once shown: Mono waits forever to map a hidden window maximized when
+                // no window manager runs.
+                WindowState = FormWindowState.Maximized;
             }
         }
     }

@@ -22,8 +22,13 @@ namespace TorvoVo.Tests
     /// CalculationFixture opens the template database and adds the floater "Test drijver".
     /// </summary>
     [Collection("Database")]
-    public class CalculationFormsTests : IClassFixture<CalculationFixture>
+    public class CalculationFormsTests : IClassFixture<CalculationFixture>, IDisposable
     {
+        public void Dispose()
+        {
+            TestProgram.Restore();
+        }
+
         [Fact]
         public void CalculateRefusesANetworkWithoutRiskUnit()
         {

@@ -16,30 +16,14 @@ using Xunit;
 namespace TorvoVo.Tests
 {
     /// <summary>
-    /// Opens the template database and makes the registrations MainForm.Registers makes for the
-    /// calculation, once for all tests of the class.
+    /// The started program with two test substances in its substance table, once for all tests
+    /// of the class.
     /// </summary>
     public class CalculationFixture
     {
         public CalculationFixture()
         {
-            CommonPath.Initialize();
-            AppDomain.CurrentDomain.SetData("DataDirectory", CommonPath.GetUserAppPath(null));
-            DataProvider.ProteusEntities = new ProteusEntities(ConfigurationManager.ConnectionStrings["ProteusEntities"].ToString());
-            DataProvider.FilePath = DataProvider.ProteusEntities.Connection.DataSource;
-            DataProvider.ComponentsDt = DataProvider.FindAllComponenst(null);
-            DataProvider.MixtureDt = DataProvider.FindAllMixtureComponents(null);
-
-            PropertyDataStruct.Register(UnitHelper.GetToStandardValue);
-            PropertyDataStruct.Register(EnumHelper.GetEnumDescriptionByValue);
-            GoUtils.Register(doc => { return GraphDoc.ToBytes(doc); });
-            GoUtils.Register(node => { return GraphDoc.ToGrapDoc((APUNode)node); });
-            GoUtils.Register(() => { return new GraphView(); });
-            UserDefinedData.RegisterStoffenEditor(() => { return new StoffenEditorUserDefine(); });
-            LeidingData.RegisterStoffenEditor(() => { return new StoffenEditorLeiding(); });
-            Tstofregister.Register(ManageComponentHelper.CalculateMixture);
-            QMFT.Register(Calculation.GetNodeShortNameById);
-            TStof.Register(ComponentUtil.CalculatePH);
+            TestProgram.Start();
 
             // A floater (solubility 0.1 or less, lighter than water) without toxicity or oxygen
             // demand, and a dissolver that only inhibits bacteria.

@@ -21,6 +21,7 @@ namespace TorvoVo.Tests
 
         protected DatabaseTestBase()
         {
+            TestProgram.Start();
             Directory.CreateDirectory(Folder);
             string output = Path.GetDirectoryName(new Uri(typeof(DatabaseTestBase).Assembly.CodeBase).LocalPath);
             File.Copy(Path.Combine(output, "Proteus.sdf"), Path.Combine(Folder, "Proteus.sdf"));
@@ -39,6 +40,7 @@ namespace TorvoVo.Tests
 
         public void Dispose()
         {
+            TestProgram.Restore();
             Directory.Delete(Folder, true);
         }
     }

@@ -8,6 +8,11 @@ namespace TorvoVo.Tests
 {
     public class DiagramModelTests
     {
+        public DiagramModelTests()
+        {
+            TestProgram.Start();
+        }
+
         /// <summary>A pipeline whose buffer port is linked to a river, in a new view's document.</summary>
         private static LeidingNode PipeIntoRiver(GoDocument doc, out RivierNode river, out GraphLink link)
         {

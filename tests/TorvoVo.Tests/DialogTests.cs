@@ -32,6 +32,7 @@ namespace TorvoVo.Tests
         [Fact]
         public void TheLanguageChosenIsTheOneTheNextStartUses()
         {
+            TestProgram.Start();
             string settings = Path.Combine(Path.GetTempPath(), "torvovo-" + Guid.NewGuid().ToString("N") + ".cfg");
             CultureInfo culture = Thread.CurrentThread.CurrentUICulture;
             try
@@ -60,6 +61,7 @@ namespace TorvoVo.Tests
             {
                 Thread.CurrentThread.CurrentUICulture = culture;
                 Thread.CurrentThread.CurrentCulture = culture;
+                TestProgram.Restore();
                 File.Delete(settings);
             }
         }
@@ -67,8 +69,8 @@ namespace TorvoVo.Tests
         [Fact]
         public void TheReportOfASavedProjectHoldsTheChosenSectionsOnly()
         {
+            TestProgram.Start();
             string folder = Path.Combine(Path.GetTempPath(), "torvovo-" + Guid.NewGuid().ToString("N"));
-            string oldConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
             try
             {
@@ -133,7 +135,7 @@ namespace TorvoVo.Tests
             }
             finally
             {
-                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfigHome);
+                TestProgram.Restore();
                 if (Directory.Exists(folder))
                 {
                     Directory.Delete(folder, true);

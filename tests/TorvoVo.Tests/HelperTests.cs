@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using TorvoVo.DataModel;
 using TorvoVo.Utils;
 using Xunit;
@@ -9,8 +8,6 @@ namespace TorvoVo.Tests
 {
     public class HelperTests
     {
-        private static readonly string Template = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Proteus.sdf");
-
         /// <summary>
         /// Runs Program's user-setting start step with the user's application data folder
         /// (XDG_CONFIG_HOME under Mono) in configHome; returns the app folder it set up.
@@ -18,40 +15,25 @@ namespace TorvoVo.Tests
         private static string Start(string configHome)
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
-            typeof(MainForm).Assembly.GetType("TorvoVo.Program")
-                .GetMethod("InitUserSetting", BindingFlags.NonPublic | BindingFlags.Static)
-                .Invoke(null, null);
+            TestProgram.Run("InitUserSetting");
             return (string)AppDomain.CurrentDomain.GetData("DataDirectory");
         }
 
         /// <summary>
-        /// Runs test with a fresh user folder and a template database beside the program (a
-        /// stand-in while the build puts none beside the tests).
+        /// Runs test with a fresh user folder, then starts over in the test run's own.
         /// </summary>
         private static void InFreshUserFolder(Action<string> test)
         {
+            TestProgram.Start();
             string configHome = Path.Combine(Path.GetTempPath(), "torvovo-" + Guid.NewGuid().ToString("N"));
-            string oldConfigHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-            bool standIn = !File.Exists(Template);
-            if (standIn)
-            {
-                File.WriteAllText(Template, "template");
-            }
             try
             {
                 test(configHome);
             }
             finally
             {
-                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfigHome);
-                if (Directory.Exists(configHome))
-                {
-                    Directory.Delete(configHome, true);
-                }
-                if (standIn)
-                {
-                    File.Delete(Template);
-                }
+                TestProgram.Restore();
+                Directory.Delete(configHome, true);
             }
         }
 
@@ -63,7 +45,7 @@ namespace TorvoVo.Tests
                 string appFolder = Start(configHome);
                 string userDb = Path.Combine(appFolder, "Proteus.sdf");
                 Assert.StartsWith(configHome, appFolder);
-                Assert.Equal(File.ReadAllBytes(Template), File.ReadAllBytes(userDb));
+                Assert.Equal(File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Proteus.sdf")), File.ReadAllBytes(userDb));
 
                 File.WriteAllText(userDb, "the user's own project data");
                 Start(configHome);

@@ -17,10 +17,12 @@ namespace TorvoVo.Tests
     /// </summary>
     public class MainWindowPanelTests : IDisposable
     {
-        private readonly string layout = CommonPath.GetUserAppPath(AppConfigHelper.GetValue("ProteusLayoutFileName"));
+        private readonly string layout;
 
         public MainWindowPanelTests()
         {
+            TestProgram.Start();
+            layout = CommonPath.GetUserAppPath(AppConfigHelper.GetValue("ProteusLayoutFileName"));
             Directory.CreateDirectory(Path.GetDirectoryName(layout));
             if (File.Exists(layout))
             {
@@ -30,6 +32,7 @@ namespace TorvoVo.Tests
 
         public void Dispose()
         {
+            TestProgram.Restore();
             File.Delete(layout);
             if (File.Exists(layout + ".bak"))
             {

@@ -18,19 +18,9 @@ namespace TorvoVo.Tests
     /// </summary>
     public class PropertyBrowserTests
     {
-        static PropertyBrowserTests()
+        public PropertyBrowserTests()
         {
-            // As Program and MainForm.Registers do at start.
-            if (DataProvider.ProteusEntities == null)
-            {
-                CommonPath.Initialize();
-                AppDomain.CurrentDomain.SetData("DataDirectory", CommonPath.GetUserAppPath(null));
-                var config = ConfigurationManager.OpenExeConfiguration(typeof(APUData).Assembly.Location);
-                DataProvider.ProteusEntities = new ProteusEntities(config.ConnectionStrings.ConnectionStrings["ProteusEntities"].ConnectionString);
-            }
-
-            PropertyDataStruct.Register(UnitHelper.GetToStandardValue);
-            PropertyDataStruct.Register(EnumHelper.GetEnumDescriptionByValue);
+            TestProgram.Start();
         }
 
         [Fact]

@@ -7,6 +7,11 @@ namespace TorvoVo.Tests
 {
     public class ResourceIconTests
     {
+        public ResourceIconTests()
+        {
+            TestProgram.Start();
+        }
+
         /// <summary>
         /// A unit's constructor points GoImage at the images resources and names its icon there.
         /// </summary>

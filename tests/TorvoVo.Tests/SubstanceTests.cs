@@ -27,17 +27,18 @@ namespace TorvoVo.Tests
 
         public SubstanceTests()
         {
+            TestProgram.Start();
             // A copy of the template project, opened as MainForm.OpenSDF and Program do.
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Proteus.sdf"), project);
             DataProvider.ProteusEntities = new ProteusEntities(SqlCeHelper.GetDataSource(ConfigurationManager.AppSettings["EFConnectionTemplate"], project));
             DataProvider.FilePath = project;
             DataProvider.ComponentsDt = DataProvider.FindAllComponenst(null);
             DataProvider.MixtureDt = DataProvider.FindAllMixtureComponents(null);
-            AppStatus.Initialize(new Status());
         }
 
         public void Dispose()
         {
+            TestProgram.Restore();
             File.Delete(project);
         }
 
@@ -202,19 +203,6 @@ namespace TorvoVo.Tests
             {
                 timer.Dispose();
             }
-        }
-
-        private sealed class Status : IAppStatus
-        {
-            public string CurrentProjectName => "test";
-            public GoView CurrentView { get; } = new GoView();
-            public UnitBottomLabelType NodeBottomLabelType => UnitBottomLabelType.Name;
-            public bool IsShowLabel => true;
-            public void SetCurrentDocModified(bool flag) { }
-            public void SetStatusMessage(string msg) { }
-            public void SetStatusZoom(float scale) { }
-            public void SetCurrentDocument(GoDocument doc) { }
-            public void RefreshTwinkleNodeList() { }
         }
     }
 }
