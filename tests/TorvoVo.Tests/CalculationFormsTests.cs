@@ -76,6 +76,8 @@ namespace TorvoVo.Tests
                     GraphDoc inner = new GraphDoc();
                     inner.Add(tank);
                     bulk.graphDocBuffer = inner.ToBytes();
+                    // As the bulk storage editor's OK does.
+                    bulk.RefreshTankList();
                     GraphView view = Get<GraphView>(form, "myView");
                     foreach (APUNode unit in new APUNode[] { bulk, put, river })
                     {
