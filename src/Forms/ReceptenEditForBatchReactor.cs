@@ -32,8 +32,8 @@ namespace TorvoVo.Forms
             {
                 UnitComboBox(2, "Frequency", "1/jaar"),
                 UnitComboBox(3, "Time", "uur"),
-                UnitComboBox(4, "Chance", "%"),
-                UnitComboBox(5, "Pressure", "bar"),
+                UnitComboBox(4, "Chance", ChanceUnitEnum.o_o),
+                UnitComboBox(5, "Pressure", PressureEnum.atm),
             };
             ColumnIndexOfCoverd = ColumnsWithoutUnit(dataGridView1, ComboBoxes);
             displayValues = new string[dataGridView1.Columns.Count];

@@ -27,10 +27,10 @@ namespace TorvoVo.Forms
             AddStoffenColumn();
             ComboBoxes = new[]
             {
-                UnitComboBox(2, "Chance", "%"),
+                UnitComboBox(2, "Chance", ChanceUnitEnum.o_o),
                 UnitComboBox(3, "Time", "uur"),
-                UnitComboBox(4, "Chance", "%"),
-                UnitComboBox(5, "Pressure", "bar"),
+                UnitComboBox(4, "Chance", ChanceUnitEnum.o_o),
+                UnitComboBox(5, "Pressure", PressureEnum.atm),
             };
             ColumnIndexOfCoverd = ColumnsWithoutUnit(dataGridView1, ComboBoxes);
             displayValues = new string[dataGridView1.Columns.Count];

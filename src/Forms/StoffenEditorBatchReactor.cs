@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using TorvoVo.DataModel;
 
 namespace TorvoVo.Forms
 {
@@ -18,7 +19,7 @@ namespace TorvoVo.Forms
             ComboBoxes = new[]
             {
                 UnitComboBox(2, "Weight", "kg"),
-                UnitComboBox(3, "Chance", "%"),
+                UnitComboBox(3, "Chance", ChanceUnitEnum.o_o),
             };
             ColumnIndexOfCoverd = ColumnsWithoutUnit(dataGridView1, ComboBoxes);
             displayValues = new string[dataGridView1.Columns.Count];

@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using TorvoVo.DataModel;
 using TorvoVo.Utils;
 
 namespace TorvoVo.Forms
@@ -18,7 +19,7 @@ namespace TorvoVo.Forms
             AddGridViewColumn(typeof(DataGridViewTextBoxColumn), "Diameter leiding", "col03");
             ComboBoxes = new[]
             {
-                UnitComboBox(2, "Chance", "%"),
+                UnitComboBox(2, "Chance", ChanceUnitEnum.o_o),
                 UnitComboBox(3, "Length", "m"),
             };
             ColumnIndexOfCoverd = ColumnsWithoutUnit(dataGridView1, ComboBoxes);

@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using TorvoVo.DataModel;
 using TorvoVo.Utils;
 
 namespace TorvoVo.Forms
@@ -18,8 +19,8 @@ namespace TorvoVo.Forms
             AddGridViewColumn(typeof(DataGridViewTextBoxColumn), "Fractie van de tijd aanwezig", "col03");
             ComboBoxes = new[]
             {
-                UnitComboBox(2, "Chance", "%"),
-                UnitComboBox(3, "Chance", "%"),
+                UnitComboBox(2, "Chance", ChanceUnitEnum.o_o),
+                UnitComboBox(3, "Chance", ChanceUnitEnum.o_o),
             };
             ColumnIndexOfCoverd = ColumnsWithoutUnit(dataGridView1, ComboBoxes);
             displayValues = new string[dataGridView1.Columns.Count];
