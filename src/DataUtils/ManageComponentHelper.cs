@@ -31,7 +31,8 @@ namespace TorvoVo.DataUtils
         /// fractions are shares of the whole mixture; what they leave up to 1 is water (so 60 kg
         /// of a substance with 40 kg of added water is passed as [0.6]). Components that are null
         /// or have no positive fraction take no part. Values are combined in standard units and
-        /// returned in the unit of the first component that names one for that property.
+        /// returned in the unit of the first component that names one for that property, which
+        /// the mixture names as its own.
         /// Rules: volumes add up (1/density = sum of w/density); toxicity values add up as
         /// toxic units (1/LC50 = sum of w/LC50, over the parts that have one); BZV and
         /// solubility are mass-weighted; the molar mass is the number average and the vapour
@@ -78,6 +79,15 @@ namespace TorvoVo.DataUtils
             mixture.BlootstellingsduurLC50Vis = ExposureOfMostToxicForFish(parts);
             mixture.Vlampunt = MostFlammable(parts);
             SetAcidBase(mixture, parts, all);
+            mixture.DichtheidGuiUnit = FirstUnit(parts, c => c.DichtheidGuiUnit);
+            mixture.LC50VisGuiUnit = FirstUnit(parts, c => c.LC50VisGuiUnit);
+            mixture.EC50DaphniaGuiUnit = FirstUnit(parts, c => c.EC50DaphniaGuiUnit);
+            mixture.IC50AlgaeGuiUnit = FirstUnit(parts, c => c.IC50AlgaeGuiUnit);
+            mixture.IC50BacterieGuiUnit = FirstUnit(parts, c => c.IC50BacterieGuiUnit);
+            mixture.MolMassaGuiUnit = FirstUnit(parts, c => c.MolMassaGuiUnit);
+            mixture.OplosbaarheidGuiUnit = FirstUnit(parts, c => c.OplosbaarheidGuiUnit);
+            mixture.DampDrukGuiUnit = FirstUnit(parts, c => c.DampDrukGuiUnit);
+            mixture.ExposureLC50FishGuiUnit = FirstUnit(parts, c => c.ExposureLC50FishGuiUnit);
             return mixture;
         }
 

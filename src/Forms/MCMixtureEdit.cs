@@ -166,7 +166,8 @@ namespace TorvoVo.Forms
         }
 
         /// <summary>
-        /// The mixture of the given substances (ComponentID and mass percentage) of dt.
+        /// The mixture of the given substances (ComponentID and mass percentage) of dt. Throws
+        /// when it has no properties, i.e. a substance has no density.
         /// </summary>
         internal static Components Calculate(DataTable dt, IEnumerable<KeyValuePair<int, double>> composition)
         {
@@ -178,7 +179,12 @@ namespace TorvoVo.Forms
                 targets.Add(row == null ? null : MCComponentsEdit.ToComponents(row));
                 fractions.Add(part.Value / 100);
             }
-            return ManageComponentHelper.CalculateMixture(targets.ToArray(), fractions.ToArray());
+            Components mixture = ManageComponentHelper.CalculateMixture(targets.ToArray(), fractions.ToArray());
+            if (mixture == null)
+            {
+                throw new InvalidOperationException("De eigenschappen van het mengsel kunnen niet worden berekend: elke stof van het mengsel heeft een dichtheid nodig.");
+            }
+            return mixture;
         }
 
         /// <summary>
