@@ -75,6 +75,8 @@ namespace TorvoVo.Forms
         public ManageComponents()
         {
             InitializeComponent();
+            // Mono raises DataBindingComplete only when the grid binds, not after each change.
+            DataGridViewHelper.RaiseBindingCompleteOnListChanges(Dgv_CompontsList);
             InitComponentGrid();
             this.Shown += ManageComponents_Shown;
         }

@@ -146,6 +146,8 @@ namespace TorvoVo.Tests
             parts.Rows.Add("Teststof A", 40d);
             parts.Rows.Add("Teststof B", 60d);
             mixture.AcceptChanges();
+            // The messages that follow the user's actions: the list marks and selects what was added.
+            Application.DoEvents();
         }
 
         private static T Get<T>(object owner, string field)
