@@ -109,6 +109,189 @@ namespace TorvoVo.Tests
             Assert.Equal(UnitHelper.GetToStandardValue(0.2, units[1]), stof.vullingsGraad, 6);
         }
 
+        [Fact]
+        public void AnAddedSubstanceIsMarkedAndSelectedInTheList()
+        {
+            using (var manager = new ManageComponents())
+            using (new DialogDriver())
+            {
+                manager.Show();
+                AddMixture(manager);
+
+                var grid = Get<DataGridView>(manager, "Dgv_CompontsList");
+                Assert.Equal("Testmengsel", grid.SelectedRows[0].Cells[0].Value);
+                // None is valid: no BZV, vapour pressure, ... (cell 6 is the hidden validity mark).
+                Assert.All(grid.Rows.Cast<DataGridViewRow>(), row => Assert.Equal("0", row.Cells[6].Value));
+            }
+        }
+
+        [Fact]
+        public void ToolbarManagerKeepsASubstanceAUnitUsesAndItsClosingRevalidatesTheUnits()
+        {
+            AddMixtureAndSave();
+            MainForm main = TestProgram.MainForm;
+            GraphView view = Get<GraphView>(main, "myView");
+            // A pipeline placed from the unit toolbar, carrying substance B.
+            Click(main, "Tsb_Leiding");
+            Call(main, "goProteusDiagramView_BackgroundSingleClicked", view, new GoInputEventArgs { DocPoint = new System.Drawing.PointF(50, 50) });
+            LeidingNode pipe = view.Document.OfType<LeidingNode>().Single();
+            DataTable stoffen = pipe.data.StoffenSubData;
+            stoffen.Rows.Add(stoffen.NewRow());
+            stoffen.Rows[1]["col01"] = "Teststof B";
+            Calculation.ErrorList.Clear();
+            try
+            {
+                using (var dialogs = new DialogDriver
+                {
+                    OnEditor = form =>
+                    {
+                        var manager = (ManageComponents)form;
+                        Open(manager, "Teststof B");
+                        Click(manager, "deleteRecordToolStripMenuItem1");
+                        // B loses its acid/base choice.
+                        Open(manager, "Teststof B");
+                        ((ComboBox)Field(Get<MCComponentsEdit>(manager, "_Mcc"), "Zuur/base")).SelectedIndex = 0;
+                        Click(manager, "okToolStripMenuItem");
+                    },
+                })
+                {
+                    Click(main, "tsbStoffen");
+                    Assert.Contains(dialogs.Texts, text => text.Contains(pipe.UniqueId));
+                }
+                Assert.Contains(DataProvider.Components, c => c.Name == "Teststof B");
+                Assert.Contains(Calculation.ErrorList, e => e.Unit == pipe && e.Stof == "Teststof B");
+            }
+            finally
+            {
+                pipe.Remove();
+            }
+        }
+
+        [Fact]
+        public void SystemSubstancesAndThoseOfAnotherProjectFileReplaceTheList()
+        {
+            string other = Path.ChangeExtension(project, ".other.sdf");
+            File.Copy(project, other);
+            SqlCeHelper.ExecuteNonQuery("INSERT INTO Components (ComponentID, Name, isMixture, Bron, ZbFlag) VALUES (1, 'Elders', 0, 'Gebruiker', 0)", SqlCeHelper.GetDataSource(other));
+            string[] system = null;
+            Exception mixtureError = null;
+            try
+            {
+                using (new DialogDriver
+                {
+                    OnEditor = form =>
+                    {
+                        var manager = (ManageComponents)form;
+                        Click(manager, "loadSystemComponentsToolStripMenuItem");
+                        system = Get<DataTable>(manager, "_Dt").Rows.Cast<DataRow>().Select(r => r["Bron"] + " " + r["Name"]).ToArray();
+                        // System substances come without density: no mixture can be made of them.
+                        Click(manager, "toolStripButton2");
+                        var mixture = Get<MCMixtureEdit>(manager, "_Mcm");
+                        mixture._TbName.Text = "Systeemmengsel";
+                        Get<DataTable>(mixture, "parts").Rows.Add("acrolein", 100d);
+                        mixtureError = Record.Exception(() => mixture.AcceptChanges());
+                        Call(mixture, "BtnCancel_Click", null, EventArgs.Empty);
+                        // What "Stoffenbestand laden" loads once a file is chosen.
+                        Call(manager, "LoadComponentFile", other);
+                        Click(manager, "okToolStripMenuItem");
+                    },
+                })
+                {
+                    Click(TestProgram.MainForm, "Tsmi_Stoffen");
+                }
+            }
+            finally
+            {
+                File.Delete(other);
+            }
+
+            Assert.Equal(8, system.Length);
+            Assert.All(system, name => Assert.StartsWith("Systeem ", name));
+            Assert.IsType<InvalidOperationException>(mixtureError);
+            Assert.Equal(new[] { "Elders" }, DataProvider.ComponentsDt.Rows.Cast<DataRow>().Select(r => (string)r["Name"]));
+        }
+
+        [Fact]
+        public void ABatchReactorsRecipeAndItsSubstancesEnteredInTheEditorsReachTheCalculation()
+        {
+            AddMixtureAndSave();
+            var reactor = new BatchReactorNode();
+            var data = (BatchReactorData)reactor.data;
+            using (new DialogDriver
+            {
+                OnEditor = form =>
+                {
+                    var recipes = form as ReceptenEditForBatchReactor;
+                    var editor = (StoffenEditor)form;
+                    DataRow row = editor.DataSource.Rows[1];
+                    if (recipes == null)
+                    {
+                        // Mean mass in the reactor (kg) and fraction of the time present (%).
+                        row["col01"] = "Teststof A";
+                        row["col02"] = 500d;
+                        row["col03"] = 25f;
+                        Click(editor, "btnAccept");
+                        return;
+                    }
+                    // Name, batches a year, reaction time (h), filling (%), pressure (atm), run-away,
+                    // heat exchangers.
+                    row.ItemArray = new object[] { "1", "Recept 1", 12d, 2d, 80f, 1d, "Nee", "Nee" };
+                    var grid = Get<DataGridView>(recipes, "dataGridView1");
+                    Call(grid, "OnCellContentClick", new DataGridViewCellEventArgs(grid.Columns.Count - 1, 1));
+                    Click(recipes, "btnAccept");
+                },
+            })
+            {
+                data.showButton();
+                data.Recepten.propertyButton.PerformClick();
+            }
+
+            reactor.GetAllStofs();
+            var recipe = (TReceptbatch)reactor.Recepten.Single();
+            Assert.Equal(new[] { 12, 7200, 0.8, 101325 }, new[] { recipe.aantalbatches, recipe.reactietijd, recipe.VullingsGraad, recipe.Druk });
+            TStofstRoomData stof = recipe.sr.Single();
+            Assert.Equal("Teststof A", stof.stof.Naam);
+            Assert.Equal(new[] { 500, 0.25 }, new[] { stof.Opslag, stof.tijdfractie });
+        }
+
+        [Fact]
+        public void OpeningAProjectGivesAZeroLC50TheDefaultAndWarns()
+        {
+            // A project with a unit on its diagram and a substance whose LC50 (mg/l) is 0.
+            string file = Path.ChangeExtension(project, ".zero.sdf");
+            File.Copy(project, file);
+            SqlCeHelper.ExecuteNonQuery("INSERT INTO Components (ComponentID, Name, isMixture, Bron, LC50Vis, LC50VisGuiUnit, ZbFlag) VALUES (1, 'Nulstof', 0, 'Gebruiker', 0, 'mg/l', 0)", SqlCeHelper.GetDataSource(file));
+            var diagram = new GraphDoc();
+            diagram.Add(new RivierNode());
+            SqlCeHelper.SaveNetwork(SqlCeHelper.GetDataSource(file), diagram.ToBytes());
+            MainForm main = TestProgram.MainForm;
+            try
+            {
+                using (var dialogs = new DialogDriver())
+                {
+                    Assert.True((bool)Call(main, "OpenProject", file));
+                    Assert.Contains(dialogs.Texts, text => text.Contains("Nulstof"));
+                }
+                Assert.Equal(Constant.LC50Vis * 1000, DataProvider.Components.Single(c => c.Name == "Nulstof").LC50Vis.Value, 6);
+            }
+            finally
+            {
+                main.SetCurrentDocModified(false);
+                Call(main, "NewToolStripMenuItem_Click", null, EventArgs.Empty);
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void AMixtureNamesTheUnitsOfItsValuesSoTheCalculationReadsThemAsGiven()
+        {
+            var part = new Components { Name = "A", Dichtheid = 1000, LC50Vis = 500, LC50VisGuiUnit = "mg/l", ZbFlag = 0 };
+            Components mixture = ManageComponentHelper.CalculateMixture(new[] { part }, new[] { 1d });
+            var stof = new TStof();
+            APUNode.BindStofFromDB(stof, mixture);
+            Assert.Equal(0.5, stof.LC50Vis, 6);
+        }
+
         private static void AddMixtureAndSave()
         {
             using (var manager = new ManageComponents())
@@ -130,12 +313,9 @@ namespace TorvoVo.Tests
                 Click(manager, "toolStripButton1");
                 var substance = Get<MCComponentsEdit>(manager, "_Mcc");
                 substance._TbName.Text = name;
-                var table = Get<TableLayoutPanel>(substance, "propertyTable");
-                foreach (var value in new[] { new[] { "LC50 vis", "5" }, new[] { "Dichtheid", "1000" } })
-                {
-                    Label label = table.Controls.OfType<Label>().First(l => l.Text == value[0]);
-                    table.GetControlFromPosition(1, table.GetRow(label)).Text = value[1];
-                }
+                Field(substance, "LC50 vis").Text = "5";
+                Field(substance, "Dichtheid").Text = "1000";
+                ((ComboBox)Field(substance, "Zuur/base")).SelectedIndex = 1;   // neither acid nor base
                 substance.AcceptChanges();
             }
 
@@ -148,6 +328,32 @@ namespace TorvoVo.Tests
             mixture.AcceptChanges();
             // The messages that follow the user's actions: the list marks and selects what was added.
             Application.DoEvents();
+        }
+
+        /// <summary>
+        /// The value control of a substance's property, beside its label.
+        /// </summary>
+        private static Control Field(MCComponentsEdit substance, string label)
+        {
+            var table = Get<TableLayoutPanel>(substance, "propertyTable");
+            return table.GetControlFromPosition(1, table.GetRow(table.Controls.OfType<Label>().First(l => l.Text == label)));
+        }
+
+        /// <summary>
+        /// Selects a substance in the manager's list and opens it, as a click on its row does.
+        /// </summary>
+        private static void Open(ManageComponents manager, string name)
+        {
+            var grid = Get<DataGridView>(manager, "Dgv_CompontsList");
+            DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => r.Cells[0].Value.ToString() == name);
+            grid.ClearSelection();
+            row.Selected = true;
+            Call(manager, "Dgv_CompontsList_CellClick", grid, new DataGridViewCellEventArgs(0, row.Index));
+        }
+
+        private static object Call(object owner, string method, params object[] args)
+        {
+            return owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, args);
         }
 
         private static T Get<T>(object owner, string field)
