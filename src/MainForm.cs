@@ -437,6 +437,16 @@ namespace TorvoVo
                 riskUnitToolBar.Location = new Point(riskUnitToolBar.Location.X, menuBar.Location.Y + menuBar.Height + 2);
                 flowUnitToolBar.Location = new Point(riskUnitToolBar.Width + riskUnitToolBar.Location.X + 5, riskUnitToolBar.Location.Y);
                 waterSysToolBar.Location = new Point(flowUnitToolBar.Width + flowUnitToolBar.Location.X + 5, riskUnitToolBar.Location.Y);
+                // Mono ignores these locations: its tool strip panel fills its rows once, in
+                // TabIndex order, appends strips added later and takes a height that cuts the
+                // last row off, so the bars are added again in this order under a fixed height.
+                // Mono also lays the side bar out flat when the designer sets its Dock after
+                // adding it to the upright left panel.
+                sideToolBar.LayoutStyle = ToolStripLayoutStyle.VerticalStackWithOverflow;
+                ToolStrip[] bars = { riskUnitToolBar, flowUnitToolBar, waterSysToolBar, toolStrip1 };
+                Array.ForEach(bars, toolStripContainer1.TopToolStripPanel.Controls.Remove);
+                toolStripContainer1.TopToolStripPanel.Controls.AddRange(bars);
+                toolStripContainer1.TopToolStripPanel.AutoSize = false;
                 // The error table starts with half of the split height, whether or not its panel
                 // is collapsed.
                 splitContainer.SplitterDistance = splitContainer.Height / 2;
@@ -447,6 +457,12 @@ namespace TorvoVo
                 // Maximized once shown: Mono waits forever to map a hidden window maximized when
                 // no window manager runs.
                 WindowState = FormWindowState.Maximized;
+                // Without a window manager nothing maximizes the window: it takes the screen itself.
+                if (WindowState != FormWindowState.Maximized)
+                {
+                    Location = Screen.FromControl(this).WorkingArea.Location;
+                    ClientSize = Screen.FromControl(this).WorkingArea.Size;
+                }
             }
         }
     }
