@@ -906,6 +906,9 @@ namespace TorvoVo
             // unitPropertiesPanel is docked right first because the other two panels dock into its
             // pane. The indexes 1 and 2 set their tab order.
             this.unitPropertiesPanel.Show(this.DP_MainPanel, DockState.DockRight);
+            // A panel hidden from the Tools menu is shown again: docking a hidden panel throws.
+            this.lagenPanel.IsHidden = false;
+            this.legendaDockPanel.IsHidden = false;
 
             this.lagenPanel.DockTo(this.unitPropertiesPanel.PanelPane, DockStyle.Fill, 1);
             this.legendaDockPanel.DockTo(this.unitPropertiesPanel.PanelPane, DockStyle.Fill, 2);

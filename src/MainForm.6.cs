@@ -438,13 +438,13 @@ namespace TorvoVo
         }
 
         /// <summary>
-        /// Splits on backslash only. "C:\p\a.sdf" gives "a.sdf"; a path without a backslash gives
-        /// "".
+        /// Splits on the system's folder separator. "C:\p\a.sdf" gives "a.sdf" on Windows,
+        /// "/p/a.sdf" gives "a.sdf" under Mono on Linux; a path without a separator gives "".
         /// </summary>
         private string GetFileNameByFullPath(string fileFullName)
         {
             if (string.IsNullOrEmpty(fileFullName)) return "";
-            var index = fileFullName.LastIndexOf("\\");
+            var index = fileFullName.LastIndexOf(Path.DirectorySeparatorChar);
             if (index >= 0)
                 return fileFullName.Substring(index + 1);
             return "";
