@@ -34,6 +34,9 @@ namespace TorvoVo
                 // SetCompatibleTextRenderingDefault throws once one exists.
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
+                // Mono ends the program after an exception in an event handler (it takes no
+                // session for interactive); Windows shows this dialog and lets the user go on.
+                Application.ThreadException += (sender, e) => new ThreadExceptionDialog(e.Exception).ShowDialog();
 
                 // Init UserSetting
                 InitUserSetting();
