@@ -232,6 +232,18 @@ namespace Northwoods.Go
             }
             return null;
         }
+
+        /// <summary>Draws the visible parts, first part first.</summary>
+        internal override void Paint(Graphics g, GoView view)
+        {
+            foreach (GoObject child in this.children)
+            {
+                if (child.Visible)
+                {
+                    child.Paint(g, view);
+                }
+            }
+        }
     }
 
     /// <summary>A node of the graph: a group whose ports join it to links.</summary>
@@ -403,9 +415,12 @@ namespace Northwoods.Go
             }
         }
 
+        /// <summary>Links come out of the right ports and go into the left ports.</summary>
         private void AddPort(GoGeneralNodePort port, bool left)
         {
             (left ? this.leftPorts : this.rightPorts).Add(port);
+            port.IsValidFrom = !left;
+            port.IsValidTo = left;
             Add(port);
             if (port.Label != null)
             {
@@ -570,6 +585,26 @@ namespace Northwoods.Go
         }
 
         internal override bool HoldsItem(GoObject child) => child != this.label && child != this.port;
+
+        /// <summary>The frame (the area of the port) in the background colour, then the label and the members.</summary>
+        internal override void Paint(Graphics g, GoView view)
+        {
+            RectangleF frame = this.port != null ? this.port.Bounds : this.Bounds;
+            int alpha = (int)Math.Round(Math.Max(0, Math.Min(1, this.opacity)) * 255);
+            using (SolidBrush brush = new SolidBrush(Color.FromArgb(alpha, this.backgroundColor)))
+            using (Pen pen = new Pen(this.borderPenColor, 1))
+            {
+                g.FillRectangle(brush, frame);
+                g.DrawRectangle(pen, frame.X, frame.Y, frame.Width, frame.Height);
+            }
+            foreach (GoObject child in this.Children)
+            {
+                if (child != this.port && child.Visible)
+                {
+                    child.Paint(g, view);
+                }
+            }
+        }
 
         /// <summary>The frame is the members' bounds widened by the margins.</summary>
         protected override void LayoutChildren(GoObject childChanged)

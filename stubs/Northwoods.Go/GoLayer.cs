@@ -15,6 +15,8 @@ namespace Northwoods.Go
         private bool allowView = true;
         [NonSerialized]
         private GoDocument document;
+        [NonSerialized]
+        private GoView view;
 
         internal GoLayer(GoDocument document, object identifier)
         {
@@ -23,6 +25,13 @@ namespace Northwoods.Go
         }
 
         internal List<GoObject> Objects => this.objects;
+
+        /// <summary>The view whose own layer this is; null for a layer of a document.</summary>
+        internal GoView View
+        {
+            get { return this.view; }
+            set { this.view = value; }
+        }
 
         /// <summary>The document of the layer; null for a layer of a view.</summary>
         public GoDocument Document
@@ -56,6 +65,7 @@ namespace Northwoods.Go
             if (obj != null && !Contains(obj))
             {
                 obj.MoveInto(null, this);
+                this.view?.OnViewLayerChanged();
             }
         }
 
@@ -64,6 +74,7 @@ namespace Northwoods.Go
             if (Contains(obj))
             {
                 obj.MoveInto(null, null);
+                this.view?.OnViewLayerChanged();
             }
         }
 

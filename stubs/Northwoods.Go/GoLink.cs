@@ -147,21 +147,95 @@ namespace Northwoods.Go
             }
         }
 
-        internal override bool ContainsPoint(PointF p)
+        /// <summary>
+        /// The route of the line: straight from the center of the from-port to the center of the
+        /// to-port or, when <see cref="Orthogonal"/>, across and down and across again; null
+        /// while an end is open.
+        /// </summary>
+        internal PointF[] GetPoints()
         {
             if (this.fromPort == null || this.toPort == null)
             {
-                return false;
+                return null;
             }
             PointF a = this.fromPort.Center;
             PointF b = this.toPort.Center;
+            if (!this.orthogonal || a.X == b.X || a.Y == b.Y)
+            {
+                return new[] { a, b };
+            }
+            float mid = (a.X + b.X) / 2;
+            return new[] { a, new PointF(mid, a.Y), new PointF(mid, b.Y), b };
+        }
+
+        internal override bool ContainsPoint(PointF p)
+        {
+            PointF[] points = GetPoints();
+            if (points == null)
+            {
+                return false;
+            }
+            for (int i = 1; i < points.Length; i++)
+            {
+                if (DistanceSquared(p, points[i - 1], points[i]) <= 16)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private static float DistanceSquared(PointF p, PointF a, PointF b)
+        {
             float dx = b.X - a.X;
             float dy = b.Y - a.Y;
             float len2 = dx * dx + dy * dy;
             float t = len2 > 0 ? Math.Max(0, Math.Min(1, ((p.X - a.X) * dx + (p.Y - a.Y) * dy) / len2)) : 0;
             float ex = a.X + t * dx - p.X;
             float ey = a.Y + t * dy - p.Y;
-            return ex * ex + ey * ey <= 16;
+            return ex * ex + ey * ey;
+        }
+
+        /// <summary>The line (over the highlight pen when highlighted) with an arrowhead at the to-port.</summary>
+        internal override void Paint(Graphics g, GoView view)
+        {
+            PointF[] points = GetPoints();
+            if (points == null)
+            {
+                return;
+            }
+            if (this.Highlight && this.HighlightPen != null)
+            {
+                g.DrawLines(this.HighlightPen, points);
+            }
+            Pen pen = this.Pen ?? Pens.Black;
+            g.DrawLines(pen, points);
+            PointF tip = points[points.Length - 1];
+            PointF from = points[points.Length - 2];
+            float dx = tip.X - from.X;
+            float dy = tip.Y - from.Y;
+            float len = (float)Math.Sqrt(dx * dx + dy * dy);
+            if (len < 1)
+            {
+                return;
+            }
+            // The tip stops at the edge of the to-port rather than at its center.
+            RectangleF port = this.toPort.Bounds;
+            float back = Math.Min(len, Math.Abs(dx) >= Math.Abs(dy) ? port.Width / 2 : port.Height / 2);
+            dx /= len;
+            dy /= len;
+            tip = new PointF(tip.X - dx * back, tip.Y - dy * back);
+            const float Size = 8;
+            PointF baseCenter = new PointF(tip.X - dx * Size, tip.Y - dy * Size);
+            using (SolidBrush brush = new SolidBrush(pen.Color))
+            {
+                g.FillPolygon(brush, new[]
+                {
+                    tip,
+                    new PointF(baseCenter.X - dy * Size / 2, baseCenter.Y + dx * Size / 2),
+                    new PointF(baseCenter.X + dy * Size / 2, baseCenter.Y - dx * Size / 2)
+                });
+            }
         }
 
         private void SetPort(bool from, GoPort value)

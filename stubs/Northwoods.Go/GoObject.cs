@@ -235,6 +235,11 @@ namespace Northwoods.Go
 
         internal virtual bool ContainsPoint(PointF p) => this.Bounds.Contains(p);
 
+        /// <summary>Draws the object on <paramref name="g"/>, which is set up in document coordinates.</summary>
+        internal virtual void Paint(Graphics g, GoView view)
+        {
+        }
+
         /// <summary>Puts a fresh copy into the group being copied, without any notice.</summary>
         internal void AttachCopy(GoGroup group)
         {

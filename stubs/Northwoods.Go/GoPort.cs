@@ -122,6 +122,24 @@ namespace Northwoods.Go
 
         public GoPortLinkEnumerator Links => new GoPortLinkEnumerator(this.links);
 
+        /// <summary>A rectangle in the brush colour with the pen's outline; a port of style None is not drawn.</summary>
+        internal override void Paint(Graphics g, GoView view)
+        {
+            if (this.style == GoPortStyle.None)
+            {
+                return;
+            }
+            RectangleF r = this.Bounds;
+            using (SolidBrush brush = new SolidBrush(this.BrushColor))
+            {
+                g.FillRectangle(brush, r);
+            }
+            if (this.Pen != null)
+            {
+                g.DrawRectangle(this.Pen, r.X, r.Y, r.Width, r.Height);
+            }
+        }
+
         internal void AddLink(IGoLink link)
         {
             if (!this.links.Contains(link))

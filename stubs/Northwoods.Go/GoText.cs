@@ -68,16 +68,36 @@ namespace Northwoods.Go
             }
         }
 
-        /// <summary>Ends in-place editing of this text in <paramref name="view"/>, which reports the edit.</summary>
+        /// <summary>
+        /// Ends in-place editing of this text in <paramref name="view"/> (closing its editor, if
+        /// open, without taking its contents) and reports the edit to the view's ObjectEdited handlers.
+        /// </summary>
         public virtual void DoEndEdit(GoView view)
         {
-            view?.RaiseObjectEdited(this);
+            view?.EndTextEdit(this);
         }
 
-        /// <summary>Keeps the top-left corner and sizes the text from its length and font size.</summary>
+        /// <summary>Keeps the top-left corner and sizes the text to its text in its font.</summary>
         private void FitText()
         {
-            this.Size = new SizeF(Math.Max(1, this.text.Length) * this.fontSize * 0.6f + 2, this.fontSize * 1.6f);
+            SizeF size = GoDrawing.MeasureText(this.text, this.fontSize);
+            this.Size = new SizeF((float)Math.Ceiling(size.Width) + 4, (float)Math.Ceiling(size.Height) + 2);
+        }
+
+        /// <summary>The text in black (over a grey copy when shadowed).</summary>
+        internal override void Paint(Graphics g, GoView view)
+        {
+            if (this.text.Length == 0)
+            {
+                return;
+            }
+            Font font = GoDrawing.GetFont(this.fontSize);
+            RectangleF r = this.Bounds;
+            if (this.shadowed)
+            {
+                g.DrawString(this.text, font, Brushes.Gray, r.X + 3, r.Y + 2, GoDrawing.TextFormat);
+            }
+            g.DrawString(this.text, font, Brushes.Black, r.X + 2, r.Y + 1, GoDrawing.TextFormat);
         }
     }
 
@@ -142,6 +162,21 @@ namespace Northwoods.Go
             }
         }
 
+        /// <summary>The image stretched over the bounds; a frame where the image cannot be found.</summary>
+        internal override void Paint(Graphics g, GoView view)
+        {
+            RectangleF r = this.Bounds;
+            Image img = this.Image;
+            if (img != null)
+            {
+                g.DrawImage(img, r);
+            }
+            else if (r.Width > 0 && r.Height > 0)
+            {
+                g.DrawRectangle(Pens.Gray, r.X, r.Y, r.Width, r.Height);
+            }
+        }
+
         private Image LoadImage()
         {
             if (string.IsNullOrEmpty(this.name))
@@ -175,9 +210,18 @@ namespace Northwoods.Go
         }
     }
 
-    /// <summary>The icon of a <see cref="GoGeneralNode"/>.</summary>
+    /// <summary>The icon of a <see cref="GoGeneralNode"/>, drawn in a thin frame so that a node shows even where its image is empty.</summary>
     [Serializable]
     public class GoNodeIcon : GoImage
     {
+        internal override void Paint(Graphics g, GoView view)
+        {
+            RectangleF r = this.Bounds;
+            if (this.Image != null)
+            {
+                g.DrawImage(this.Image, r);
+            }
+            g.DrawRectangle(Pens.DarkGray, r.X, r.Y, r.Width, r.Height);
+        }
     }
 }
