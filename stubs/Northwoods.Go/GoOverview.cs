@@ -35,6 +35,16 @@ namespace Northwoods.Go
             }
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && this.observed != null)
+            {
+                this.observed.ViewChanged -= ObservedViewChanged;
+                this.observed = null;
+            }
+            base.Dispose(disposing);
+        }
+
         /// <summary>The keys of the overview do nothing: the document is edited in the observed view.</summary>
         public override void DoKeyDown()
         {

@@ -178,6 +178,16 @@ namespace Northwoods.Go
             }
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                this.toolTip?.Dispose();
+                this.toolTip = null;
+            }
+            base.Dispose(disposing);
+        }
+
         protected override void OnMouseWheel(MouseEventArgs e)
         {
             base.OnMouseWheel(e);

@@ -4,9 +4,11 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Northwoods.Go;
+using TorvoVo.Database;
 using TorvoVo.DataModel;
 using TorvoVo.DataUtils;
 using TorvoVo.nodes;
+using TorvoVo.Utils;
 using Xunit;
 
 namespace TorvoVo.Tests
@@ -57,6 +59,36 @@ namespace TorvoVo.Tests
         }
 
         [Fact]
+        public void ASingleLinkPortTakesNoSecondLink()
+        {
+            using (GraphView view = ViewWithUnits(out LeidingNode pipe, out RivierNode river))
+            {
+                RivierNode other = (RivierNode)view.Doc.addCopyGoObject(new RivierNode(), new PointF(300, 250));
+                Drag(view, pipe.GetRightPort(0).Center, river.Ports.First().GoObject.Center);
+                Drag(view, pipe.GetRightPort(0).Center, other.Ports.First().GoObject.Center);
+                Assert.Single(view.Document.OfType<IGoLink>());
+                Assert.Same(river, pipe.GetNextAttachedUnit(1));
+            }
+        }
+
+        [Fact]
+        public void DeleteTakesTheClickedUnitWithItsLinkAndCtrlZBringsThemBack()
+        {
+            SqlCeHelper.Initialize(AppConfigHelper.GetValue("DbConnectString"));
+            using (GraphView view = ViewWithUnits(out LeidingNode pipe, out RivierNode river))
+            {
+                Drag(view, pipe.GetRightPort(0).Center, river.Ports.First().GoObject.Center);
+                Drag(view, river.Icon.Center, river.Icon.Center);
+                Key(view, Keys.Delete);
+                Assert.Same(pipe, view.Document.Single());
+
+                Key(view, Keys.Control | Keys.Z);
+                Assert.Equal(3, view.Document.Count);
+                Assert.IsType<RivierNode>(view.Document.OfType<LeidingNode>().Single().GetNextAttachedUnit(1));
+            }
+        }
+
+        [Fact]
         public void PrintPreviewPagesShowTheDiagramAndThePageNumber()
         {
             using (GraphView view = ViewWithUnits(out _, out _))
@@ -95,6 +127,11 @@ namespace TorvoVo.Tests
         {
             MouseEventArgs e = new MouseEventArgs(button, 1, (int)Math.Round(p.X), (int)Math.Round(p.Y), 0);
             typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { e });
+        }
+
+        private static void Key(GraphView view, Keys keys)
+        {
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { new KeyEventArgs(keys) });
         }
 
         private static Color[] Pixels(Bitmap bitmap, Rectangle? area = null)
