@@ -325,6 +325,8 @@ namespace Northwoods.Go
         private GoPort origin;
         private GoPort target;
         private bool forward;
+        private Point pressed;
+        private bool moved;
 
         public GoToolLinkingNew(GoView view)
             : base(view)
@@ -346,19 +348,27 @@ namespace Northwoods.Go
         {
             this.origin = this.View.PickPort(this.View.LastInput.DocPoint);
             this.target = null;
+            this.pressed = this.View.LastInput.ViewPoint;
+            this.moved = false;
         }
 
         public override void DoMouseMove()
         {
+            this.moved |= this.View.IsBeyondDragSize(this.pressed);
             this.target = FindTarget();
             this.View.Invalidate();
         }
 
+        /// <summary>Adds the link when released on a port it may join; released where it was pressed, it was a click on the port.</summary>
         public override void DoMouseUp()
         {
             this.target = FindTarget();
             if (this.target == null)
             {
+                if (!this.moved && !this.View.IsBeyondDragSize(this.pressed))
+                {
+                    this.View.DoSingleClick(this.View.LastInput);
+                }
                 return;
             }
             this.View.StartTransaction();
