@@ -82,7 +82,7 @@ INSERT INTO Constants VALUES ('QPerA', '0.000166666666666667', 'double'); -- 10 
 INSERT INTO Constants VALUES ('RatioWaterSchuim', '4', 'double');         -- Constant.RatioWaterSchuim's default
 INSERT INTO Constants VALUES ('K1Ontsteking', '0.1', 'double');           -- Constant.K1Ontsteking's default
 INSERT INTO Constants VALUES ('K2Ontsteking', '0.01', 'double');          -- Constant.K2Ontsteking's default
-INSERT INTO Constants VALUES ('BrandBronSterkte', '0.1', 'double');       -- Constant.BrandBronSterkte's default (read there as BrandBrondSterkte)
+INSERT INTO Constants VALUES ('BrandBronSterkte', '0.1', 'double');       -- Constant.BrandBronSterkte's default
 INSERT INTO Constants VALUES ('TIGroteVolumina', '60', 'double');         -- s, Constant.TIGroteVolumina's default
 INSERT INTO Constants VALUES ('WaterStroomKoelenTank', '0.0000333333333333333', 'double'); -- NOMINAL: 2 l/min per m2 of tank shell
 INSERT INTO Constants VALUES ('PompDebiet', '2', 'double');               -- NOMINAL: m/s (the example in BulkOpslagTankNode)

@@ -350,7 +350,7 @@ namespace TorvoVo.DataModel
         /// <summary>
         /// De brand intensiteit bij een bron brand.
         /// </summary>
-        public static readonly float BrandBronSterkte = GetConstant<float>("BrandBrondSterkte", 0.1f);
+        public static readonly float BrandBronSterkte = GetConstant<float>("BrandBronSterkte", 0.1f);
 
         /// <summary>
         /// De ontsteking's constant k1.
