@@ -22,8 +22,13 @@ namespace TorvoVo.Tests
     /// CalculationFixture opens the template database and adds the floater "Test drijver".
     /// </summary>
     [Collection("Database")]
-    public class CalculationFormsTests : IClassFixture<CalculationFixture>
+    public class CalculationFormsTests : IClassFixture<CalculationFixture>, IDisposable
     {
+        public void Dispose()
+        {
+            TestProgram.Restore();
+        }
+
         [Fact]
         public void CalculateRefusesANetworkWithoutRiskUnit()
         {
@@ -71,6 +76,8 @@ namespace TorvoVo.Tests
                     GraphDoc inner = new GraphDoc();
                     inner.Add(tank);
                     bulk.graphDocBuffer = inner.ToBytes();
+                    // As the bulk storage editor's OK does.
+                    bulk.RefreshTankList();
                     GraphView view = Get<GraphView>(form, "myView");
                     foreach (APUNode unit in new APUNode[] { bulk, put, river })
                     {
