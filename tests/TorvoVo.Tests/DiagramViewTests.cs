@@ -4,25 +4,21 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Northwoods.Go;
-using TorvoVo.Database;
-using TorvoVo.DataModel;
-using TorvoVo.DataUtils;
 using TorvoVo.nodes;
-using TorvoVo.Utils;
 using Xunit;
 
 namespace TorvoVo.Tests
 {
     /// <summary>
     /// The diagram view as MainForm sets it up: units linked and moved with the mouse, the
-    /// document rendered to a bitmap, and the print preview's pages. The units read the template
-    /// database, opened by the calculation tests' fixture.
+    /// document rendered to a bitmap, deleting and undoing with the keys, and the print preview's
+    /// pages.
     /// </summary>
-    public class DiagramViewTests : IClassFixture<CalculationFixture>
+    public class DiagramViewTests
     {
         public DiagramViewTests()
         {
-            AppStatus.Initialize(new Status());
+            TestProgram.Start();
         }
 
         /// <summary>A view of the program's kind with a pipeline and a river beside it.</summary>
@@ -74,7 +70,6 @@ namespace TorvoVo.Tests
         [Fact]
         public void DeleteTakesTheClickedUnitWithItsLinkAndCtrlZBringsThemBack()
         {
-            SqlCeHelper.Initialize(AppConfigHelper.GetValue("DbConnectString"));
             using (GraphView view = ViewWithUnits(out LeidingNode pipe, out RivierNode river))
             {
                 Drag(view, pipe.GetRightPort(0).Center, river.Ports.First().GoObject.Center);
@@ -138,19 +133,6 @@ namespace TorvoVo.Tests
         {
             Rectangle r = area ?? new Rectangle(Point.Empty, bitmap.Size);
             return Enumerable.Range(r.Top, r.Height).SelectMany(y => Enumerable.Range(r.Left, r.Width).Select(x => bitmap.GetPixel(x, y))).ToArray();
-        }
-
-        private sealed class Status : IAppStatus
-        {
-            public string CurrentProjectName => "test";
-            public GoView CurrentView => null;
-            public UnitBottomLabelType NodeBottomLabelType => UnitBottomLabelType.Name;
-            public bool IsShowLabel => true;
-            public void SetCurrentDocModified(bool flag) { }
-            public void SetStatusMessage(string msg) { }
-            public void SetStatusZoom(float scale) { }
-            public void SetCurrentDocument(GoDocument doc) { }
-            public void RefreshTwinkleNodeList() { }
         }
     }
 }
