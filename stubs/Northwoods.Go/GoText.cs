@@ -210,18 +210,9 @@ namespace Northwoods.Go
         }
     }
 
-    /// <summary>The icon of a <see cref="GoGeneralNode"/>, drawn in a thin frame so that a node shows even where its image is empty.</summary>
+    /// <summary>The icon of a <see cref="GoGeneralNode"/>.</summary>
     [Serializable]
     public class GoNodeIcon : GoImage
     {
-        internal override void Paint(Graphics g, GoView view)
-        {
-            RectangleF r = this.Bounds;
-            if (this.Image != null)
-            {
-                g.DrawImage(this.Image, r);
-            }
-            g.DrawRectangle(Pens.DarkGray, r.X, r.Y, r.Width, r.Height);
-        }
     }
 }
