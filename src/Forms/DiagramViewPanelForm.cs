@@ -14,7 +14,7 @@ namespace TorvoVo.Forms
             view = new GraphView
             {
                 Dock = DockStyle.Fill,
-                Name = "view"
+                Name = "goProteusDiagramView"
             };
             Controls.Add(view);
             Text = "Diagram";
