@@ -599,6 +599,7 @@ namespace TorvoVo
                     listUnit.Add(newNode, info);
 
                     myView.SetBottomLabelText(NodeBottomLabelType);
+                    ValidateHelper.InsertUnitName((APUNode)newNode);
                 }
                 // The toolbar choice is cleared after a single placement, so each button press
                 // adds at most one node.
