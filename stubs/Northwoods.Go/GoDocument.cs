@@ -283,7 +283,11 @@ namespace Northwoods.Go
             }
         }
 
-        /// <summary>Replaces the layers and objects by those saved in <paramref name="state"/>.</summary>
+        /// <summary>
+        /// Replaces the layers and objects by those saved in <paramref name="state"/>. The
+        /// top-level nodes that leave (or come back) by this are reported as removed (or inserted),
+        /// as undoing or redoing their insertion or removal would; nodes are told apart by PartID.
+        /// </summary>
         internal void RestoreState(byte[] state)
         {
             object[] saved;
@@ -291,12 +295,22 @@ namespace Northwoods.Go
             {
                 saved = (object[])new BinaryFormatter().Deserialize(stream);
             }
+            List<GoNode> before = this.OfType<GoNode>().ToList();
             this.layers.SetDocument(null);
             this.layers = (GoLayerCollection)saved[0];
             this.layers.SetDocument(this);
             this.lastPartID = (int)saved[1];
             this.IsModified = true;
             RaiseChanged(RepaintAll, 0, this, null, null);
+            List<GoNode> after = this.OfType<GoNode>().ToList();
+            foreach (GoNode node in before.Where(b => !after.Any(a => a.PartID == b.PartID)))
+            {
+                RaiseChanged(RemovedObject, 0, node, null, null);
+            }
+            foreach (GoNode node in after.Where(a => !before.Any(b => b.PartID == a.PartID)))
+            {
+                RaiseChanged(InsertedObject, 0, node, null, node);
+            }
         }
 
         [OnDeserialized]
