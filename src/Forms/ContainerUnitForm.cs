@@ -73,15 +73,18 @@ namespace TorvoVo.Forms
             base.OnFormClosed(e);
         }
 
-        /// <summary>Places a copy of unit right of the units already there and shows its properties.</summary>
+        /// <summary>
+        /// Places a copy of unit 20 right of the units already there (a unit's location is the
+        /// centre of its 40 wide icon) and shows its properties.
+        /// </summary>
         private void AddUnit(TUnit unit)
         {
-            float x = 20;
+            float x = 40;
             foreach (GoObject obj in view.Document)
             {
-                x = Math.Max(x, obj.Right + 20);
+                x = Math.Max(x, obj.Right + 40);
             }
-            APUNode added = view.Doc.addCopyGoObject(unit, new PointF(x, 20)) as APUNode;
+            APUNode added = view.Doc.addCopyGoObject(unit, new PointF(x, 40)) as APUNode;
             view.SetBottomLabelText(AppStatus.NodeBottomLabelType);
             if (added != null)
             {
