@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using TorvoVo.DataModel;
@@ -13,6 +12,7 @@ using TorvoVo.Resources;
 using TorvoVo.subgraphing;
 using TorvoVo.Utils;
 using Xunit;
+using static TorvoVo.Tests.TestUi;
 
 namespace TorvoVo.Tests
 {
@@ -169,34 +169,6 @@ namespace TorvoVo.Tests
             }
         }
 
-        /// <summary>
-        /// Runs body; each modal dialog opened meanwhile is given to answer and then accepted with
-        /// its accept button, if it has one.
-        /// </summary>
-        private static void Answering(Action<Form> answer, Action body)
-        {
-            List<Form> answered = new List<Form>();
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !answered.Contains(f)).ToList())
-                {
-                    answered.Add(dialog);
-                    answer(dialog);
-                    (dialog.AcceptButton as Button)?.PerformClick();
-                }
-            };
-            timer.Start();
-            try
-            {
-                body();
-            }
-            finally
-            {
-                timer.Dispose();
-            }
-        }
-
         /// <summary>Runs the message loop until done or a minute has passed; returns done.</summary>
         private static bool Pump(Func<bool> done)
         {
@@ -207,21 +179,6 @@ namespace TorvoVo.Tests
                 Thread.Sleep(20);
             }
             return done();
-        }
-
-        private static IEnumerable<Control> AllControls(Control parent)
-        {
-            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(AllControls(c)));
-        }
-
-        private static T Get<T>(object target, string field)
-        {
-            return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
-        }
-
-        private static void Call(object target, string method, params object[] args)
-        {
-            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Northwoods.Go;
 using TorvoVo.nodes;
@@ -37,12 +36,12 @@ namespace TorvoVo.Tests
             using (GraphView view = ViewWithUnits(out LeidingNode pipe, out RivierNode river))
             {
                 // From the pipeline's buffer port to the river's port, as a user drags.
-                Drag(view, pipe.GetRightPort(0).Center, river.Ports.First().GoObject.Center);
+                TestUi.Drag(view, pipe.GetRightPort(0).Center, river.Ports.First().GoObject.Center);
                 Assert.Same(river, pipe.GetNextAttachedUnit(1));
                 Assert.IsType<GraphLink>(view.Document.OfType<IGoLink>().Single());
 
                 PointF before = river.Position;
-                Drag(view, river.Icon.Center, new PointF(river.Icon.Center.X, river.Icon.Center.Y + 80));
+                TestUi.Drag(view, river.Icon.Center, new PointF(river.Icon.Center.X, river.Icon.Center.Y + 80));
                 Assert.Same(river, view.Selection.Primary);
                 Assert.Equal(before.Y + 80, river.Position.Y, 1);
 
@@ -60,8 +59,8 @@ namespace TorvoVo.Tests
             using (GraphView view = ViewWithUnits(out LeidingNode pipe, out RivierNode river))
             {
                 RivierNode other = (RivierNode)view.Doc.addCopyGoObject(new RivierNode(), new PointF(300, 250));
-                Drag(view, pipe.GetRightPort(0).Center, river.Ports.First().GoObject.Center);
-                Drag(view, pipe.GetRightPort(0).Center, other.Ports.First().GoObject.Center);
+                TestUi.Drag(view, pipe.GetRightPort(0).Center, river.Ports.First().GoObject.Center);
+                TestUi.Drag(view, pipe.GetRightPort(0).Center, other.Ports.First().GoObject.Center);
                 Assert.Single(view.Document.OfType<IGoLink>());
                 Assert.Same(river, pipe.GetNextAttachedUnit(1));
             }
@@ -72,12 +71,12 @@ namespace TorvoVo.Tests
         {
             using (GraphView view = ViewWithUnits(out LeidingNode pipe, out RivierNode river))
             {
-                Drag(view, pipe.GetRightPort(0).Center, river.Ports.First().GoObject.Center);
-                Drag(view, river.Icon.Center, river.Icon.Center);
-                Key(view, Keys.Delete);
+                TestUi.Drag(view, pipe.GetRightPort(0).Center, river.Ports.First().GoObject.Center);
+                TestUi.Drag(view, river.Icon.Center, river.Icon.Center);
+                TestUi.Key(view, Keys.Delete);
                 Assert.Same(pipe, view.Document.Single());
 
-                Key(view, Keys.Control | Keys.Z);
+                TestUi.Key(view, Keys.Control | Keys.Z);
                 Assert.Equal(3, view.Document.Count);
                 Assert.IsType<RivierNode>(view.Document.OfType<LeidingNode>().Single().GetNextAttachedUnit(1));
             }
@@ -107,26 +106,6 @@ namespace TorvoVo.Tests
                 Assert.Contains(Pixels(page, new Rectangle(100, 100, 627, 969)), c => c.R < 128 && c.G < 128 && c.B < 128);
                 Assert.Contains(Pixels(page, new Rectangle(100, 1069, 627, 40)), c => c.B > 200 && c.R < 100);
             }
-        }
-
-        /// <summary>A left-button drag between two document points (the view shows the document unscaled from 0,0).</summary>
-        private static void Drag(GraphView view, PointF from, PointF to)
-        {
-            Mouse(view, "OnMouseDown", from, MouseButtons.Left);
-            Mouse(view, "OnMouseMove", new PointF((from.X + to.X) / 2, (from.Y + to.Y) / 2), MouseButtons.Left);
-            Mouse(view, "OnMouseMove", to, MouseButtons.Left);
-            Mouse(view, "OnMouseUp", to, MouseButtons.Left);
-        }
-
-        private static void Mouse(GraphView view, string method, PointF p, MouseButtons button)
-        {
-            MouseEventArgs e = new MouseEventArgs(button, 1, (int)Math.Round(p.X), (int)Math.Round(p.Y), 0);
-            typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { e });
-        }
-
-        private static void Key(GraphView view, Keys keys)
-        {
-            typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(view, new object[] { new KeyEventArgs(keys) });
         }
 
         private static Color[] Pixels(Bitmap bitmap, Rectangle? area = null)

@@ -1,7 +1,6 @@
 using System;
 using System.Configuration;
 using System.Linq;
-using System.Reflection;
 using System.Resources;
 using System.Windows.Forms;
 using TorvoVo.Database;
@@ -9,6 +8,7 @@ using TorvoVo.DataModel;
 using TorvoVo.subgraphing;
 using TorvoVo.Utils;
 using Xunit;
+using static TorvoVo.Tests.TestUi;
 
 namespace TorvoVo.Tests
 {
@@ -52,9 +52,7 @@ namespace TorvoVo.Tests
                 if (dialog != null)
                 {
                     timer.Stop();
-                    // Mono's message box paints its text: it is in a field, not in a control.
-                    message = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(dialog) as string
-                        ?? string.Join(" ", dialog.Controls.Cast<Control>().Select(c => c.Text));
+                    message = DialogText(dialog);
                     dialog.Close();
                 }
             };
@@ -102,31 +100,6 @@ namespace TorvoVo.Tests
             browser.UnitSelectedIndexChanged += data.UnitSelectedIndexChanged;
             browser.PropertySelectedIndexChanged += data.PropertySelectedIndexChanged;
             return browser;
-        }
-
-        private static void Edit(DataGridView grid, int column)
-        {
-            grid.Focus();
-            grid.CurrentCell = grid.Rows[0].Cells[column];
-            if (!grid.IsCurrentCellInEditMode)
-            {
-                grid.BeginEdit(true);
-            }
-        }
-
-        /// <summary>Types a value and commits it; false when it was refused.</summary>
-        private static bool Type(DataGridView grid, string text)
-        {
-            Edit(grid, 2);
-            grid.EditingControl.Text = text;
-            return grid.EndEdit();
-        }
-
-        private static void Choose(DataGridView grid, int column, string text)
-        {
-            Edit(grid, column);
-            var combo = (ComboBox)grid.EditingControl;
-            combo.SelectedIndex = combo.Items.IndexOf(text);
         }
     }
 }
