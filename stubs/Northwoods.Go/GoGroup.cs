@@ -296,6 +296,12 @@ namespace Northwoods.Go
             }
         }
 
+        /// <summary>The node's text where it has one (as a grid shows a node bound to it), else its type.</summary>
+        public override string ToString()
+        {
+            return string.IsNullOrEmpty(this.Text) ? base.ToString() : this.Text;
+        }
+
         /// <summary>The node's ports, in the order of its parts.</summary>
         public GoNodePortEnumerator Ports => new GoNodePortEnumerator(this.Children.OfType<IGoPort>());
 

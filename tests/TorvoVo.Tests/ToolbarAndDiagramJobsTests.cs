@@ -271,6 +271,7 @@ namespace TorvoVo.Tests
 
             Click(view, river.Location);
             int row = Calculation.ErrorList.ToList().FindIndex(error => error.Unit == pipe);
+            Assert.Equal(pipe.UniqueId, table.Rows[row].Cells["Unit"].FormattedValue);
             typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(table, new object[] { new DataGridViewCellEventArgs(1, row) });
             Assert.Same(pipe, view.Selection.Primary);
