@@ -208,6 +208,10 @@ namespace Northwoods.Go
                         y += shown.Height + 10;
                     }
                     form.Controls.Add(panel);
+                    // Without a window manager the window has no title bar: this button closes it.
+                    Button close = new Button { Text = "Close", Dock = DockStyle.Top, DialogResult = DialogResult.Cancel };
+                    form.Controls.Add(close);
+                    form.CancelButton = close;
                     form.ShowDialog();
                 }
                 pages.ForEach(p => p.Dispose());
