@@ -16,7 +16,7 @@ namespace TorvoVo.DataModel
         {
             naam = new PropertyDataStruct("Identificatie", "Afvulunit", null, null, null);
             omschrijving = new PropertyDataStruct("Omschrijving", Resources.strings.NoData, null, null, null);
-            Diametervuloperning =new PropertyDataStruct("Diameter vulopening", "0,075", "m", null, APUData.lengthUnit);
+            Diametervuloperning =new PropertyDataStruct("Diameter vulopening", 0.075.ToString(), "m", null, APUData.lengthUnit);
             Controle = new PropertyDataStruct("Controle", TControle.tcNietINgevuld.ToString(), null, APUData.ControleSelectionItems, null, typeof(TControle));
             Stoffen = new PropertyDataStruct("Stoffen", null, null, null, null);
             if(StoffenSubData == null)

@@ -98,7 +98,7 @@ namespace TorvoVo.DataModel
 			Volume = new PropertyDataStruct("Volume", "20", "m3", null, APUData.volumeUnit);
 			// (2.5F).ToString() is formatted with the current culture.
 			Hoogte = new PropertyDataStruct("Hoogte van de tank", (2.5F).ToString(), "m", null, APUData.lengthUnit);
-			Diameter = new PropertyDataStruct("Diameter pijp(warmtewisselaar)", "0,075", "m", null, APUData.lengthUnit);
+			Diameter = new PropertyDataStruct("Diameter pijp(warmtewisselaar)", 0.075.ToString(), "m", null, APUData.lengthUnit);
 			Brandbeveiligingssysteem = new PropertyDataStruct(
 				"BrandbeveiligingsSysteem",
 				TBrandBeveiligingsSysteem.bbsNietinGevuld.ToString(),
