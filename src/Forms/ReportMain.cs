@@ -244,15 +244,67 @@ namespace TorvoVo.Forms
         {
             try
             {
-                using (PrintPreviewDialog preview = new PrintPreviewDialog { Document = printDocument })
+                if (printDocument.PrinterSettings.IsValid)
                 {
+                    using (PrintPreviewDialog preview = new PrintPreviewDialog { Document = printDocument })
+                    {
+                        preview.ShowDialog(this);
+                    }
+                    return;
+                }
+                // The standard preview lays its pages out for a printer and fails where none is
+                // installed (Mono: "No printers are installed"), so the pages are drawn on A4 paper
+                // and shown as they are.
+                List<Bitmap> pages = RenderPages();
+                using (Form preview = new Form { Text = TorvoVo.Resources.MainForm.Tsmi_PrintPreview_Text, Size = new Size(560, 760), StartPosition = FormStartPosition.CenterParent })
+                {
+                    Panel panel = new Panel { Dock = DockStyle.Fill, AutoScroll = true, BackColor = SystemColors.AppWorkspace };
+                    int y = 10;
+                    foreach (Bitmap page in pages)
+                    {
+                        // Shown at 60 %, so that a page fits the window's width.
+                        Size shown = new Size(page.Width * 3 / 5, page.Height * 3 / 5);
+                        panel.Controls.Add(new PictureBox { Image = page, SizeMode = PictureBoxSizeMode.Zoom, BorderStyle = BorderStyle.FixedSingle, Bounds = new Rectangle(10, y, shown.Width, shown.Height) });
+                        y += shown.Height + 10;
+                    }
+                    preview.Controls.Add(panel);
                     preview.ShowDialog(this);
                 }
+                pages.ForEach(page => page.Dispose());
             }
             catch (Exception ex)
             {
                 CommonDialogs.ShowErrorDialog(ex);
             }
+        }
+
+        /// <summary>
+        /// The printed pages on A4 paper with margins of an inch, each drawn on a bitmap of 100 dpi
+        /// (a pixel is the hundredth of an inch printing measures in).
+        /// </summary>
+        private List<Bitmap> RenderPages()
+        {
+            Size paper = new Size(827, 1169);
+            Rectangle marginBounds = new Rectangle(100, 100, paper.Width - 200, paper.Height - 200);
+            List<Bitmap> pages = new List<Bitmap>();
+            printBlock = 0;
+            printRow = -1;
+            bool more;
+            do
+            {
+                Bitmap page = new Bitmap(paper.Width, paper.Height);
+                page.SetResolution(100, 100);
+                using (Graphics g = Graphics.FromImage(page))
+                {
+                    g.Clear(Color.White);
+                    PrintPageEventArgs e = new PrintPageEventArgs(g, marginBounds, new Rectangle(Point.Empty, paper), null);
+                    PrintDocument_PrintPage(printDocument, e);
+                    more = e.HasMorePages;
+                }
+                pages.Add(page);
+            }
+            while (more);
+            return pages;
         }
 
         private void Print_Click(object sender, EventArgs e)
