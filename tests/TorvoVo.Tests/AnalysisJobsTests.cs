@@ -13,7 +13,7 @@ using TorvoVo.Forms;
 using TorvoVo.nodes;
 using TorvoVo.Resources;
 using Xunit;
-using static TorvoVo.Tests.FormTestHelper;
+using static TorvoVo.Tests.TestUi;
 
 namespace TorvoVo.Tests
 {

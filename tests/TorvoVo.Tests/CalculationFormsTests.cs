@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using TorvoVo.DataModel;
@@ -13,7 +12,7 @@ using TorvoVo.Resources;
 using TorvoVo.subgraphing;
 using TorvoVo.Utils;
 using Xunit;
-using static TorvoVo.Tests.FormTestHelper;
+using static TorvoVo.Tests.TestUi;
 
 namespace TorvoVo.Tests
 {
