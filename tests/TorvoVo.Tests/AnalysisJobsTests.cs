@@ -54,7 +54,6 @@ namespace TorvoVo.Tests
             LeidingNode pipeline = Place<LeidingNode>("Tsb_Leiding", "Leiding");
             LeidingData data = (LeidingData)pipeline.data;
             data.Lengte.propertyValue = "1000";
-            data.afsluiterBufferen.propertyValue = ((int)TAfsluiterSet.AfvoerOpen).ToString();
             AddSubstance(data.StoffenSubData, "2", 0.1.ToString());
             RivierNode river = Place<RivierNode>("Tsb_Rivier", "Rivier");
             Link(pipeline, river);
@@ -237,14 +236,13 @@ namespace TorvoVo.Tests
 
         /// <summary>
         /// A user-defined risk unit releasing 1000 kg of the floater in 600 s once per 1000 years
-        /// through its buffer port, whose drain is automatic.
+        /// through its one port.
         /// </summary>
         private UserDefinedNode Source(string name)
         {
             UserDefinedNode unit = Place<UserDefinedNode>("Tsb_UserDefined", name);
             UserDefinedData data = (UserDefinedData)unit.data;
             data.Frequentie.propertyValue = 0.001.ToString();
-            data.afsluiterBufferen.propertyValue = ((int)TAfsluiterSet.AutoAfsluiter).ToString();
             AddSubstance(data.StoffenSubData, "1000", "600");
             return unit;
         }

@@ -50,6 +50,14 @@ namespace TorvoVo.Tests
     {
         private readonly GraphView view = new GraphView();
 
+        public CalculationTests()
+        {
+            // The whole network without the questionnaire, as the calculate command sets it
+            // before its run (an earlier command of another test may have left the selection).
+            Calculation.CalculationSelection = false;
+            Calculation.CalculationWithQuestionnaire = false;
+        }
+
         [Fact]
         public void RiskUnit_PipelineBreachAndLeakReachTheWaterSystem()
         {

@@ -136,8 +136,8 @@ namespace TorvoVo.Tests
         }
 
         /// <summary>
-        /// Gives every shown property still "not filled" a value: the first choice after "not
-        /// filled" of its selection, as the property panel offers it, or 1.
+        /// Gives every shown property still "not filled" a value, as a user does in the property
+        /// panel: the first choice after "not filled" of its selection, or 1.
         /// </summary>
         public static void Fill(APUData data)
         {
@@ -151,8 +151,11 @@ namespace TorvoVo.Tests
             }
             if (data is ProteusUnitData unitData)
             {
-                unitData.afsluiterBufferen.propertyValue = ((int)TAfsluiterSet.GeenAfvoer).ToString();
-                unitData.afsluiterDoorstromen.propertyValue = ((int)TAfsluiterSet.GeenAfvoer).ToString();
+                // Shown drains are set to no drain, so that their ports need no link.
+                foreach (PropertyDataStruct drain in new[] { unitData.afsluiterBufferen, unitData.afsluiterDoorstromen }.Where(d => d.propertyVisible))
+                {
+                    drain.propertyValue = ((int)TAfsluiterSet.GeenAfvoer).ToString();
+                }
             }
         }
     }
