@@ -92,7 +92,7 @@ namespace TorvoVo.Forms
 
         private static DataGridView NewGrid()
         {
-            return new DataGridView
+            DataGridView grid = new DataGridView
             {
                 Dock = DockStyle.Fill,
                 ReadOnly = true,
@@ -101,6 +101,10 @@ namespace TorvoVo.Forms
                 AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.AllCells,
                 DefaultCellStyle = { Format = "G4" }
             };
+            // Mono sizes the columns of bound data to their headers alone, which cuts the names
+            // off; they are sized to their cells once the rows are there.
+            grid.DataBindingComplete += (sender, e) => grid.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.AllCells);
+            return grid;
         }
 
         private void InitializeComponent()
