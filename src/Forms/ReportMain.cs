@@ -83,7 +83,7 @@ namespace TorvoVo.Forms
                         PropertyDataStruct pds = property.GetValue(unit.data, null) as PropertyDataStruct;
                         if (pds != null && pds.propertyVisible)
                         {
-                            table.Rows.Add(pds.propertyName, pds.propertyValue, pds.propertyUnit);
+                            table.Rows.Add(pds.propertyName, pds.PropertyValueDescription, pds.propertyUnit);
                         }
                     }
                     blocks.Add(new Block { Title = UnitTitle(unit), Table = table });

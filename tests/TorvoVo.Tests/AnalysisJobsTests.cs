@@ -12,6 +12,7 @@ using TorvoVo.DataModel;
 using TorvoVo.Forms;
 using TorvoVo.nodes;
 using TorvoVo.Resources;
+using TorvoVo.subgraphing;
 using Xunit;
 using static TorvoVo.Tests.TestUi;
 
@@ -184,14 +185,18 @@ namespace TorvoVo.Tests
         [Fact]
         public void TheReportHoldsTheChosenSectionsAndPreviewsItsPages()
         {
-            Chain("Bron", "Rivier");
-            Answering(dialog => AllControls(dialog).OfType<CheckBox>().Single(box => box.Name == ReportSection.Units.ToString()).Checked = false,
+            RivierNode river = Chain("Bron", "Rivier");
+            Answering(dialog => AllControls(dialog).OfType<CheckBox>().Single(box => box.Name == ReportSection.Substances.ToString()).Checked = false,
                 () => Get<ToolStripButton>(form, "Tsb_Rapport").PerformClick());
             ReportMain report = Application.OpenForms.OfType<ReportMain>().Single();
             Assert.True(report.Visible);
             string[] titles = AllControls(report).OfType<Label>().Select(label => label.Text).ToArray();
-            Assert.Contains(ReportSectionChoice.Titles[ReportSection.Substances], titles);
-            Assert.DoesNotContain(ReportSectionChoice.Titles[ReportSection.Units], titles);
+            Assert.Contains(ReportSectionChoice.Titles[ReportSection.Units], titles);
+            Assert.DoesNotContain(ReportSectionChoice.Titles[ReportSection.Substances], titles);
+            // A chosen value reads as the property panel shows it ("Nee"), not as it is kept ("False").
+            PropertyDataStruct harbour = ((RivierData)river.data).haven;
+            Assert.Contains(AllControls(report).OfType<DataGridView>().SelectMany(g => g.Rows.Cast<DataGridViewRow>()),
+                row => (string)row.Cells[0].Value == harbour.propertyName && (string)row.Cells[1].Value == harbour.PropertyValueDescription && harbour.PropertyValueDescription != harbour.propertyValue);
 
             int pages = -1;
             Answering(dialog =>
