@@ -148,37 +148,5 @@ namespace TorvoVo.Tests
             Call(form, "LoadDockPanel");
             return form;
         }
-
-        /// <summary>
-        /// Gives every shown property still "not filled" a value: the first choice after "not
-        /// filled" for a selection, 1 otherwise.
-        /// </summary>
-        private static void Fill(APUData data)
-        {
-            foreach (PropertyDataStruct property in data.GetType().GetProperties().Select(p => p.GetValue(data)).OfType<PropertyDataStruct>())
-            {
-                if (property.propertyVisible && (strings.NoData == property.propertyValue || strings.NoData == property.PropertyValueDescription))
-                {
-                    property.propertyValue = property.enumType == null ? "1" : Enum.GetName(property.enumType, 1);
-                }
-            }
-            if (data is ProteusUnitData unitData)
-            {
-                unitData.afsluiterBufferen.propertyValue = ((int)TAfsluiterSet.GeenAfvoer).ToString();
-                unitData.afsluiterDoorstromen.propertyValue = ((int)TAfsluiterSet.GeenAfvoer).ToString();
-            }
-        }
-
-        /// <summary>Runs the message loop until done or a minute has passed; returns done.</summary>
-        private static bool Pump(Func<bool> done)
-        {
-            DateTime end = DateTime.Now.AddMinutes(1);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            return done();
-        }
     }
 }

@@ -5,6 +5,9 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Northwoods.Go;
+using TorvoVo.DataModel;
+using TorvoVo.Resources;
+using TorvoVo.subgraphing;
 
 namespace TorvoVo.Tests
 {
@@ -55,6 +58,18 @@ namespace TorvoVo.Tests
             {
                 timer.Dispose();
             }
+        }
+
+        /// <summary>Runs the message loop until done or a minute has passed; returns done.</summary>
+        public static bool Pump(Func<bool> done)
+        {
+            DateTime end = DateTime.Now.AddMinutes(1);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            return done();
         }
 
         /// <summary>The text a dialog shows; Mono's message box paints its text: it is in a field, not in a control.</summary>
@@ -118,6 +133,30 @@ namespace TorvoVo.Tests
             Edit(grid, column);
             ComboBox combo = (ComboBox)grid.EditingControl;
             combo.SelectedIndex = combo.Items.IndexOf(text);
+        }
+
+        /// <summary>
+        /// Gives every shown property still "not filled" a value, as a user does in the property
+        /// panel: the first choice after "not filled" of its selection, or 1.
+        /// </summary>
+        public static void Fill(APUData data)
+        {
+            foreach (PropertyDataStruct property in data.GetType().GetProperties().Select(p => p.GetValue(data)).OfType<PropertyDataStruct>())
+            {
+                if (property.propertyVisible && (strings.NoData == property.propertyValue || strings.NoData == property.PropertyValueDescription))
+                {
+                    property.propertyValue = property.typeNamesSource?.Count > 1 ? property.typeNamesSource.Keys.ElementAt(1)
+                        : property.enumType == null ? "1" : Enum.GetName(property.enumType, 1);
+                }
+            }
+            if (data is ProteusUnitData unitData)
+            {
+                // Shown drains are set to no drain, so that their ports need no link.
+                foreach (PropertyDataStruct drain in new[] { unitData.afsluiterBufferen, unitData.afsluiterDoorstromen }.Where(d => d.propertyVisible))
+                {
+                    drain.propertyValue = ((int)TAfsluiterSet.GeenAfvoer).ToString();
+                }
+            }
         }
     }
 }
