@@ -439,14 +439,14 @@ namespace TorvoVo
                 waterSysToolBar.Location = new Point(flowUnitToolBar.Width + flowUnitToolBar.Location.X + 5, riskUnitToolBar.Location.Y);
                 // Mono ignores these locations: its tool strip panel fills its rows once, in
                 // TabIndex order, appends strips added later and takes a height that cuts the
-                // last row off, so the bars are added again in this order under a fixed height.
-                // Mono also lays the side bar out flat when the designer sets its Dock after
-                // adding it to the upright left panel.
+                // last row off, so the bars are added again in this order and the panel keeps at
+                // least the height of its rows. Mono also lays the side bar out flat when the
+                // designer sets its Dock after adding it to the upright left panel.
                 sideToolBar.LayoutStyle = ToolStripLayoutStyle.VerticalStackWithOverflow;
                 ToolStrip[] bars = { riskUnitToolBar, flowUnitToolBar, waterSysToolBar, toolStrip1 };
                 Array.ForEach(bars, toolStripContainer1.TopToolStripPanel.Controls.Remove);
                 toolStripContainer1.TopToolStripPanel.Controls.AddRange(bars);
-                toolStripContainer1.TopToolStripPanel.AutoSize = false;
+                toolStripContainer1.TopToolStripPanel.MinimumSize = new Size(0, toolStrip1.Bottom);
                 // The error table starts with half of the split height, whether or not its panel
                 // is collapsed.
                 splitContainer.SplitterDistance = splitContainer.Height / 2;

@@ -35,8 +35,14 @@ namespace TorvoVo
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
                 // Mono ends the program after an exception in an event handler (it takes no
-                // session for interactive); Windows shows this dialog and lets the user go on.
-                Application.ThreadException += (sender, e) => new ThreadExceptionDialog(e.Exception).ShowDialog();
+                // session for interactive); Windows shows this dialog and ends it only on Abort.
+                Application.ThreadException += (sender, e) =>
+                {
+                    if (new ThreadExceptionDialog(e.Exception).ShowDialog() == DialogResult.Abort)
+                    {
+                        Application.Exit();
+                    }
+                };
 
                 // Init UserSetting
                 InitUserSetting();
