@@ -491,6 +491,9 @@ namespace TorvoVo
 
 
             DataSourceFilePath = fileName;
+            // Later writes of the open project (company data, constants, substances) go to the
+            // file just saved, as after opening it.
+            DataProvider.FilePath = fileName;
             IsNewProject = false;
             SetCurrentDocModified(false);
             SetProjectName(fileName);

@@ -99,20 +99,19 @@ namespace TorvoVo.Tests
         }
 
         [Fact]
-        public void CompanyDataEnteredIsShownTheNextTime()
+        public void CompanyDataEnteredAfterSaveAsGoesWithThatProjectOnly()
         {
-            string kept = null;
-            Run("Tsmi_CompanyData", dialog =>
-            {
-                kept = dialog.Controls["CompanyName"].Text;
-                dialog.Controls["CompanyName"].Text = "Jansen's Opslag BV";
-            });
+            string project = Path.Combine(folder, "company.sdf");
+            Run("Tsmi_BewaarAls", FileName(project));
+            Run("Tsmi_CompanyData", dialog => dialog.Controls["CompanyName"].Text = "Jansen's Opslag BV");
             string shown = null;
-            Run("Tsmi_CompanyData", dialog =>
-            {
-                shown = dialog.Controls["CompanyName"].Text;
-                dialog.Controls["CompanyName"].Text = kept;
-            });
+            Action<Form> read = dialog => shown = dialog.Controls["CompanyName"].Text;
+
+            NewProject();
+            Run("Tsmi_CompanyData", read);
+            Assert.NotEqual("Jansen's Opslag BV", shown);
+            Run("Tsmi_OpenProject", FileName(project));
+            Run("Tsmi_CompanyData", read);
             Assert.Equal("Jansen's Opslag BV", shown);
         }
 
