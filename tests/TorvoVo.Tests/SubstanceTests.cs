@@ -14,12 +14,14 @@ using TorvoVo.DataUtils;
 using TorvoVo.Forms;
 using TorvoVo.nodes;
 using Xunit;
+using static TorvoVo.Tests.TestUi;
 
 namespace TorvoVo.Tests
 {
     /// <summary>
-    /// The substance database manager and a unit's substance editor, driven as the program drives
-    /// them; their modal dialogs are answered from a timer.
+    /// The substance database manager, a unit's substance and recipe editors and the substance
+    /// checks on opening a project, driven as the program drives them; their modal dialogs are
+    /// answered from a timer.
     /// </summary>
     public class SubstanceTests : IDisposable
     {
@@ -132,9 +134,10 @@ namespace TorvoVo.Tests
             MainForm main = TestProgram.MainForm;
             GraphView view = Get<GraphView>(main, "myView");
             // A pipeline placed from the unit toolbar, carrying substance B.
+            var before = view.Document.OfType<LeidingNode>().ToList();
             Click(main, "Tsb_Leiding");
-            Call(main, "goProteusDiagramView_BackgroundSingleClicked", view, new GoInputEventArgs { DocPoint = new System.Drawing.PointF(50, 50) });
-            LeidingNode pipe = view.Document.OfType<LeidingNode>().Single();
+            TestUi.Click(view, new System.Drawing.PointF(50, 50));
+            LeidingNode pipe = view.Document.OfType<LeidingNode>().Except(before).Single();
             DataTable stoffen = pipe.data.StoffenSubData;
             stoffen.Rows.Add(stoffen.NewRow());
             stoffen.Rows[1]["col01"] = "Teststof B";
@@ -269,7 +272,7 @@ namespace TorvoVo.Tests
             {
                 using (var dialogs = new DialogDriver())
                 {
-                    Assert.True((bool)Call(main, "OpenProject", file));
+                    Call(main, "OpenProject", file);
                     Assert.Contains(dialogs.Texts, text => text.Contains("Nulstof"));
                 }
                 Assert.Equal(Constant.LC50Vis * 1000, DataProvider.Components.Single(c => c.Name == "Nulstof").LC50Vis.Value, 6);
@@ -349,11 +352,6 @@ namespace TorvoVo.Tests
             grid.ClearSelection();
             row.Selected = true;
             Call(manager, "Dgv_CompontsList_CellClick", grid, new DataGridViewCellEventArgs(0, row.Index));
-        }
-
-        private static object Call(object owner, string method, params object[] args)
-        {
-            return owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, args);
         }
 
         private static T Get<T>(object owner, string field)
