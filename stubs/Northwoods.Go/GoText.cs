@@ -201,9 +201,18 @@ namespace Northwoods.Go
             if (File.Exists(this.name))
             {
                 using (FileStream stream = File.OpenRead(this.name))
-                using (Image img = Image.FromStream(stream))
                 {
-                    return new Bitmap(img);
+                    try
+                    {
+                        using (Image img = Image.FromStream(stream))
+                        {
+                            return new Bitmap(img);
+                        }
+                    }
+                    catch (ArgumentException)
+                    {
+                        // The file holds no image: it is drawn as a frame, like a missing one.
+                    }
                 }
             }
             return null;
