@@ -850,10 +850,10 @@ namespace TorvoVo
 
         private void Clb_Lagen_ItemCheck(object sender, ItemCheckEventArgs e)
         {
-            object item = myLagen.SelectedItem;
+            object item = myLagen.Items[e.Index];
             if (item != null)
             {
-                if (myLagen.GetItemChecked(myLagen.SelectedIndex))
+                if (e.NewValue == CheckState.Checked)
                 {
                     myView.Document.Layers.Find(item).AllowView = true;
                     myView.Document.UpdateViews();
