@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Northwoods.Go;
+using TorvoVo.nodes;
 
 namespace TorvoVo.Tests
 {
@@ -55,6 +56,23 @@ namespace TorvoVo.Tests
             {
                 timer.Dispose();
             }
+        }
+
+        /// <summary>Starts a new project as the File menu does, the changes of the last one not saved.</summary>
+        public static void NewProject(MainForm form)
+        {
+            form.SetCurrentDocModified(false);
+            Call(form, "NewToolStripMenuItem_Click", null, EventArgs.Empty);
+        }
+
+        /// <summary>Chooses a unit button and clicks the diagram at x, y; returns the unit placed.</summary>
+        public static APUNode Place(MainForm form, string button, float x, float y)
+        {
+            GoView view = Get<GoView>(form, "myView");
+            APUNode[] before = view.Document.OfType<APUNode>().ToArray();
+            Get<ToolStripButton>(form, button).PerformClick();
+            Click(view, new PointF(x, y));
+            return view.Document.OfType<APUNode>().Except(before).Single();
         }
 
         /// <summary>The text a dialog shows; Mono's message box paints its text: it is in a field, not in a control.</summary>

@@ -31,28 +31,16 @@ namespace TorvoVo.Tests
         public ToolbarAndDiagramJobsTests()
         {
             form = TestProgram.MainForm;
-            NewProject();
+            NewProject(form);
             view = Get<GraphView>(form, "myView");
         }
 
         public void Dispose()
         {
-            NewProject();
+            NewProject(form);
         }
 
-        private void NewProject()
-        {
-            form.SetCurrentDocModified(false);
-            Call(form, "NewToolStripMenuItem_Click", null, EventArgs.Empty);
-        }
-
-        /// <summary>Chooses a unit button and clicks the diagram at x, y; returns the unit placed.</summary>
-        private APUNode Place(string button, float x, float y)
-        {
-            Get<ToolStripButton>(form, button).PerformClick();
-            Click(view, new PointF(x, y));
-            return view.Document.OfType<APUNode>().Last();
-        }
+        private APUNode Place(string button, float x, float y) => TestUi.Place(form, button, x, y);
 
         private ProteusPropertyBrowser Panel => Get<ProteusPropertyBrowser>(form, "myUnitProperties");
 
