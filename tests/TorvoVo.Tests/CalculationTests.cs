@@ -50,6 +50,13 @@ namespace TorvoVo.Tests
     {
         private readonly GraphView view = new GraphView();
 
+        public CalculationTests()
+        {
+            // The whole network, as the calculate commands set it; a selection's calculation
+            // run by another test leaves it set.
+            Calculation.CalculationSelection = false;
+        }
+
         [Fact]
         public void RiskUnit_PipelineBreachAndLeakReachTheWaterSystem()
         {
