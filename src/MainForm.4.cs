@@ -509,7 +509,7 @@ namespace TorvoVo
             //!In een keer bepalen of achtergrond-raster zichtbaar is
             if (myView.GridStyle == GoViewGridStyle.Line)
             {
-                Tsmi_GridAan.Enabled = true;
+                Tsmi_GridAan.Checked = true;
             }
             else
             {

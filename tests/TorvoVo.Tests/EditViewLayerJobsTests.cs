@@ -134,8 +134,17 @@ namespace TorvoVo.Tests
         public void GridSnapLabelsAndTheNameUnderTheUnitsAreSwitchedFromTheViewMenu()
         {
             APUNode river = Place(form, "Tsb_Rivier", 100, 100);
+            ToolStripMenuItem grid = Get<ToolStripMenuItem>(form, "Tsmi_GridAan");
+            Call(form, "Tsmi_View_DropDownOpening", null, EventArgs.Empty);
             Menu("Tsmi_GridAan");
             Assert.Equal(GoViewGridStyle.Line, view.GridStyle);
+            // Switched off and on again in the diagram's own menu, the grid shows as it is in the View menu.
+            view.GridStyleOn(null, EventArgs.Empty);
+            Call(form, "Tsmi_View_DropDownOpening", null, EventArgs.Empty);
+            Assert.False(grid.Checked);
+            view.GridStyleOn(null, EventArgs.Empty);
+            Call(form, "Tsmi_View_DropDownOpening", null, EventArgs.Empty);
+            Assert.True(grid.Checked);
             Menu("Tsmi_ToggleSnap");
             Drag(view, river.Location, new PointF(river.Location.X + 33, river.Location.Y + 47));
             Assert.Equal(new PointF(140, 140), river.Location);
