@@ -95,7 +95,11 @@ namespace TorvoVo.Tests
         [Fact]
         public void TheChosenBackgroundIsSwitchedOffAndOnAndRemovedAndAFileWithoutAnImageShowsNone()
         {
-            string file = Path.Combine(Path.GetTempPath(), "torvovo-" + Guid.NewGuid().ToString("N") + ".jpg");
+            string folder = Path.Combine(Path.GetTempPath(), "torvovo-" + Guid.NewGuid().ToString("N"));
+            string file = Path.Combine(Directory.CreateDirectory(folder).FullName, "achtergrond.jpg");
+            // Mono's file dialog can hang when it is closed while it still makes thumbnails of the
+            // images it lists: it opens in an empty folder and the image's path is typed.
+            Get<OpenFileDialog>(form, "openFileDialog1").InitialDirectory = Directory.CreateDirectory(Path.Combine(folder, "leeg")).FullName;
             try
             {
                 using (Bitmap bitmap = new Bitmap(60, 40))
@@ -119,7 +123,7 @@ namespace TorvoVo.Tests
             finally
             {
                 Menu("Tsmi_removeBackground");
-                File.Delete(file);
+                Directory.Delete(folder, true);
             }
         }
 
