@@ -34,6 +34,15 @@ namespace TorvoVo
                 // SetCompatibleTextRenderingDefault throws once one exists.
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
+                // Mono ends the program after an exception in an event handler (it takes no
+                // session for interactive); Windows shows this dialog and ends it only on Abort.
+                Application.ThreadException += (sender, e) =>
+                {
+                    if (new ThreadExceptionDialog(e.Exception).ShowDialog() == DialogResult.Abort)
+                    {
+                        Application.Exit();
+                    }
+                };
 
                 // Init UserSetting
                 InitUserSetting();

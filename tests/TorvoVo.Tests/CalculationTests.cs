@@ -52,9 +52,10 @@ namespace TorvoVo.Tests
 
         public CalculationTests()
         {
-            // The whole network, as the calculate commands set it; a selection's calculation
-            // run by another test leaves it set.
+            // The whole network without the questionnaire, as the calculate command sets it
+            // before its run (an earlier command of another test may have left the selection).
             Calculation.CalculationSelection = false;
+            Calculation.CalculationWithQuestionnaire = false;
         }
 
         [Fact]
