@@ -95,11 +95,11 @@ namespace TorvoVo.Tests
         [Fact]
         public void TheChosenBackgroundIsSwitchedOffAndOnAndRemovedAndAFileWithoutAnImageShowsNone()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "torvovo-" + Guid.NewGuid().ToString("N"));
-            string file = Path.Combine(Directory.CreateDirectory(folder).FullName, "achtergrond.jpg");
             // Mono's file dialog can hang when it is closed while it still makes thumbnails of the
-            // images it lists: it opens in an empty folder and the image's path is typed.
-            Get<OpenFileDialog>(form, "openFileDialog1").InitialDirectory = Directory.CreateDirectory(Path.Combine(folder, "leeg")).FullName;
+            // images it lists: it opens in the user's folder, which holds none, and the image's
+            // path is typed. It remembers the image's folder for the next dialog: that folder stays.
+            string file = Path.Combine(Directory.CreateDirectory(Path.Combine(TestProgram.UserFolder, "Achtergrond")).FullName, "achtergrond.jpg");
+            Get<OpenFileDialog>(form, "openFileDialog1").InitialDirectory = TestProgram.UserFolder;
             try
             {
                 using (Bitmap bitmap = new Bitmap(60, 40))
@@ -123,7 +123,7 @@ namespace TorvoVo.Tests
             finally
             {
                 Menu("Tsmi_removeBackground");
-                Directory.Delete(folder, true);
+                File.Delete(file);
             }
         }
 

@@ -41,18 +41,9 @@ namespace TorvoVo.Tests
             Directory.Delete(folder, true);
         }
 
-        private void NewProject()
-        {
-            form.SetCurrentDocModified(false);
-            Call(form, "NewToolStripMenuItem_Click", null, EventArgs.Empty);
-        }
+        private void NewProject() => TestUi.NewProject(form);
 
-        private APUNode Place(string button, float x, float y)
-        {
-            Get<ToolStripButton>(form, button).PerformClick();
-            Click(view, new PointF(x, y));
-            return view.Document.OfType<APUNode>().Last();
-        }
+        private APUNode Place(string button, float x, float y) => TestUi.Place(form, button, x, y);
 
         /// <summary>
         /// Clicks a menu item or button; the modal dialogs it opens get the answers in turn and
