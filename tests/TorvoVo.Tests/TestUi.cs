@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Northwoods.Go;
 using TorvoVo.DataModel;
+using TorvoVo.nodes;
 using TorvoVo.Resources;
 using TorvoVo.subgraphing;
 
@@ -58,6 +59,23 @@ namespace TorvoVo.Tests
             {
                 timer.Dispose();
             }
+        }
+
+        /// <summary>Starts a new project as the File menu does, the changes of the last one not saved.</summary>
+        public static void NewProject(MainForm form)
+        {
+            form.SetCurrentDocModified(false);
+            Call(form, "NewToolStripMenuItem_Click", null, EventArgs.Empty);
+        }
+
+        /// <summary>Chooses a unit button and clicks the diagram at x, y; returns the unit placed.</summary>
+        public static APUNode Place(MainForm form, string button, float x, float y)
+        {
+            GoView view = Get<GoView>(form, "myView");
+            APUNode[] before = view.Document.OfType<APUNode>().ToArray();
+            Get<ToolStripButton>(form, button).PerformClick();
+            Click(view, new PointF(x, y));
+            return view.Document.OfType<APUNode>().Except(before).Single();
         }
 
         /// <summary>Runs the message loop until done or a minute has passed; returns done.</summary>
