@@ -132,12 +132,8 @@ namespace TorvoVo.Tests
         {
             AddMixtureAndSave();
             MainForm main = TestProgram.MainForm;
-            GraphView view = Get<GraphView>(main, "myView");
             // A pipeline placed from the unit toolbar, carrying substance B.
-            var before = view.Document.OfType<LeidingNode>().ToList();
-            Click(main, "Tsb_Leiding");
-            TestUi.Click(view, new System.Drawing.PointF(50, 50));
-            LeidingNode pipe = view.Document.OfType<LeidingNode>().Except(before).Single();
+            var pipe = (LeidingNode)Place(main, "Tsb_Leiding", 50, 50);
             DataTable stoffen = pipe.data.StoffenSubData;
             stoffen.Rows.Add(stoffen.NewRow());
             stoffen.Rows[1]["col01"] = "Teststof B";
@@ -166,7 +162,7 @@ namespace TorvoVo.Tests
             }
             finally
             {
-                pipe.Remove();
+                NewProject(main);
             }
         }
 
@@ -279,8 +275,7 @@ namespace TorvoVo.Tests
             }
             finally
             {
-                main.SetCurrentDocModified(false);
-                Call(main, "NewToolStripMenuItem_Click", null, EventArgs.Empty);
+                NewProject(main);
                 File.Delete(file);
             }
         }
