@@ -30,6 +30,9 @@ namespace TorvoVo.Tests
         public SubstanceTests()
         {
             TestProgram.Start();
+            // The program's main window is the one the program state points at, whatever other
+            // tests made before.
+            TestProgram.Restore();
             // A copy of the template project, opened as MainForm.OpenSDF and Program do.
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Proteus.sdf"), project);
             DataProvider.ProteusEntities = new ProteusEntities(SqlCeHelper.GetDataSource(ConfigurationManager.AppSettings["EFConnectionTemplate"], project));
@@ -137,6 +140,8 @@ namespace TorvoVo.Tests
             DataTable stoffen = pipe.data.StoffenSubData;
             stoffen.Rows.Add(stoffen.NewRow());
             stoffen.Rows[1]["col01"] = "Teststof B";
+            // Validation covers every unit, as after the program's start.
+            Calculation.CalculationSelection = false;
             Calculation.ErrorList.Clear();
             try
             {
