@@ -97,8 +97,8 @@ namespace TorvoVo.Tests
         {
             // Mono's file dialog can hang when it is closed while it still makes thumbnails of the
             // images it lists: it opens in the user's folder, which holds none, and the image's
-            // path is typed. It remembers the image's folder for the next dialog: that folder stays.
-            string file = Path.Combine(Directory.CreateDirectory(Path.Combine(TestProgram.UserFolder, "Achtergrond")).FullName, "achtergrond.jpg");
+            // path is typed.
+            string file = Path.Combine(TestProgram.Files, "achtergrond.jpg");
             Get<OpenFileDialog>(form, "openFileDialog1").InitialDirectory = TestProgram.UserFolder;
             try
             {

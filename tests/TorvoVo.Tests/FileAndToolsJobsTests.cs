@@ -24,21 +24,24 @@ namespace TorvoVo.Tests
     {
         private readonly MainForm form;
         private readonly GraphView view;
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "torvovo-files-" + Guid.NewGuid().ToString("N"));
+        private readonly string folder;
 
         public FileAndToolsJobsTests()
         {
             form = TestProgram.MainForm;
             NewProject();
             view = Get<GraphView>(form, "myView");
-            Directory.CreateDirectory(folder);
+            folder = TestProgram.Files;
         }
 
         public void Dispose()
         {
             NewProject();
             TestProgram.Restore();
-            Directory.Delete(folder, true);
+            foreach (string file in Directory.GetFiles(folder))
+            {
+                File.Delete(file);
+            }
         }
 
         private void NewProject() => TestUi.NewProject(form);

@@ -20,6 +20,13 @@ namespace TorvoVo.Tests
 
         public static string UserFolder { get; private set; }
 
+        /// <summary>
+        /// The folder of the files the tests choose in file dialogs. Mono's file dialog opens in
+        /// the folder it last showed and stops at a message when that folder is gone, so the
+        /// tests always use this one, which every run makes again at the same place.
+        /// </summary>
+        public static string Files { get; private set; }
+
         public static MainForm MainForm
         {
             get
@@ -35,8 +42,13 @@ namespace TorvoVo.Tests
             {
                 return;
             }
-            configHome = Path.Combine(Path.GetTempPath(), "torvovo-tests-" + Guid.NewGuid().ToString("N"));
+            configHome = Path.Combine(Path.GetTempPath(), "torvovo-tests");
+            if (Directory.Exists(configHome))
+            {
+                Directory.Delete(configHome, true);
+            }
             Restore();
+            Files = Directory.CreateDirectory(Path.Combine(UserFolder, "Bestanden")).FullName;
             mainForm = new MainForm();
             mainForm.Show();
         }
