@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using TorvoVo.Forms;
@@ -240,6 +241,10 @@ namespace TorvoVo.Tests
                     Assert.True(SpinWait.SpinUntil(() => File.Exists(asked) && new FileInfo(asked).Length > 0, 10000));
                     Assert.Equal(Path.Combine(Application.StartupPath, "Help.chm") + "::/GraphView.htm", File.ReadAllText(asked).Trim());
                 }
+                // The help file beside the program is compiled HTML Help whose directory names the page.
+                string chm = Encoding.ASCII.GetString(File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Help.chm")));
+                Assert.StartsWith("ITSF", chm);
+                Assert.Contains("/GraphView.htm", chm);
             }
             finally
             {
