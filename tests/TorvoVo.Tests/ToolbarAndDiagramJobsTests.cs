@@ -234,6 +234,9 @@ namespace TorvoVo.Tests
         [Fact]
         public void TypingInTheSearchBoxListsTheMatchingUnitsAndTheOneChosenIsShownInSight()
         {
+            // The search zooms in from the scale the view has, which earlier tests (opening a
+            // project fits it to the diagram) may have left; it starts at the normal size.
+            view.ZoomNormal();
             Place("Tsb_Rivier", 100, 100);
             APUNode canal = Place("Tsb_Kanaal", 1500, 1200);
             CustomSearchTextBox box = Get<CustomSearchTextBox>(form, "SearchTextBox");
