@@ -42,6 +42,9 @@ namespace TorvoVo.Forms
         protected void AddUnitButton(string text, Image image, Func<TUnit> create)
         {
             unitToolBar.Items.Add(new ToolStripButton(text, image, (sender, e) => AddUnit(create())));
+            // Mono sizes a button added to a docked tool strip without its image, which cuts its
+            // text, until the strip is laid out again.
+            unitToolBar.PerformLayout();
         }
 
         /// <summary>

@@ -192,16 +192,20 @@ namespace TorvoVo.Tests
             foreach (string button in new[] { "Tsb_Bulkopslag", "Tsb_StukgoedOpslag", "Tsb_ProductieUnit" })
             {
                 APUNode unit = Place(button, 100, y += 100);
+                ToolStripItemCollection buttons = null;
                 foreach (bool ok in new[] { true, false })
                 {
                     Answering(dialog =>
                     {
-                        AllControls(dialog).OfType<ToolStrip>().Single().Items[0].PerformClick();
+                        buttons = AllControls(dialog).OfType<ToolStrip>().Single().Items;
+                        buttons[0].PerformClick();
                         ProteusPropertyBrowser browser = AllControls(dialog).OfType<ProteusPropertyBrowser>().Single();
                         Type(((APUData)browser.SelectedObject).getDataGridViewByName(browser.myGrids, "Omschrijving"), ok ? "Binnen" : "Weg");
                         AllControls(dialog).OfType<Button>().Single(b => b.Text == (ok ? GeneralForm.Btn_OK : GeneralForm.Btn_Cancle)).PerformClick();
                     }, () => Mouse(view, "OnMouseDoubleClick", unit.Location, MouseButtons.Left, 2));
                 }
+                // Each unit button is wide enough for its image and its whole text.
+                Assert.All(buttons.Cast<ToolStripItem>(), b => Assert.True(b.Width >= b.Image.Width + TextRenderer.MeasureText(b.Text, b.Font).Width, b.Text));
                 APUNode inner = GraphDoc.ToGrapDoc(unit).OfType<APUNode>().Single();
                 Assert.Equal("Binnen", inner.data.omschrijving.propertyValue);
                 Assert.Equal(unit.UniqueId, SqlCeHelper.GetDataCurrentUnits().Select($"UniqueID = '{inner.UniqueId}'").Single()["ParentUniqueID"]);
