@@ -34,6 +34,7 @@ namespace TorvoVo.Forms
         }
 
         private readonly DataTable _Dt;
+        private readonly DataTable _DtMix;
         private DataRow _Dr;
         private string _Type;
         private readonly List<Field> fields = new List<Field>();
@@ -42,10 +43,11 @@ namespace TorvoVo.Forms
         private bool loading;
         private Form mdiParent;
 
-        public MCComponentsEdit(DataTable dt, DataRow dr, string type)
+        public MCComponentsEdit(DataTable dt, DataTable dtMix, DataRow dr, string type)
         {
             InitializeComponent();
             _Dt = dt;
+            _DtMix = dtMix;
             _Dr = dr;
             _Type = type;
 
@@ -179,16 +181,16 @@ namespace TorvoVo.Forms
 
         /// <summary>
         /// Recalculates the mixtures (rows of dt) that contain this substance, with the
-        /// compositions of DataProvider.MixtureDt.
+        /// compositions of the mixture table it was given (the manager's _DtMix).
         /// </summary>
         public void UpdateRelatedMixture(DataTable dt)
         {
-            if (_Dr == null || _Dr.RowState == DataRowState.Deleted || DataProvider.MixtureDt == null)
+            if (_Dr == null || _Dr.RowState == DataRowState.Deleted || _DtMix == null)
             {
                 return;
             }
 
-            DataTable mixtureDt = DataProvider.MixtureDt;
+            DataTable mixtureDt = _DtMix;
             var mixtureIds = mixtureDt.Select(string.Format("MixComponentID = {0}", _Dr["ComponentID"]))
                 .Select(r => r["ComponentID"]).Distinct().ToList();
             foreach (object mixtureId in mixtureIds)

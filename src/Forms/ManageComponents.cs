@@ -798,7 +798,7 @@ namespace TorvoVo.Forms
             splitContainer1.Panel2.Controls.Clear();
             DisposeMyForm();
             _Mcm = null;
-            _Mcc = new MCComponentsEdit(_Dt, Dr, type);
+            _Mcc = new MCComponentsEdit(_Dt, _DtMix, Dr, type);
             _Mcc.MdiParent = this;
             _Mcc.Parent = splitContainer1.Panel2;
             _Mcc.FormBorderStyle = FormBorderStyle.None;

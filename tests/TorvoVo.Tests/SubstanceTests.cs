@@ -216,6 +216,27 @@ namespace TorvoVo.Tests
         }
 
         [Fact]
+        public void EditingASubstanceOfAMixtureMadeInTheSameSessionRecalculatesTheMixture()
+        {
+            using (new DialogDriver
+            {
+                OnEditor = form =>
+                {
+                    var manager = (ManageComponents)form;
+                    AddMixture(manager);
+                    Open(manager, "Teststof A");
+                    Field(Get<MCComponentsEdit>(manager, "_Mcc"), "LC50 vis").Text = "20";
+                    Click(manager, "okToolStripMenuItem");
+                },
+            })
+            {
+                Click(TestProgram.MainForm, "Tsmi_Stoffen");
+            }
+            // 40% A (LC50 20) and 60% B (LC50 5).
+            Assert.Equal(1 / (0.4 / 20 + 0.6 / 5), DataProvider.Components.Single(c => c.Name == "Testmengsel").LC50Vis.Value, 4);
+        }
+
+        [Fact]
         public void ABatchReactorsRecipeAndItsSubstancesEnteredInTheEditorsReachTheCalculation()
         {
             AddMixtureAndSave();
