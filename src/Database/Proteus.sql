@@ -208,7 +208,8 @@ CREATE TABLE LimitRange (
 
 -- The units of each unit type (DataModel/UnitConstant.cs, names as in DataModel/*Enum.cs), Index
 -- numbered from 0 in that order. A value times ToSIUnit is the value in the standard unit (SI;
--- frequencies per year, the unit the frequency tables are in); FromSIUnit is the inverse.
+-- frequencies per year, the unit the frequency tables are in; molar masses in g/mol, the unit the
+-- calculation takes); FromSIUnit is the inverse.
 CREATE TABLE MeasurementUnit (
     MeasurementUnitID INTEGER PRIMARY KEY,
     UnitType nvarchar(50) NOT NULL,
@@ -244,4 +245,5 @@ SELECT column1, column2, column3, column4, 1.0 / column4 FROM (VALUES
     ('MassFlow', 'v.e.', 10, 0.00000157407407407407), -- NOMINAL: 1 v.e. = 136 g per day
     ('Frequency', '1/s', 0, 31536000), ('Frequency', '1/min', 1, 525600), ('Frequency', '1/uur', 2, 8760),
     ('Frequency', '1/dag', 3, 365), ('Frequency', '1/week', 4, 52.1428571428571), ('Frequency', '1/maand', 5, 12),
-    ('Frequency', '1/jaar', 6, 1));
+    ('Frequency', '1/jaar', 6, 1),
+    ('MolMass', 'g/mol', 0, 1));
