@@ -114,9 +114,9 @@ namespace TorvoVo.DataModel
 			if (ReceptenSubData == null)
 			{
 				ReceptenSubData = CreateReceptenEditor().CreateDataSource();
-				// A second, separate table from the same factory is stored as stof register "1".
+				// A stoffen table from the stoffen factory is stored as stof register "1".
 				// It is added only together with a new recepten table.
-				StofRegisters.Add(new KeyValuePair<string, DataTable>("1", CreateReceptenEditor().CreateDataSource()));
+				StofRegisters.Add(new KeyValuePair<string, DataTable>("1", CreateStoffenEditor().CreateDataSource()));
 			}
 			// The shown count is one less than the table's row count, so a table of 4 rows reads
 			// "Recepten: 3". The same rule is used again after the editor closes.
