@@ -429,7 +429,7 @@ namespace TorvoVo.DataModel
                 // arguments throws on it.
                 if (pri.GetGetMethod() == null) continue;
 
-                o = pri.GetValue(inStof, null);
+                o = pri.Name == "IC50Bact" ? (object)inStof._ic50bact : pri.GetValue(inStof, null);
 
                 if (pri.Name == "Count")
                 {
