@@ -945,6 +945,9 @@ namespace TorvoVo.Forms
                     ((DataRowView)Dgv_CompontsList.SelectedRows[0].DataBoundItem).Row.Delete();
 
                     splitContainer1.Panel2.Controls.Clear();
+                    DisposeMyForm();
+                    this._Mcm = null;
+                    this._Mcc = null;
                 }
                 else
                 {
@@ -952,8 +955,6 @@ namespace TorvoVo.Forms
                 }
             }
             // Runs on every path, including a declined prompt or a blocked delete.
-            this._Mcm = null;
-            this._Mcc = null;
             this.toolStripButton3.Enabled = false;
         }
 

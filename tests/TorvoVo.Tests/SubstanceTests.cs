@@ -79,6 +79,15 @@ namespace TorvoVo.Tests
 
                 Assert.Contains(dialogs.Texts, text => text.Contains("Testmengsel"));
                 Assert.NotEqual(DataRowState.Deleted, ((DataRowView)row.DataBoundItem).Row.RowState);
+
+                // A delete that is declined keeps the substance's editor, whose change is saved.
+                Open(manager, "Teststof A");
+                Field(Get<MCComponentsEdit>(manager, "_Mcc"), "LC50 vis").Text = "7";
+                dialogs.Answer = DialogResult.No;
+                Click(manager, "deleteRecordToolStripMenuItem1");
+                dialogs.Answer = DialogResult.Yes;
+                Click(manager, "saveToolStripMenuItem");
+                Assert.Equal(7d, DataProvider.ComponentsDt.Select("Name = 'Teststof A'").Single()["LC50Vis"]);
             }
         }
 
@@ -394,8 +403,8 @@ namespace TorvoVo.Tests
         }
 
         /// <summary>
-        /// Answers the message boxes with Yes and keeps their texts; hands every other modal form
-        /// once to OnEditor.
+        /// Answers the message boxes with Answer (Yes unless set) and keeps their texts; hands every
+        /// other modal form once to OnEditor.
         /// </summary>
         private sealed class DialogDriver : IDisposable
         {
@@ -403,6 +412,7 @@ namespace TorvoVo.Tests
             private readonly HashSet<Form> handled = new HashSet<Form>();
             public readonly List<string> Texts = new List<string>();
             public Action<Form> OnEditor;
+            public DialogResult Answer = DialogResult.Yes;
 
             public DialogDriver()
             {
@@ -414,7 +424,7 @@ namespace TorvoVo.Tests
                         if (text != null)
                         {
                             Texts.Add((string)text.GetValue(form));
-                            form.DialogResult = DialogResult.Yes;
+                            form.DialogResult = Answer;
                         }
                         else if (form.Modal && form.Visible && OnEditor != null && handled.Add(form))
                         {
