@@ -209,7 +209,7 @@ namespace TorvoVo.Forms
                         DataRow row = this.DataSource.Rows[i];
                         string stoffen = row[1].ToString();
                         string stof = arrComponent.FirstOrDefault(m => m == stoffen);
-                        if (stof == null)
+                        if (stof == null && stoffen != strings.NoData)
                         {
                             if (invalidStoffen.FirstOrDefault(m => m == stoffen) == null)
                             {
