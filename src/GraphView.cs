@@ -1260,15 +1260,15 @@ namespace TorvoVo
         }
 
         /// <summary>
-        /// Gathers from the current selection, skipping sg's handle, label and port. A TreeSubGraph
-        /// contributes its children instead of itself. A GoLink with a GoSubGraph at either end is
-        /// left out. sg is expanded first.
+        /// Gathers what ungrouping sg frees. Only sg is read, not the rest of the selection: a
+        /// TreeSubGraph contributes its children, without its handle, label and port, and a group
+        /// among them stays whole. sg is expanded first.
         /// </summary>
         private GoCollection GetGoObjects(GoSubGraph sg)
         {
             sg.Expand();
             GoCollection coll = new GoCollection();
-            foreach (GoObject obj2 in base.Selection)
+            foreach (GoObject obj2 in new GoObject[] { sg })
             {
                 if (((obj2 != sg.Handle) && (obj2 != sg.Label)) && (obj2 != sg.Port))
                 {
@@ -1336,15 +1336,17 @@ namespace TorvoVo
 
         /// <summary>
         /// When no stream is passed, one is opened at path. Failures return false without a dialog.
-        /// The stream is flushed but not closed here.
+        /// A stream passed in is flushed but not closed here.
         /// </summary>
         public bool Save(System.IO.Stream file, string path = null)
         {
+            bool ownsStream = false;
             try
             {
                 if (file == null)
                 {
                     file = new FileStream(path, FileMode.Create);
+                    ownsStream = true;
                 }
                 this.Doc.Store(file, path);
                 return true;
@@ -1359,6 +1361,10 @@ namespace TorvoVo
                 if (file != null)
                 {
                     file.Flush();
+                    if (ownsStream)
+                    {
+                        file.Close();
+                    }
                 }
             }
         }
@@ -1388,8 +1394,9 @@ namespace TorvoVo
                         stream.Close();
                     }
                 }
+                return true;
             }
-            return true;
+            return false;
         }
 
         public void SetBottomLabelVisibility(bool visibility)

@@ -327,6 +327,23 @@ namespace TorvoVo.Tests
             LayersMenu("Tsmi_Ongroepeer");
             Assert.Equal(2, view.Document.OfType<APUNode>().Count());
 
+            // A group is ungrouped alone: a selected unit of another group stays in that group.
+            APUNode ditch = Place(form, "Tsb_Sloot", 100, 400), otherDitch = Place(form, "Tsb_Sloot", 300, 400);
+            view.Selection.Select(river);
+            view.Selection.Add(canal);
+            LayersMenu("Tsmi_Groepeer");
+            view.Selection.Select(ditch);
+            view.Selection.Add(otherDitch);
+            LayersMenu("Tsmi_Groepeer");
+            GoObject ditchGroup = Assert.IsType<TreeSubGraph>(ditch.Parent);
+            view.Selection.Select(river.Parent);
+            view.Selection.Add(ditch);
+            LayersMenu("Tsmi_Ongroepeer");
+            Assert.Null(river.Parent);
+            Assert.Same(ditchGroup, ditch.Parent);
+            view.Selection.Select(ditchGroup);
+            LayersMenu("Tsmi_Ongroepeer");
+
             // Units of two layers are not grouped; nothing selected is not aligned.
             NewLayer("Laag D");
             Place(form, "Tsb_Sloot", 200, 300);
