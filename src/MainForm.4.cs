@@ -798,7 +798,7 @@ namespace TorvoVo
 
                 if (indx < 1)
                 {
-                    myLagen.SelectedIndex = 0;
+                    myLagen.SelectedIndex = myLagen.Items.Count > 0 ? 0 : -1;
                 }
                 else
                 {
