@@ -192,14 +192,18 @@ namespace TorvoVo
 
         private void backgroundCalculationWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // Cancelled is tested first, then a non-null Result is treated as an error text. Only
-            // a run that is neither, with no Error, moves on to building results. A run with an
-            // Error changes nothing here.
+            // Cancelled is tested first, then Error, then a non-null Result is treated as an error
+            // text. Only a run that is none of these moves on to building results. A run with an
+            // Error shows its message.
             if (progressForm != null)
             {
                 if (e.Cancelled)
                 {
                     progressForm.showCancelMessage();
+                }
+                else if (e.Error != null)
+                {
+                    progressForm.showErrorMessage(e.Error.Message);
                 }
                 else if (e.Result != null)
                 {
@@ -566,6 +570,11 @@ namespace TorvoVo
         private void backgroundWaiting_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             waitingForm.Close();
+            if (e.Error != null)
+            {
+                ScrollableMsgBox.Show(this, e.Error.Message, CalculationMSG.Error);
+                return;
+            }
             resultForm.Show();   
         }
 
@@ -591,6 +600,7 @@ namespace TorvoVo
         {
             // e.RowIndex is used as a position in ErrorList, so table rows must keep the list's
             // order.
+            if (e.RowIndex < 0) return;
             var errorInfo = Calculation.ErrorList.ElementAt(e.RowIndex);
             if (errorInfo.Type == Calculation.ErrorComponentType.Unit)
             {
