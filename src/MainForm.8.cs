@@ -25,7 +25,8 @@ namespace TorvoVo
 
         /// <summary>
         /// Every value set in this region goes into List_InvalidStofs, and the mixture pass reads
-        /// that same list, so the substances must be handled before the mixtures.
+        /// the mixture ids collected from those substances, so the substances must be handled
+        /// before the mixtures.
         /// </summary>
         private void BtnFillNullLc50(object sender, EventArgs e)
         {
@@ -65,7 +66,7 @@ namespace TorvoVo
                 DataProvider.ProteusEntities.MixtureComponents.Where(m => m.MixComponentID == v.ComponentID).ToList().ForEach(m => List_InvalidMixtureId.Add(Convert.ToInt32(m.ComponentID)));
             });
 
-            List_InvalidStofs.ToList().ForEach(v =>
+            DataProvider.ProteusEntities.Components.Where(v => List_InvalidMixtureId.Contains(v.ComponentID)).ToList().ForEach(v =>
             {
                 var Targets = new List<Components>();
                 var Percents = new List<double>();
@@ -135,7 +136,7 @@ namespace TorvoVo
                 DataProvider.ProteusEntities.MixtureComponents.Where(m => m.MixComponentID == v.ComponentID).ToList().ForEach(m => List_InvalidMixtureId.Add(Convert.ToInt32(m.ComponentID)));
             });
 
-            List_InvalidStofs.ToList().ForEach(v =>
+            DataProvider.ProteusEntities.Components.Where(v => List_InvalidMixtureId.Contains(v.ComponentID)).ToList().ForEach(v =>
             {
                 var Targets = new List<Components>();
                 var Percents = new List<double>();
@@ -196,7 +197,7 @@ namespace TorvoVo
                 DataProvider.ProteusEntities.MixtureComponents.Where(m => m.MixComponentID == v.ComponentID).ToList().ForEach(m => List_InvalidMixtureId.Add(Convert.ToInt32(m.ComponentID)));
             });
 
-            List_InvalidStofs.ToList().ForEach(v =>
+            DataProvider.ProteusEntities.Components.Where(v => List_InvalidMixtureId.Contains(v.ComponentID)).ToList().ForEach(v =>
             {
                 var Targets = new List<Components>();
                 var Percents = new List<double>();
@@ -256,7 +257,7 @@ namespace TorvoVo
                 DataProvider.ProteusEntities.MixtureComponents.Where(m => m.MixComponentID == v.ComponentID).ToList().ForEach(m => List_InvalidMixtureId.Add(Convert.ToInt32(m.ComponentID)));
             });
 
-            List_InvalidStofs.ToList().ForEach(v =>
+            DataProvider.ProteusEntities.Components.Where(v => List_InvalidMixtureId.Contains(v.ComponentID)).ToList().ForEach(v =>
             {
                 var Targets = new List<Components>();
                 var Percents = new List<double>();
