@@ -327,10 +327,10 @@ namespace TorvoVo.nodes
                 return true;
             }
             string msg = string.Format(TorvoVo.Resources.strings.FieldIsInvalid,
-                pds.propertyName
+                pds?.propertyName
             );
-            AddPropertyErrorMessage(this, pds.propertyValue, msg);
-            Calculation.AddErrorInfo(pds.propertyValue + ' ' + msg, this, Calculation.ErrorComponentType.Unit, null);
+            AddPropertyErrorMessage(this, pds?.propertyValue, msg);
+            Calculation.AddErrorInfo(pds?.propertyValue + ' ' + msg, this, Calculation.ErrorComponentType.Unit, null);
             return false;
         }
 
@@ -471,7 +471,7 @@ namespace TorvoVo.nodes
         {
             Calculation.AddPropertyError("Unit: {0}; {1}; {2}; {3}; Eigenschap: {4}. Fout: {5}",
                 unit.GetType().Name,
-                unit.UniqueId, unit.data.naam.propertyValue, unit.data.omschrijving.propertyValue,
+                unit.UniqueId, unit.data.naam?.propertyValue, unit.data.omschrijving?.propertyValue,
                 property, message);
         }
 
@@ -641,7 +641,7 @@ namespace TorvoVo.nodes
         public static double GeleBoekUitgestroomdeMassa(double A, double h, double d, double P, double rho, ref double t)
         {
             CalculationLog.LogMethodName($"GeleBoekUitgestroomdeMassa with A = {A}, h = {h}, d = {d}, P = {P}, rho = {rho}, t = {t}");
-            double S0 = d * d * Math.PI / 2;
+            double S0 = d * d * Math.PI / 4;
             CalculationLog.LogMethodName($"GeleBoekUitgestroomdeMassa: doorstroomcoëfficiënt = {Constant.doorstroomcoeff}");
             // Subtracting 101325 Pa turns P into gauge pressure; 19.62 is 2 × 9.81 for the liquid
             // head h.

@@ -92,6 +92,17 @@ namespace TorvoVo.Tests
         }
 
         [Fact]
+        public void RiskUnit_LeakThroughARoundHoleLastsUntilTheTankIsEmpty()
+        {
+            // 2 m of water over 10 m2 at atmospheric pressure and a hole of 0.1 m: the outflow
+            // starts at c * pi d^2 / 4 * rho * sqrt(2 g h) and falls linearly to zero.
+            double c = Constant.doorstroomcoeff, s0 = Math.PI * 0.1 * 0.1 / 4, t = 1e6;
+            APUNode.GeleBoekUitgestroomdeMassa(10, 2, 0.1, 101325, 1000, ref t);
+            double start = c * s0 * 1000 * Math.Sqrt(19.62 * 2), fall = Math.Pow(c * s0, 2) * 1000 * 9.81 / 10;
+            AssertClose(start / fall, t);
+        }
+
+        [Fact]
         public void FlowUnit_InhibitedTreatmentPlantPassesSpillWithUntreatedInfluent()
         {
             var bron = AddUserDefined("Test remmer");
