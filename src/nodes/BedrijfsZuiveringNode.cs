@@ -129,7 +129,7 @@ namespace TorvoVo.nodes
                 }
                 else if (s_typeZuivering == TTypeZuivering.AeroobHoogbelast.ToString())
                 { // Aerobe Hoogbelaste zuivering
-                    conc_rwzi = conc_c(QMFTIn.M);
+                    conc_rwzi = conc_a(QMFTIn.M, QMFTIn.T);
                 }
                 CalculationLog.LogMethodName(string.Format("BWZI: Crwzi = {0}; IC50Bact = {1}", conc_rwzi, QMFTIn.Stof.IC50Bact));
                 mfailurefound = conc_rwzi > QMFTIn.Stof.IC50Bact; //reject if concentration is greater than Inhibition Concentration
