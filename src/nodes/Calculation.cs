@@ -658,7 +658,7 @@ namespace TorvoVo.nodes
                     }
                 }
 
-                if (node.data.StoffenSubData != null)
+                if (node.data.StoffenSubData != null && (recepten == null || recepten.Length == 0))
                 {
                     recepten = node.data.StoffenSubData.Select(string.Format("col01='{0}'", stoffenName?.Replace("'", "''")));
                 }
