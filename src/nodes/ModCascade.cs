@@ -460,9 +460,9 @@ namespace TorvoVo.nodes
             maxcelYes = 0;
             
             // This is the load per step: total demand divided by the number of steps in T, at
-            // least 1. For example, M·BZV 1000, T 3600 and step 1800 give 500. A T below half a
-            // step rounds to 0 steps, so the whole load enters at once.
-            dMlozdt = (QMFTin.M * QMFTin.Stof.BZV) / (Math.Max(Convert.ToInt64((QMFTin.T / tijdstap)), 1));
+            // least 1. For example, M·BZV 1000, T 3600 and step 1800 give 500. A T below one
+            // step counts as 0 steps, so the whole load enters at once.
+            dMlozdt = (QMFTin.M * QMFTin.Stof.BZV) / (Math.Max(Convert.ToInt64(Math.Floor(QMFTin.T / tijdstap)), 1));
             CalculationLog.LogMethodName("Amount of spill per time dMlozdt: " + dMlozdt.ToString());
             CalculationLog.LogMethodName("Start with introducing the spill in the volume");
             // This runs while t <= T − step, and at least once at t = 0.
