@@ -190,7 +190,7 @@ namespace TorvoVo.nodes
 			// throughput taken as volume / residence time. E.g. volume 10, VullingsGraad 0.8, T
 			// 600, Verblijftijd 3000 gives 8 + 600 * 10 / 3000 = 10.
 			QmftTmp.V = volume * recept.VullingsGraad + QmftTmp.T * volume / recept.Verblijftijd;
-			QmftTmp.M = QmftTmp.V / QmftTmp.Stof.Dichtheid;
+			QmftTmp.M = QmftTmp.V * QmftTmp.Stof.Dichtheid;
 
 			LogQmft(recept, QmftTmp, volume);
 
@@ -208,7 +208,7 @@ namespace TorvoVo.nodes
 		private static void LogQmft(DataModel.TReceptcontinu recept, DataModel.QMFT QmftTmp, double volume)
 		{
 			DataUtils.CalculationLog.Add("--- QMFT waarden voor recept ---");
-			DataUtils.CalculationLog.Add(string.Format("M (Totale massa): {0} kg (= V / dichtheid = {1} / {2})", QmftTmp.M, QmftTmp.V, QmftTmp.Stof.Dichtheid));
+			DataUtils.CalculationLog.Add(string.Format("M (Totale massa): {0} kg (= V * dichtheid = {1} * {2})", QmftTmp.M, QmftTmp.V, QmftTmp.Stof.Dichtheid));
 			DataUtils.CalculationLog.Add(string.Format("V (Totaal volume): {0} m³ (= {1} * {2} + {3} * {4} / {5})", QmftTmp.V, volume, recept.VullingsGraad, QmftTmp.T, volume, recept.Verblijftijd));
 			DataUtils.CalculationLog.Add(string.Format("F (Frequentie/Tijdfractie): {0}", QmftTmp.F));
 			DataUtils.CalculationLog.Add(string.Format("T (Reageertijd): {0} s", QmftTmp.T));
