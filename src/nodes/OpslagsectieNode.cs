@@ -148,6 +148,7 @@ namespace TorvoVo.nodes
                     /* throughput / piece goods loading                                */
                     /* -------------------------------------------------------------------*/
                     DoorzetPD = stOut.Doorzet / stOut.StukgoedVerlading;
+                    index = 0;
                     // Packaging and clustering select a row of the TOSC tables (Frequenties,
                     // fractieVerlading, uitstroomtijd). Several packagings share a row, e.g. IBC
                     // and liquid container both use 4 without clustering.
@@ -223,6 +224,11 @@ namespace TorvoVo.nodes
                         {
                             index = 9;
                         }
+                    }
+
+                    if (index == 0)
+                    {
+                        continue;
                     }
 
                     // The questionnaire derives the frequency from the table entry. Otherwise the
