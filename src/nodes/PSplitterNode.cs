@@ -96,7 +96,7 @@ namespace TorvoVo.nodes
                         return (int)Defines.SimulatieCode.ErrorTooComplex;
                     
                     if (APUNode.InheritsFrom(nextOverstronenNode.GetType(), typeof(ProteusUnitNode)))
-                        ((ProteusUnitNode)nextOverstronenNode).BerekenOntwikkelingen(tempQmft);
+                        errCode = ((ProteusUnitNode)nextOverstronenNode).BerekenOntwikkelingen(tempQmft);
                     else if (APUNode.InheritsFrom(nextOverstronenNode.GetType(), typeof(WaterSystemUnitNode)))
                         ((WaterSystemUnitNode)nextOverstronenNode).BerekenEffecten(tempQmft);
                 }
@@ -112,7 +112,11 @@ namespace TorvoVo.nodes
                     return (int)Defines.SimulatieCode.ErrorTooComplex;
 
                 if (APUNode.InheritsFrom(nextDoorstronenNextUnit.GetType(), typeof(ProteusUnitNode)))
-                    ((ProteusUnitNode)nextDoorstronenNextUnit).BerekenOntwikkelingen(QMFTIn);
+                {
+                    var doorstromenCode = ((ProteusUnitNode)nextDoorstronenNextUnit).BerekenOntwikkelingen(QMFTIn);
+                    if (errCode == 0)
+                        errCode = doorstromenCode;
+                }
                 else if (APUNode.InheritsFrom(nextDoorstronenNextUnit.GetType(), typeof(WaterSystemUnitNode)))
                     ((WaterSystemUnitNode)nextDoorstronenNextUnit).BerekenEffecten(QMFTIn);
             }
