@@ -52,15 +52,15 @@ namespace TorvoVo.nodes
       _flowIn = (decimal)_qmftIn.V / (decimal)_qmftIn.T;
       _timeElapsedUntilActivationVolumeReached = _pumpActivationVolume / _flowIn;
 
-      decimal timePuttingIn = (decimal)_qmftIn.T - _timeElapsedUntilActivationVolumeReached;
+      decimal timePuttingIn = Math.Max((decimal)_qmftIn.T - _timeElapsedUntilActivationVolumeReached, 0.0M);
       // While inflow lasts, the pump removes at most the smaller of its capacity and the inflow.
       _totalPumpedAwayWhileFlowIsComingIn = timePuttingIn * Math.Min(_pumpCapacity, _flowIn);
 
-      // Excess inflow over the pump rate, capped by the well space above the activation level. A
-      // timePuttingIn of exactly 0 counts as 1. Example: 8 × (10 − 6) = 32, capped at 50 − 20 =
+      // Excess inflow over the pump rate, capped by the well space above the activation level. An
+      // activation reached exactly at T counts as 1. Example: 8 × (10 − 6) = 32, capped at 50 − 20 =
       // 30.
       _volumeAboveActivationVolume = Math.Min(
-          (timePuttingIn == 0 ? 1 : timePuttingIn)
+          (_timeElapsedUntilActivationVolumeReached == (decimal)_qmftIn.T ? 1 : timePuttingIn)
             * Math.Max(_flowIn - _pumpCapacity, 0),
           _pumpWellVolume - _pumpActivationVolume
         );
