@@ -132,7 +132,7 @@ namespace TorvoVo.nodes
 
                 // first call production/instalatie to get all the stoffen. These stoffen are used in calculation of brandscenarios. Also call BerekenBasisscenarios here
                 UnitNode.GetAllStofs(UniqueId);
-                result = UnitNode.BerekenBasisscenarios(ref ListOutput, BasisQMFT);
+                result = KeepFirstError(result, UnitNode.BerekenBasisscenarios(ref ListOutput, BasisQMFT));
                 // call all ProdInstUnits in list
                 // Scenario en de ProductieUnit methodes worden als gescheiden verantwoordelijkheden opgezet, tot nu toe werden deze aan elkaar gekoppeld.
                 for (int j = ListOutput.Count - 1; j >= 0; j--)
@@ -141,8 +141,8 @@ namespace TorvoVo.nodes
                     // yet visited.
                     QMFT QMFTIn = ListOutput[j];
 
-                    // An empty scenarioID keeps the previous entry's ID, even across subunits;
-                    // before any ID is read it is 0.
+                    // An empty scenarioID is taken as 0.
+                    scenarioID = 0;
                     if (!string.IsNullOrEmpty(QMFTIn.scenarioID))
                     {
                         scenarioID = Convert.ToInt32(QMFTIn.scenarioID);
@@ -152,7 +152,7 @@ namespace TorvoVo.nodes
                     if (scenarioID == (int)TScenarios.WARMTEWISSELAARINTERNLEK || scenarioID == (int)TScenarios.WARMTEWISSELAARINTERNBREUK)
                     {
                         CalculationLog.Add("productieUnit: scenario SCE_WARMTEWISSELAARINTERNLEK or SCE_WARMTEWISSELAARINTERNBREUK");
-                        result = BerekenBufferStroomOntwikkeling(ref QMFTIn);
+                        result = KeepFirstError(result, BerekenBufferStroomOntwikkeling(ref QMFTIn));
                         ListOutput.RemoveAt(j);
                     }
                     else
@@ -162,15 +162,15 @@ namespace TorvoVo.nodes
                         listTemp = new List<QMFT>();
                         // Fire scenarios are built from QMFTIn before BerekenOntwikkelingen, which
                         // reduces F, V, M and T on that same object.
-                        result = UnitNode.BerekenBrandScenarios(ref listTemp, QMFTIn);
-                        result = BerekenOntwikkelingen(QMFTIn);
+                        result = KeepFirstError(result, UnitNode.BerekenBrandScenarios(ref listTemp, QMFTIn));
+                        result = KeepFirstError(result, BerekenOntwikkelingen(QMFTIn));
                         ListOutput.RemoveAt(j);
                         // Each entry is calculated and removed, and k-- keeps k at 0 until the
-                        // list is empty. result keeps only the last call's code.
+                        // list is empty. result keeps the first error code.
                         for (int k = 0; k < listTemp.Count; k++)
                         {
                             QMFTIn = listTemp[k];
-                            result = BerekenOntwikkelingen(QMFTIn);
+                            result = KeepFirstError(result, BerekenOntwikkelingen(QMFTIn));
                             listTemp.RemoveAt(k);
                             k--;
                         }
@@ -185,6 +185,11 @@ namespace TorvoVo.nodes
             Calculation.Worker.ReportProgress(-1, new CustomProgress(data.naam.propertyValue, 100));
 
             return result;
+        }
+
+        private static int KeepFirstError(int current, int next)
+        {
+            return current != (int)DALDAVELErrors.Succes ? current : next;
         }
 
         #endregion
