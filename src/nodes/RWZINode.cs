@@ -347,13 +347,13 @@ namespace TorvoVo.nodes
                     ret = true;
                 }
 
-                // This step runs whether or not the plant was inhibited. Floaters and sinkers stop
-                // here, and any other substance goes on with BZV set to 0.
+                // Floaters and sinkers stop here. Any other substance goes on with BZV set to 0
+                // only when the plant was not inhibited.
                 if (QMFTIn.Stof.oploskenmerk == TOplosKenmerk.okDrijver || QMFTIn.Stof.oploskenmerk == TOplosKenmerk.okZinker)
                 {
                     CalculationLog.Add("RWZI is inhibited, component is sinker or floater. RWZI skims the component, so no transfer to next unit.");
                 }
-                else
+                else if (!ret)
                 {
                     QMFT ret2 = QMFTIn.Copy();
                     ret2.Stof.BZV = 0;

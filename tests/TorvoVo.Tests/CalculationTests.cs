@@ -115,19 +115,15 @@ namespace TorvoVo.Tests
 
             // 1000 kg in the default 1733 m3 aeration volume is far above IC50Bact 0.001: the plant
             // fails for 7 days and its influent (DWA * 604800 s of water) is mixed with the spill.
-            // The dissolved spill also goes on unmixed with BZV 0. Nothing else reaches the river.
+            // Nothing else reaches the river: the spill does not also go on unmixed.
             double f = Frequency(bron) * Constant.AfsluiterFaalKans[1, 5];
             double dwa = Convert.ToDouble(((RWZIData)rwzi.data).DWA.propertyStandardValue);
-            Assert.Equal(2, rivier.QmftContainer.Count);
-            QMFT gemengd = rivier.QmftContainer[0], ongemengd = rivier.QmftContainer[1];
+            QMFT gemengd = Assert.Single(rivier.QmftContainer);
             AssertClose(1000 + dwa * 604800 * 1000, gemengd.M);
             AssertClose(1 + dwa * 604800, gemengd.V);
             Assert.Equal(604800, gemengd.T);
             AssertClose(f, gemengd.F);
             Assert.Contains("RWZI faalt 7 dagen", gemengd.Remark);
-            AssertClose(1000, ongemengd.M);
-            Assert.Equal(600, ongemengd.T);
-            Assert.Equal(0, ongemengd.Stof.BZV);
             Assert.Empty(rivier.EffectContainer);
         }
 
