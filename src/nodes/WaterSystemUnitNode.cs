@@ -328,6 +328,8 @@ namespace TorvoVo.nodes
             anEffect.waterSystem = data.Id;
 
             anEffect.ImportQmft(QMFTIn);
+            anEffect.WaterSystemFactor = GetFactor(anEffect.effectType);
+            EffectContainer.Add(anEffect);
 
             // Reset per run so a unit without a harbour, or a previous scenario, leaves no delay
             // behind.

@@ -124,7 +124,9 @@ namespace TorvoVo.Tests
             Assert.Equal(604800, gemengd.T);
             AssertClose(f, gemengd.F);
             Assert.Contains("RWZI faalt 7 dagen", gemengd.Remark);
-            Assert.Empty(rivier.EffectContainer);
+            Effect released = Assert.Single(rivier.EffectContainer);
+            Assert.Equal(EffectTypeEnum.eiUitgestroomdeMassa, released.effectType);
+            AssertClose(gemengd.M, released.effectGrootte);
         }
 
         [Fact]
@@ -141,8 +143,11 @@ namespace TorvoVo.Tests
 
             // Without dissolution or evaporation the slick keeps its static area M / (0.004 *
             // density) = 1000 / 3.2 = 312.5 m2; the shore length is sqrt(8 A / pi) = 28.209 m,
-            // below twice the river width of 150 m.
-            Effect effect = Assert.Single(rivier.EffectContainer);
+            // below twice the river width of 150 m. The released mass is an effect of its own.
+            Assert.Equal(2, rivier.EffectContainer.Count);
+            Assert.Equal(EffectTypeEnum.eiUitgestroomdeMassa, rivier.EffectContainer[0].effectType);
+            AssertClose(1000, rivier.EffectContainer[0].effectGrootte);
+            Effect effect = rivier.EffectContainer[1];
             Assert.Equal(EffectTypeEnum.eiOevercontaminatie, effect.effectType);
             AssertClose(Math.Sqrt(8 * 312.5 / Math.PI), effect.effectGrootte);
             AssertClose(Frequency(bron) * Constant.AfsluiterFaalKans[1, 5], effect.frequency);
