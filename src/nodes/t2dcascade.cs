@@ -642,6 +642,7 @@ namespace TorvoVo.nodes
                 cellCenter.Input_bzv(localDeltaT, dMlozdt, volumeCell, oldIndex, newIndex);
 
                 /// Update cells with new value when not iterating
+                nrCellsContaminated = celno = 0;
                 CalculateConcentration(index_t, timeInSimulation, kX, kY, ref nrCellsContaminated, ref celno, localDeltaT);
 
                 timeInSimulation += localDeltaT;
@@ -654,6 +655,10 @@ namespace TorvoVo.nodes
                         {
                             celno++;
                         }
+                        maximumNumberOfCellsContaminated = Math.Max(nrCellsContaminated, maximumNumberOfCellsContaminated);
+
+                        Nieuw2oud(ref oldIndex, ref newIndex);
+
                         startIndex++;
                         index_t++;
 
