@@ -92,6 +92,17 @@ namespace TorvoVo.Tests
         }
 
         [Fact]
+        public void RiskUnit_LeakThroughARoundHoleLastsUntilTheTankIsEmpty()
+        {
+            // 2 m of water over 10 m2 at atmospheric pressure and a hole of 0.1 m: the outflow
+            // starts at c * pi d^2 / 4 * rho * sqrt(2 g h) and falls linearly to zero.
+            double c = Constant.doorstroomcoeff, s0 = Math.PI * 0.1 * 0.1 / 4, t = 1e6;
+            APUNode.GeleBoekUitgestroomdeMassa(10, 2, 0.1, 101325, 1000, ref t);
+            double start = c * s0 * 1000 * Math.Sqrt(19.62 * 2), fall = Math.Pow(c * s0, 2) * 1000 * 9.81 / 10;
+            AssertClose(start / fall, t);
+        }
+
+        [Fact]
         public void FlowUnit_InhibitedTreatmentPlantPassesSpillWithUntreatedInfluent()
         {
             var bron = AddUserDefined("Test remmer");
@@ -104,20 +115,18 @@ namespace TorvoVo.Tests
 
             // 1000 kg in the default 1733 m3 aeration volume is far above IC50Bact 0.001: the plant
             // fails for 7 days and its influent (DWA * 604800 s of water) is mixed with the spill.
-            // The dissolved spill also goes on unmixed with BZV 0. Nothing else reaches the river.
+            // Nothing else reaches the river: the spill does not also go on unmixed.
             double f = Frequency(bron) * Constant.AfsluiterFaalKans[1, 5];
             double dwa = Convert.ToDouble(((RWZIData)rwzi.data).DWA.propertyStandardValue);
-            Assert.Equal(2, rivier.QmftContainer.Count);
-            QMFT gemengd = rivier.QmftContainer[0], ongemengd = rivier.QmftContainer[1];
+            QMFT gemengd = Assert.Single(rivier.QmftContainer);
             AssertClose(1000 + dwa * 604800 * 1000, gemengd.M);
             AssertClose(1 + dwa * 604800, gemengd.V);
             Assert.Equal(604800, gemengd.T);
             AssertClose(f, gemengd.F);
             Assert.Contains("RWZI faalt 7 dagen", gemengd.Remark);
-            AssertClose(1000, ongemengd.M);
-            Assert.Equal(600, ongemengd.T);
-            Assert.Equal(0, ongemengd.Stof.BZV);
-            Assert.Empty(rivier.EffectContainer);
+            Effect released = Assert.Single(rivier.EffectContainer);
+            Assert.Equal(EffectTypeEnum.eiUitgestroomdeMassa, released.effectType);
+            AssertClose(gemengd.M, released.effectGrootte);
         }
 
         [Fact]
@@ -134,8 +143,11 @@ namespace TorvoVo.Tests
 
             // Without dissolution or evaporation the slick keeps its static area M / (0.004 *
             // density) = 1000 / 3.2 = 312.5 m2; the shore length is sqrt(8 A / pi) = 28.209 m,
-            // below twice the river width of 150 m.
-            Effect effect = Assert.Single(rivier.EffectContainer);
+            // below twice the river width of 150 m. The released mass is an effect of its own.
+            Assert.Equal(2, rivier.EffectContainer.Count);
+            Assert.Equal(EffectTypeEnum.eiUitgestroomdeMassa, rivier.EffectContainer[0].effectType);
+            AssertClose(1000, rivier.EffectContainer[0].effectGrootte);
+            Effect effect = rivier.EffectContainer[1];
             Assert.Equal(EffectTypeEnum.eiOevercontaminatie, effect.effectType);
             AssertClose(Math.Sqrt(8 * 312.5 / Math.PI), effect.effectGrootte);
             AssertClose(Frequency(bron) * Constant.AfsluiterFaalKans[1, 5], effect.frequency);
