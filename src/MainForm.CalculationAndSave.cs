@@ -33,7 +33,7 @@ namespace TorvoVo
         {
             if (obj is TreeSubGraph)
             {
-                foreach (var item in (GoGroup)(obj as TreeSubGraph))
+                foreach (var item in obj as TreeSubGraph)
                 {
                     RefreshTwinkleNodeList(item, isTwinkleNode);
                 }
@@ -510,7 +510,7 @@ namespace TorvoVo
         {
             try
             {
-                var releaseNo = Convert.ToString(AppConfigHelper.GetValue("ReleaseNo")) ?? "";
+                var releaseNo = AppConfigHelper.GetValue("ReleaseNo") ?? "";
                 // Quotes are doubled so the release number fits the SQL literal: 5'3 becomes 5''3.
                 // A failure is only logged, so saving continues.
                 SqlCeHelper.ExecuteNonQuery(string.Format("update  ProjectProperty set PropertyValue = '{0}' where PropertyName = 'Version'", releaseNo.Replace("'", "''")), connectionString);

@@ -711,7 +711,7 @@ namespace TorvoVo
         {
             if (obj is TreeSubGraph)
             {
-                foreach (GoObject subObj in (GoGroup)(obj as TreeSubGraph))
+                foreach (GoObject subObj in obj as TreeSubGraph)
                 {
                     AddItemToLegenda(subObj);
                 }
@@ -785,7 +785,7 @@ namespace TorvoVo
         {
             if (obj is TreeSubGraph)
             {
-                foreach (GoObject subObj in (GoGroup)(obj as TreeSubGraph))
+                foreach (GoObject subObj in obj as TreeSubGraph)
                 {
                     setUnitVisible(subObj, visibleFlg, unitType);
                 }
@@ -941,7 +941,7 @@ namespace TorvoVo
         {
             if (obj is TreeSubGraph)
             {
-                foreach (GoObject subObj in (GoGroup)(obj as TreeSubGraph))
+                foreach (GoObject subObj in obj as TreeSubGraph)
                 {
                     twinkleNode(subObj);
                 }

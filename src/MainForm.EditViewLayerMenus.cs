@@ -52,7 +52,7 @@ namespace TorvoVo
                                                             // Constant.IC50Bacterie is scaled by FromSIUnit.
                                                             // With a FromSIUnit of 1000, the stored value is
                                                             // 1000 times the constant.
-                                                            v.IC50Bacterie = Constant.IC50Bacterie * Convert.ToDouble(srcMu.FromSIUnit); ;
+                                                            v.IC50Bacterie = Constant.IC50Bacterie * srcMu.FromSIUnit;
                                                         }
 
                                                         List_InvalidStofs.Add(v);
@@ -63,7 +63,7 @@ namespace TorvoVo
 
                                                         //record the mixture id
                                                         DataProvider.ProteusEntities.MixtureComponents.Where(m => m.MixComponentID == v.ComponentID).ToList().ForEach(m =>
-                                                            List_InvalidMixtureId.Add(Convert.ToInt32(m.ComponentID)));
+                                                            List_InvalidMixtureId.Add(m.ComponentID));
                                                     });
 
             // This pass must run after the substance pass. The context returns the same tracked

@@ -54,7 +54,7 @@ namespace TorvoVo
                 {
                     // The default constant is scaled into the user's display unit; with FromSIUnit
                     // 1000 a default of 2 is stored as 2000.
-                    v.LC50Vis = Constant.LC50Vis * Convert.ToDouble(unit.FromSIUnit);
+                    v.LC50Vis = Constant.LC50Vis * unit.FromSIUnit;
                 }
 
                 List_InvalidStofs.Add(v);
@@ -63,7 +63,7 @@ namespace TorvoVo
                 InvalidStofs += "Stof '" + v.Name + "',";
 
                 // Detect related mixture
-                DataProvider.ProteusEntities.MixtureComponents.Where(m => m.MixComponentID == v.ComponentID).ToList().ForEach(m => List_InvalidMixtureId.Add(Convert.ToInt32(m.ComponentID)));
+                DataProvider.ProteusEntities.MixtureComponents.Where(m => m.MixComponentID == v.ComponentID).ToList().ForEach(m => List_InvalidMixtureId.Add(m.ComponentID));
             });
 
             DataProvider.ProteusEntities.Components.Where(v => List_InvalidMixtureId.Contains(v.ComponentID)).ToList().ForEach(v =>
@@ -124,7 +124,7 @@ namespace TorvoVo
                 {
                     // Scaled from SI into the display unit like LC50Vis; a null unit leaves
                     // EC50Daphnia unchanged.
-                    v.EC50Daphnia = Constant.EC50Daphnia * Convert.ToDouble(unit.FromSIUnit);
+                    v.EC50Daphnia = Constant.EC50Daphnia * unit.FromSIUnit;
                 }
 
                 List_InvalidStofs.Add(v);
@@ -133,7 +133,7 @@ namespace TorvoVo
                 InvalidStofs += "Stof '" + v.Name + "',";
 
                 // Detect related mixture
-                DataProvider.ProteusEntities.MixtureComponents.Where(m => m.MixComponentID == v.ComponentID).ToList().ForEach(m => List_InvalidMixtureId.Add(Convert.ToInt32(m.ComponentID)));
+                DataProvider.ProteusEntities.MixtureComponents.Where(m => m.MixComponentID == v.ComponentID).ToList().ForEach(m => List_InvalidMixtureId.Add(m.ComponentID));
             });
 
             DataProvider.ProteusEntities.Components.Where(v => List_InvalidMixtureId.Contains(v.ComponentID)).ToList().ForEach(v =>
@@ -186,7 +186,7 @@ namespace TorvoVo
                 {
                     // IC50Alg is the SI default, converted by FromSIUnit into the substance's
                     // display unit.
-                    v.IC50Algae = Constant.IC50Alg * Convert.ToDouble(unit.FromSIUnit);
+                    v.IC50Algae = Constant.IC50Alg * unit.FromSIUnit;
                 }
                 List_InvalidStofs.Add(v);
 
@@ -194,7 +194,7 @@ namespace TorvoVo
                 InvalidStofs += "Stof '" + v.Name + "',";
 
                 // Detect related mixture
-                DataProvider.ProteusEntities.MixtureComponents.Where(m => m.MixComponentID == v.ComponentID).ToList().ForEach(m => List_InvalidMixtureId.Add(Convert.ToInt32(m.ComponentID)));
+                DataProvider.ProteusEntities.MixtureComponents.Where(m => m.MixComponentID == v.ComponentID).ToList().ForEach(m => List_InvalidMixtureId.Add(m.ComponentID));
             });
 
             DataProvider.ProteusEntities.Components.Where(v => List_InvalidMixtureId.Contains(v.ComponentID)).ToList().ForEach(v =>
@@ -245,7 +245,7 @@ namespace TorvoVo
                 //Set default IC50Bacterie value
                 if (unit!=null)
                 {
-                    v.IC50Bacterie = Constant.IC50Bacterie * Convert.ToDouble(unit.FromSIUnit);
+                    v.IC50Bacterie = Constant.IC50Bacterie * unit.FromSIUnit;
                 }
 
                 List_InvalidStofs.Add(v);
@@ -254,7 +254,7 @@ namespace TorvoVo
                 InvalidStofs += "Stof '" + v.Name + "',";
 
                 // Detect related mixture
-                DataProvider.ProteusEntities.MixtureComponents.Where(m => m.MixComponentID == v.ComponentID).ToList().ForEach(m => List_InvalidMixtureId.Add(Convert.ToInt32(m.ComponentID)));
+                DataProvider.ProteusEntities.MixtureComponents.Where(m => m.MixComponentID == v.ComponentID).ToList().ForEach(m => List_InvalidMixtureId.Add(m.ComponentID));
             });
 
             DataProvider.ProteusEntities.Components.Where(v => List_InvalidMixtureId.Contains(v.ComponentID)).ToList().ForEach(v =>

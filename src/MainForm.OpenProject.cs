@@ -113,7 +113,7 @@ namespace TorvoVo
                 byte[] buffer = SqlCeHelper.ReadNetwork(dataSource);
 
                 // The new document is installed before InitializeView, which reads it from myView.
-                myView.Document = GraphDoc.ToGrapDoc(buffer) as GoDocument;
+                myView.Document = GraphDoc.ToGrapDoc(buffer);
                 InitializeView(myView);
 
                 HandleVersionCompatibility(myView, dataSource);
@@ -242,13 +242,13 @@ namespace TorvoVo
                                                 // substance's own display unit. If no unit matches,
                                                 // the value stays 0, but the substance is still
                                                 // listed and written back.
-                                                v.LC50Vis = Constant.LC50Vis * Convert.ToDouble(item.FromSIUnit);
+                                                v.LC50Vis = Constant.LC50Vis * item.FromSIUnit;
                                             }
                                             List_InvalidStofs.Add(v);
                                             InvalidStofs += "Stof '" + v.Name + "',";
                                             DataProvider.ProteusEntities.MixtureComponents.Where(m =>
                                                 m.MixComponentID == v.ComponentID).ToList()
-                                                .ForEach(m => { List_InvalidMixtureId.Add(Convert.ToInt32(m.ComponentID)); });
+                                                .ForEach(m => { List_InvalidMixtureId.Add(m.ComponentID); });
                                         });
             // This runs after the substance loop, so the mixture calculation reads the substances'
             // already defaulted values from the tracked entities. A mixture holding two patched
@@ -304,13 +304,13 @@ namespace TorvoVo
                                             var item = ManageComponentHelper.GetMeasurementUnit(v.EC50DaphniaGuiUnit, DataProvider.MeasurementUnits.ToList());
                                             if (item != null)
                                             {
-                                                v.EC50Daphnia = Constant.EC50Daphnia * Convert.ToDouble(item.FromSIUnit);
+                                                v.EC50Daphnia = Constant.EC50Daphnia * item.FromSIUnit;
                                             }
                                             List_InvalidStofs.Add(v);
                                             InvalidStofs += "Stof '" + v.Name + "',";
                                             DataProvider.ProteusEntities.MixtureComponents.Where(m =>
                                                 m.MixComponentID == v.ComponentID).ToList()
-                                                .ForEach(m => { List_InvalidMixtureId.Add(Convert.ToInt32(m.ComponentID)); });
+                                                .ForEach(m => { List_InvalidMixtureId.Add(m.ComponentID); });
                                         });
             DataProvider.ProteusEntities.Components.Where(v => List_InvalidMixtureId.Contains(v.ComponentID)).ToList().ForEach(v =>
             {
@@ -357,13 +357,13 @@ namespace TorvoVo
                                             var item = ManageComponentHelper.GetMeasurementUnit(v.IC50AlgaeGuiUnit, DataProvider.MeasurementUnits.ToList());
                                             if (item != null)
                                             {
-                                                v.IC50Algae = Constant.IC50Alg * Convert.ToDouble(item.FromSIUnit);
+                                                v.IC50Algae = Constant.IC50Alg * item.FromSIUnit;
                                             }
                                             List_InvalidStofs.Add(v);
                                             InvalidStofs += "Stof '" + v.Name + "',";
                                             DataProvider.ProteusEntities.MixtureComponents.Where(m =>
                                                 m.MixComponentID == v.ComponentID).ToList()
-                                                .ForEach(m => { List_InvalidMixtureId.Add(Convert.ToInt32(m.ComponentID)); });
+                                                .ForEach(m => { List_InvalidMixtureId.Add(m.ComponentID); });
                                         });
             DataProvider.ProteusEntities.Components.Where(v => List_InvalidMixtureId.Contains(v.ComponentID)).ToList().ForEach(v =>
             {

@@ -171,7 +171,7 @@ namespace TorvoVo.Forms
                     continue;
                 }
 
-                double value = Convert.ToDouble(row[column]) * Convert.ToDouble(oldUnit.ToSIUnit) * Convert.ToDouble(newUnit.FromSIUnit);
+                double value = Convert.ToDouble(row[column]) * oldUnit.ToSIUnit * newUnit.FromSIUnit;
                 row[column] = Convert.ChangeType(value, column.DataType);
             }
         }
@@ -348,13 +348,13 @@ namespace TorvoVo.Forms
             // The limits are stored in the standard unit and compared in the unit shown.
             StoffenComboBox unitComboBox = this.comboBoxs.OfType<StoffenComboBox>().FirstOrDefault(c => c.ColumnIndex == columnIndex);
             string unitName = unitComboBox == null ? string.Empty : unitComboBox.Text;
-            double minValue = Convert.ToDouble(limitRange.Minvalue);
-            double maxValue = Convert.ToDouble(limitRange.Maxvalue);
+            double minValue = limitRange.Minvalue;
+            double maxValue = limitRange.Maxvalue;
             MeasurementUnit unit = UnitHelper.GetUnitByName(unitName);
             if (unit != null)
             {
-                minValue *= Convert.ToDouble(unit.FromSIUnit);
-                maxValue *= Convert.ToDouble(unit.FromSIUnit);
+                minValue *= unit.FromSIUnit;
+                maxValue *= unit.FromSIUnit;
             }
 
             if (value < minValue || value > maxValue)

@@ -316,7 +316,7 @@ namespace TorvoVo.Forms
                     List<MeasurementUnit> units = allUnits.Where(u => u.UnitType == unitType).ToList();
                     if (string.IsNullOrEmpty(storedUnit))
                     {
-                        MeasurementUnit standard = sample ?? units.FirstOrDefault(u => Convert.ToDouble(u.ToSIUnit) == 1) ?? units.FirstOrDefault();
+                        MeasurementUnit standard = sample ?? units.FirstOrDefault(u => u.ToSIUnit == 1) ?? units.FirstOrDefault();
                         storedUnit = standard == null ? null : standard.Unit;
                     }
                     field.UnitBox.DataSource = units.Select(u => u.Unit).ToList();

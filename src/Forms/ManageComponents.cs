@@ -513,7 +513,7 @@ namespace TorvoVo.Forms
                     if (loadComponentsDlg.ShowDialog() == DialogResult.OK)
                     {
 
-                        string filePath = loadComponentsDlg.FileName.ToString();
+                        string filePath = loadComponentsDlg.FileName;
                         // A name without a dot gives LastIndexOf -1, so the whole path is compared
                         // with "sdf" and the load is skipped. This return also skips the Panel2
                         // clear.
@@ -621,7 +621,7 @@ namespace TorvoVo.Forms
                 saveComponentDlg.OverwritePrompt = true;
                 if (saveComponentDlg.ShowDialog() == DialogResult.OK)
                 {
-                    string targetPath = saveComponentDlg.FileName.ToString();
+                    string targetPath = saveComponentDlg.FileName;
 
                     string sourcePath = CommonPath.GetUserAppDataFilePath("EmptyComponents.sdf");
 
