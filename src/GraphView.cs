@@ -713,7 +713,6 @@ namespace TorvoVo
             // Every pasted top-level object is offset and has its unit data reset, so copies do
             // not carry the source's identity.
             base.EditPaste();
-            GoObject primary = base.Selection.Primary;
             foreach (GoObject obj2 in base.Selection)
             {
                 this.ResetDataAndBottomLabel(obj2);
@@ -1351,9 +1350,8 @@ namespace TorvoVo
                 this.Doc.Store(file, path);
                 return true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var x = ex.Message;
                 return false;
             }
             finally

@@ -614,7 +614,6 @@ namespace TorvoVo
             {
                 if (errorInfo.Stof == null) return;
 
-                var parent = errorInfo.Unit.data.GetHashCode();
                 OpenStoffenEditor(errorInfo.Stof);
             }
         }

@@ -190,8 +190,7 @@ namespace TorvoVo.Forms
                 return;
             }
 
-            DataTable mixtureDt = _DtMix;
-            var mixtureIds = mixtureDt.Select(string.Format("MixComponentID = {0}", _Dr["ComponentID"]))
+            var mixtureIds = _DtMix.Select(string.Format("MixComponentID = {0}", _Dr["ComponentID"]))
                 .Select(r => r["ComponentID"]).Distinct().ToList();
             foreach (object mixtureId in mixtureIds)
             {
@@ -201,7 +200,7 @@ namespace TorvoVo.Forms
                     continue;
                 }
 
-                var parts = mixtureDt.Select(string.Format("ComponentID = {0}", mixtureId))
+                var parts = _DtMix.Select(string.Format("ComponentID = {0}", mixtureId))
                     .Select(r => new KeyValuePair<int, double>(Convert.ToInt32(r["MixComponentID"]), Convert.ToDouble(r["MassaFractie"])));
                 MCMixtureEdit.WriteMixture(MCMixtureEdit.Calculate(dt, parts), mixture);
             }

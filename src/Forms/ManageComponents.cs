@@ -1098,8 +1098,6 @@ namespace TorvoVo.Forms
         {
             try
             {
-                var copyMixRows = _DtMix;
-
                 // copy the component
                 if (Dgv_CompontsList.SelectedRows.Count > 0)
                 {
@@ -1127,7 +1125,7 @@ namespace TorvoVo.Forms
 
                     var newMixRows = new List<DataRow>();
                     int maxMixId = ManageComponentHelper.GetMaxMixtureId(_DtMix);
-                    foreach (DataRow row in copyMixRows.Select(string.Format("ComponentID={0}", oldRow["ComponentID"])))
+                    foreach (DataRow row in _DtMix.Select(string.Format("ComponentID={0}", oldRow["ComponentID"])))
                     {
                         var dr = _DtMix.NewRow();
                         // The first new row takes the value returned by GetMaxMixtureId, and each
