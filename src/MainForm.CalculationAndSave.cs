@@ -321,7 +321,7 @@ namespace TorvoVo
 
         public void SetProjectName(string pName)
         {
-            this.Text = "Proteus 5.3 -- " + pName;
+            this.Text = _proteusVersion + " -- " + pName;
             CurrentProjectName = pName;
         }
 
