@@ -180,7 +180,7 @@ namespace TorvoVo
         {
             if (evt.GoObject != null && evt.GoObject.ParentNode is APUNode)
             {
-                APUNode paretNode = (APUNode)evt.GoObject.ParentNode;
+                APUNode parentNode = (APUNode)evt.GoObject.ParentNode;
                 string name = string.Empty;
                 // A null or empty new value skips validation entirely, and the bottom label is
                 // left unchanged.
@@ -191,7 +191,7 @@ namespace TorvoVo
                     // checkFlg guards against re-entry. Writing OldValue back into the GoText
                     // raises another text-change event, and the flag stops that event from being
                     // validated again. It is cleared only after DoEndEdit returns.
-                    if (!this.checkFlg && !ValidateHelper.ValidateForDuplicatedNameOrIdentifcate(paretNode, name, out msg))
+                    if (!this.checkFlg && !ValidateHelper.ValidateForDuplicatedNameOrIdentifcate(parentNode, name, out msg))
                     {
                         this.DisplayMessage(msg);
                         // The rejected name is reverted in place, so the node keeps its old name.
@@ -203,7 +203,7 @@ namespace TorvoVo
                     }
                     else
                     {
-                        ValidateHelper.UpdateBottomLabelNaam(paretNode.UniqueId, name);
+                        ValidateHelper.UpdateBottomLabelNaam(parentNode.UniqueId, name);
                     }
                 }
             }
@@ -225,10 +225,10 @@ namespace TorvoVo
             }
             if (evt.Object is APUNode)
             {
-                APUNode objectPrint = evt.Object as APUNode;
+                APUNode removedUnit = evt.Object as APUNode;
                 // The unit's name and bottom-label text are read at removal and passed to
                 // DeleteUnit.
-                ValidateHelper.DeleteUnit(objectPrint, objectPrint.data.naam.propertyValue, objectPrint.BottomLabel.Text);
+                ValidateHelper.DeleteUnit(removedUnit, removedUnit.data.naam.propertyValue, removedUnit.BottomLabel.Text);
             }
         }
 
@@ -430,8 +430,8 @@ namespace TorvoVo
                 GoObject obj2 = tag.Tag as GoObject;
                 if (obj2 != null)
                 {
-                    GoObject objectPrint = base.Document.AddCopy(obj2, loc);
-                    base.Selection.Add(objectPrint);
+                    GoObject copy = base.Document.AddCopy(obj2, loc);
+                    base.Selection.Add(copy);
                 }
                 base.FinishTransaction("Insert from TreeView");
                 return base.Selection;
@@ -443,7 +443,7 @@ namespace TorvoVo
         /// Returns the SelectionObject of the first non-link in selection order, or null. The Align
         /// methods use it as the reference, while the size methods use Selection.Primary instead.
         /// </summary>
-        private GoObject getFirstSelectOject()
+        private GoObject getFirstSelectionObject()
         {
             GoObject obj2 = null;
             foreach (GoObject obj3 in base.Selection)
@@ -459,7 +459,7 @@ namespace TorvoVo
 
         public virtual void AlignLeftSides()
         {
-            GoObject obj2 = this.getFirstSelectOject();
+            GoObject obj2 = this.getFirstSelectionObject();
             if ((obj2 != null) && !(obj2 is IGoLink))
             {
                 base.StartTransaction();
@@ -482,7 +482,7 @@ namespace TorvoVo
 
         public virtual void AlignHorizontalCenters()
         {
-            GoObject obj2 = this.getFirstSelectOject();
+            GoObject obj2 = this.getFirstSelectionObject();
             if ((obj2 != null) && !(obj2 is IGoLink))
             {
                 base.StartTransaction();
@@ -505,7 +505,7 @@ namespace TorvoVo
 
         public virtual void AlignRightSides()
         {
-            GoObject obj2 = this.getFirstSelectOject();
+            GoObject obj2 = this.getFirstSelectionObject();
             if ((obj2 != null) && !(obj2 is IGoLink))
             {
                 base.StartTransaction();
@@ -528,7 +528,7 @@ namespace TorvoVo
 
         public virtual void AlignTops()
         {
-            GoObject obj2 = this.getFirstSelectOject();
+            GoObject obj2 = this.getFirstSelectionObject();
             if ((obj2 != null) && !(obj2 is IGoLink))
             {
                 base.StartTransaction();
@@ -551,7 +551,7 @@ namespace TorvoVo
 
         public virtual void AlignVerticalCenters()
         {
-            GoObject obj2 = this.getFirstSelectOject();
+            GoObject obj2 = this.getFirstSelectionObject();
             if ((obj2 != null) && !(obj2 is IGoLink))
             {
                 base.StartTransaction();
@@ -574,7 +574,7 @@ namespace TorvoVo
 
         public virtual void AlignBottoms()
         {
-            GoObject obj2 = this.getFirstSelectOject();
+            GoObject obj2 = this.getFirstSelectionObject();
             if ((obj2 != null) && !(obj2 is IGoLink))
             {
                 base.StartTransaction();

@@ -326,7 +326,7 @@ namespace TorvoVo
         }
 
        
-        private void tmsi_ShowLabel_Click(object sender, EventArgs e)
+        private void tsmi_ShowLabel_Click(object sender, EventArgs e)
         {
             IsShowLabel = !IsShowLabel;
             myView.SetBottomLabelVisibility(IsShowLabel);
@@ -521,7 +521,7 @@ namespace TorvoVo
             }
         }
 
-        protected string GetStringFromGrapView(GraphView graphView)
+        protected string GetStringFromGraphView(GraphView graphView)
         {
             var str = Convert.ToBase64String(GraphDoc.ToBytes(graphView.Document));
             return str;

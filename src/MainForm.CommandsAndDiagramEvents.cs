@@ -90,7 +90,7 @@ namespace TorvoVo
         /// A panel that has no PanelForm host counts as hidden, the same as one whose IsHidden is
         /// true.
         /// </summary>
-        private void SetMenuToolsStatues(PanelForm panelForm, ToolStripMenuItem toolMenuItem)
+        private void SetMenuToolsStatus(PanelForm panelForm, ToolStripMenuItem toolMenuItem)
         {
             if (panelForm == null || panelForm.IsHidden)
             {
@@ -107,9 +107,9 @@ namespace TorvoVo
             // Setting Checked raises CheckedChanged whenever the value actually changes. So a
             // check mark corrected here also runs the matching hide/activate handler for that
             // panel.
-            SetMenuToolsStatues(GetPanelForm(myUnitProperties), Tsmi_DataExplorer);
-            SetMenuToolsStatues(GetPanelForm(myLagen), Tsmi_LagenOverview);
-            SetMenuToolsStatues(GetPanelForm(myLegenda), Tsmi_Legenda);
+            SetMenuToolsStatus(GetPanelForm(myUnitProperties), Tsmi_DataExplorer);
+            SetMenuToolsStatus(GetPanelForm(myLagen), Tsmi_LagenOverview);
+            SetMenuToolsStatus(GetPanelForm(myLegenda), Tsmi_Legenda);
         }
 
         private void Tsmi_Stoffen_Click(object sender, EventArgs e)
@@ -267,7 +267,7 @@ namespace TorvoVo
         private void helpToolStripMenuItem1_Click(object sender, EventArgs e)
         {
             string path = "hh.exe ";
-            string chichmPath = Path.Combine(Application.StartupPath, HelpKeywords.HelpFile_Path);
+            string chmPath = Path.Combine(Application.StartupPath, HelpKeywords.HelpFile_Path);
             // HTML Help takes the argument as "<chm path>::/<page>". If the primary selection is a
             // unit, its own page is opened. Otherwise the graph view page is opened.
             string helpPath = "::/";
@@ -278,12 +278,12 @@ namespace TorvoVo
                 if (node != null)
                 {
                     helpPath += HelpHelper.GetHelpHtmlForMainform(node);
-                    Process.Start(path, chichmPath + helpPath);
+                    Process.Start(path, chmPath + helpPath);
                     return;
                 }
             }
             helpPath += HelpKeywords.MainForm_GraphViewHtm;
-            Process.Start(path, chichmPath + helpPath);
+            Process.Start(path, chmPath + helpPath);
         }
 
         private void Tsmi_About_Click(object sender, EventArgs e)

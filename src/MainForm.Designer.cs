@@ -883,7 +883,7 @@ namespace TorvoVo {
       this.tsmi_ShowLabel.Name = "tsmi_ShowLabel";
       this.tsmi_ShowLabel.Size = new System.Drawing.Size(363, 26);
       this.tsmi_ShowLabel.Text = "Tonen labels";
-      this.tsmi_ShowLabel.Click += new System.EventHandler(this.tmsi_ShowLabel_Click);
+      this.tsmi_ShowLabel.Click += new System.EventHandler(this.tsmi_ShowLabel_Click);
       // 
       // toolStripSeparator19
       // 

@@ -537,9 +537,9 @@ namespace TorvoVo
                     // earlier content is never cut off.
                     doc.Bounds = RectangleF.Union(doc.Bounds, backGroundImage.Bounds);
                 }
-                catch (IOException Sexception)
+                catch (IOException ex)
                 {
-                    Console.WriteLine(Sexception.StackTrace);
+                    Console.WriteLine(ex.StackTrace);
                 }
             }
         }
@@ -634,26 +634,26 @@ namespace TorvoVo
 
             //根据doc和myOverview的大小比例来动态调整myOverview的显示比例，保证文件在主界面显示部分能完整显示
             //如果文件小于myOverview的大小，则按照原来的比例显示，即DocScale = 1；否则按照比例缩小；
-            float DocScale = myOverview.DocScale;
-            float ScaleOne = myOverview.DocScale;
+            float widthScale = myOverview.DocScale;
+            float heightScale = myOverview.DocScale;
             if (view.Document.Size.Width >= myOverview.Width)
             {
-                DocScale = myOverview.Size.Width / view.Document.Size.Width / 1.03f;
+                widthScale = myOverview.Size.Width / view.Document.Size.Width / 1.03f;
             }
 
             if (view.Document.Size.Height >= myOverview.Height)
             {
-                ScaleOne = myOverview.Size.Height / view.Document.Size.Height / 1.03f;
+                heightScale = myOverview.Size.Height / view.Document.Size.Height / 1.03f;
             }
 
             float Final_DocScale;
-            if (DocScale <= ScaleOne)
+            if (widthScale <= heightScale)
             {
-                Final_DocScale = DocScale;
+                Final_DocScale = widthScale;
             }
             else
             {
-                Final_DocScale = ScaleOne;
+                Final_DocScale = heightScale;
             }
 
             // The result never exceeds the current DocScale, so repeated calls can only keep or

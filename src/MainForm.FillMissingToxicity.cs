@@ -28,7 +28,7 @@ namespace TorvoVo
         /// the mixture ids collected from those substances, so the substances must be handled
         /// before the mixtures.
         /// </summary>
-        private void BtnFillNullLc50(object sender, EventArgs e)
+        private void FillMissingLc50Values(object sender, EventArgs e)
         {
             List<Components> List_InvalidStofs = new List<Components>();
 
@@ -158,9 +158,9 @@ namespace TorvoVo
 
         #endregion
 
-        #region Bereken NC50
+        #region Bereken IC50 algen
 
-        private void FillMissingIc50Values(object sender, EventArgs e)
+        private void FillMissingIc50AlgaeValues(object sender, EventArgs e)
         {
             List<Components> List_InvalidStofs = new List<Components>();
 
@@ -219,9 +219,9 @@ namespace TorvoVo
 
         #endregion
 
-        #region Bereken IC50
+        #region Bereken IC50 bacterie
 
-        private void FillMissingIc50Values1(object sender, EventArgs e)
+        private void FillMissingIc50BacterieValues(object sender, EventArgs e)
         {
             List<Components> List_InvalidStofs = new List<Components>();
 

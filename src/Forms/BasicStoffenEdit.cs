@@ -193,7 +193,7 @@ namespace TorvoVo.Forms
         /// index of the unit row's extraInfo (or its default) and lays it over the unit row's cell
         /// of its column. The unit row is kept read-only and on top.
         /// </summary>
-        protected void SettingUnitCombox(StoffenComboBox comboBox, int index, DataGridView dgv, DataTable dt, List<ComboBox> comboBoxs)
+        protected void SettingUnitComboBox(StoffenComboBox comboBox, int index, DataGridView dgv, DataTable dt, List<ComboBox> comboBoxs)
         {
             foreach (DataGridViewColumn column in dgv.Columns)
             {

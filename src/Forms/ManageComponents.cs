@@ -559,10 +559,10 @@ namespace TorvoVo.Forms
         private void CheckAndUpdateComponentFile(string filePath)
         {
             var existingConnection = SqlCeHelper.GetDataSource(filePath);
-            var dbEnitities = new ProteusEntities(SqlCeHelper.GetDataSource(ConfigurationManager.AppSettings["EFConnectionTemplate"].ToString(), filePath));
+            var dbEntities = new ProteusEntities(SqlCeHelper.GetDataSource(ConfigurationManager.AppSettings["EFConnectionTemplate"].ToString(), filePath));
 
-            if (!CheckDbUpdate(existingConnection, dbEnitities)) return;
-            var versionNo = SqlCeHelper.GetProjectVersionNo(dbEnitities);
+            if (!CheckDbUpdate(existingConnection, dbEntities)) return;
+            var versionNo = SqlCeHelper.GetProjectVersionNo(dbEntities);
             HandleDatabaseForImportComponents(versionNo, existingConnection);
             if (VersionComparison(versionNo, "5.0.0.0") < 0) CommonDialogs.ShowWarningDialog(Resources.ManageComponentsCode.WarningAcidBase);
         }

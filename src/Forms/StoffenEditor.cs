@@ -133,12 +133,12 @@ namespace TorvoVo.Forms
         /// Each combobox is set up with its position in ComboBoxes. Grid rows are resized to the
         /// combobox height so the unit controls line up with the cells.
         /// </summary>
-        protected void InitialCombox()
+        protected void InitialComboBox()
         {
             int i = 0;
             foreach (StoffenComboBox comboBox in ComboBoxes)
             {
-                SettingUnitCombox(comboBox, i++, dataGridView1, this.DataSource, comboBoxs);
+                SettingUnitComboBox(comboBox, i++, dataGridView1, this.DataSource, comboBoxs);
                 comboBox.SelectedIndexChanged += new EventHandler(this.SelectedIndexChanged);
                 comboBox.Enter += new EventHandler(this.ComboBoxEnter);
             }
@@ -641,26 +641,26 @@ namespace TorvoVo.Forms
         /// <param name="propertyName">The data source column name.</param>
         protected void AddGridViewColumn(Type columnType, List<KeyValuePair<string, string>> lists, string columnHeader, string propertyName)
         {
-            DataGridViewColumn viewColunm;
+            DataGridViewColumn viewColumn;
             if (columnType == typeof(DataGridViewTextBoxColumn))
             {
-                viewColunm = new DataGridViewTextBoxColumn();
+                viewColumn = new DataGridViewTextBoxColumn();
             }
             else
             {
-                viewColunm = new DataGridViewComboBoxColumn();
+                viewColumn = new DataGridViewComboBoxColumn();
                 if (lists != null && lists.Count > 0)
                 {
-                    (viewColunm as DataGridViewComboBoxColumn).DataSource = lists;
-                    (viewColunm as DataGridViewComboBoxColumn).DisplayMember = "Value";
-                    (viewColunm as DataGridViewComboBoxColumn).ValueMember = "Key";
+                    (viewColumn as DataGridViewComboBoxColumn).DataSource = lists;
+                    (viewColumn as DataGridViewComboBoxColumn).DisplayMember = "Value";
+                    (viewColumn as DataGridViewComboBoxColumn).ValueMember = "Key";
                 }
 
             }
 
-            viewColunm.HeaderText = columnHeader;
-            viewColunm.DataPropertyName = propertyName;
-            this.dataGridView1.Columns.Add(viewColunm);
+            viewColumn.HeaderText = columnHeader;
+            viewColumn.DataPropertyName = propertyName;
+            this.dataGridView1.Columns.Add(viewColumn);
         }
 
         /// <summary>
@@ -723,7 +723,7 @@ namespace TorvoVo.Forms
             return dataTable;
         }
 
-        string splictCharacter = @";";
+        string splitCharacter = @";";
 
         /// <summary>
         /// Joins the non-empty combobox defaults with a trailing ';' (for example "a;b;"). An empty
@@ -736,7 +736,7 @@ namespace TorvoVo.Forms
             {
                 if (!string.IsNullOrEmpty(comboBox.DefaultValue))
                 {
-                    valueString += comboBox.DefaultValue + splictCharacter;
+                    valueString += comboBox.DefaultValue + splitCharacter;
                 }
             }
 
@@ -754,7 +754,7 @@ namespace TorvoVo.Forms
             {
                 if (!string.IsNullOrEmpty(comboBox.UnitType))
                 {
-                    valueString += comboBox.Text + splictCharacter;
+                    valueString += comboBox.Text + splitCharacter;
                 }
             }
 

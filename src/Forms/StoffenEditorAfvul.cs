@@ -22,7 +22,7 @@ namespace TorvoVo.Forms
             };
             ColumnIndexOfCoverd = ColumnsWithoutUnit(dataGridView1, ComboBoxes);
             displayValues = new string[dataGridView1.Columns.Count];
-            Load += (sender, e) => { InitialCombox(); CoverColumns(); };
+            Load += (sender, e) => { InitialComboBox(); CoverColumns(); };
         }
     }
 }

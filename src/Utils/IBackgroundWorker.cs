@@ -18,7 +18,7 @@ namespace TorvoVo.Utils
         bool CancellationPending { get;  }
         bool IsBusy { get;}
         void Abort();
-        void ReportProgress(int precent);
-        void ReportProgress(int precent, object userstate);
+        void ReportProgress(int percent);
+        void ReportProgress(int percent, object userstate);
     }
 }

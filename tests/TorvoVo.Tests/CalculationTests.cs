@@ -252,8 +252,8 @@ namespace TorvoVo.Tests
             public void RunWorkerAsync(object args) { }
             public void CancelAsync() { }
             public void Abort() { }
-            public void ReportProgress(int precent) { }
-            public void ReportProgress(int precent, object userstate) { }
+            public void ReportProgress(int percent) { }
+            public void ReportProgress(int percent, object userstate) { }
         }
     }
 }
