@@ -69,7 +69,6 @@ namespace TorvoVo.DataModel
         /// <returns></returns>
         public static string GetEnumDescriptionByValue(Type enumType, string value)
         {
-            FieldInfo[] arrFI = enumType.GetFields();
             // Unknown names throw. A numeric string, or one that matches no single member, gives a
             // null FieldInfo below and throws NullReferenceException.
             Enum currentEnum = Enum.Parse(enumType, value) as Enum;

@@ -85,13 +85,12 @@ namespace TorvoVo.nodes
             {
                 b = false;
             }
-            LeidingData Leidd = this.data as LeidingData;
             LeidingData d = this.data as LeidingData;
             // At least two rows are needed: the unit header plus one substance.
             if (d.StoffenSubData == null || d.StoffenSubData.Rows.Count < 2)
             {
                 b = false;
-                string s = String.Format("{0}:{1}", data.naam.propertyValue, Leidd.Stoffen.propertyName);
+                string s = String.Format("{0}:{1}", data.naam.propertyValue, d.Stoffen.propertyName);
                 Calculation.AddErrorInfo(s, this, Calculation.ErrorComponentType.Unit);
                 Calculation.AddPropertyError(s);
             }

@@ -371,7 +371,6 @@ namespace TorvoVo.nodes
         {
             TCel tempcell0, tempcell1, tempcell2;
             UInt16 icell;
-            List<string> tmpList = new List<string>();
             tempcell1 = cCel[0];
             tempcell2 = cCel[1];
             tempcell1.make_newconc_next(
@@ -384,11 +383,7 @@ namespace TorvoVo.nodes
                 tempcell2 = cCel[icell + 2];
                 tempcell1.make_newconc(
                     tempcell2, tempcell0, tijdstap, rearatie_const, oud, nieuw, ref celYes, ref celno);
-                tmpList.Add(icell.ToString() + "   " +
-                    tempcell1.conc_bzv[0].ToString() + "   " + tempcell1.conc_bzv[1].ToString() + "   " +
-                    tempcell1.conc_O2[0].ToString() + "   " + tempcell1.conc_O2[1].ToString());
             }
-            tmpList.Clear();
 
 
             tempcell0 = tempcell1;

@@ -104,9 +104,7 @@ namespace TorvoVo.nodes
             fTypeZuivering = d.typeZuivering.propertyStandardValue;
             fDwa = Convert.ToDouble(d.DWA.propertyStandardValue);
 
-            string tempVar = GetBeluchtingsVolumeValue();
-
-            fVolume = Convert.ToDouble(tempVar);
+            fVolume = Convert.ToDouble(GetBeluchtingsVolumeValue());
             influentTZV = Convert.ToDouble(d.infuentTZV.propertyStandardValue);
             fTZV_Ontwerp = Convert.ToDouble(d.ontwerpbelasting.propertyStandardValue);
         }

@@ -655,7 +655,7 @@ namespace TorvoVo.nodes
             double breedte = AlgorithmHelper.CDouble(WU.breedte.propertyStandardValue);
             double diepte = AlgorithmHelper.CDouble(WU.diepte.propertyStandardValue);
             double toxiciteit;
-            double cA, cB, cMax, dc_dsqrtx_1D, xA, tA, xC;
+            double cA, cB, cMax, dc_dsqrtx_1D, xA, tA;
             double xb, xRes, V_dynamical_1D, V_static_1D;
 
             toxiciteit = QMFTin.Stof.LC50;
@@ -799,7 +799,7 @@ namespace TorvoVo.nodes
             double toxiciteit;
             double c, xRes, dc_dsqrtx_2D, dcdx_2D, dcdx05_2D;
             double xx2_x, xx_x05, cx2_x, cx_x05;
-            double b, xtmp, Vwolk;
+            double b, Vwolk;
 
             toxiciteit = QMFTin.Stof.LC50;
             CalculationLog.Add("2D: toxiciteit: {0}", toxiciteit);

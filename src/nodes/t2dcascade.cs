@@ -69,7 +69,6 @@ namespace TorvoVo.nodes
         double speedFlow;
         double spillDuration;
 
-        double correctionFactorBreadthPercentage = 1.0;
         /// <summary>
         /// Constructor van een eindig aantal cellen met een specifieke diepte per cascade
         /// </summary>
@@ -269,12 +268,10 @@ namespace TorvoVo.nodes
             // count.
             if (mass <= 1)
             {
-                correctionFactorBreadthPercentage *= nrCellsY / minNrCellsSmall;
                 nrCellsY = minNrCellsSmall;
             }
             else if (mass <= 1000)
             {
-                correctionFactorBreadthPercentage *= nrCellsY / minNrCellsBig;
                 nrCellsY = minNrCellsBig;
             }
 
