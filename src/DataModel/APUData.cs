@@ -325,20 +325,20 @@ namespace TorvoVo.DataModel
             // Both sides are compared in SI, so the test holds across mixed units. Only a
             // bufferend strictly larger than bergend returns true; equal amounts return false and
             // leave volume at 0.
-            if (bufferend * Convert.ToDouble(bufferendObj.ToSIUnit) > bergend * Convert.ToDouble(bergendUnitObj.ToSIUnit))
+            if (bufferend * bufferendObj.ToSIUnit > bergend * bergendUnitObj.ToSIUnit)
             {
                 if (bergendFlg)
                 {
                     // Gives bergend in bufferend's unit. Example: bergend 2 with ToSIUnit 1,
                     // bufferend 3000 with ToSIUnit 0.001 and FromSIUnit 1000: 3 > 2, so volume = 2
                     // * 1 * 1000 = 2000.
-                    volume = bergend * Convert.ToDouble(bergendUnitObj.ToSIUnit) * Convert.ToDouble(bufferendObj.FromSIUnit);
+                    volume = bergend * bergendUnitObj.ToSIUnit * bufferendObj.FromSIUnit;
                 }
                 else
                 {
                     // Gives bufferend in bergend's unit. With the same inputs and FromSIUnit 1 for
                     // bergend, volume = 3000 * 0.001 * 1 = 3.
-                    volume = bufferend * Convert.ToDouble(bufferendObj.ToSIUnit) * Convert.ToDouble(bergendUnitObj.FromSIUnit);
+                    volume = bufferend * bufferendObj.ToSIUnit * bergendUnitObj.FromSIUnit;
                 }
                 return true;
             }
@@ -438,8 +438,8 @@ namespace TorvoVo.DataModel
                 // Stored limits are in SI and are scaled into the unit the user sees. Example:
                 // 0..5 with FromSIUnit 1000 becomes 0..5000. For an unknown unit name, the SI
                 // limits are used unscaled.
-                minValue = minValue * Convert.ToDouble(Munit.FromSIUnit);
-                maxValue = maxValue * Convert.ToDouble(Munit.FromSIUnit);
+                minValue = minValue * Munit.FromSIUnit;
+                maxValue = maxValue * Munit.FromSIUnit;
             }
 
             return true;
@@ -459,8 +459,8 @@ namespace TorvoVo.DataModel
                 return false;
             }
 
-            minValue = Convert.ToDouble(limitRange.Minvalue);
-            maxValue = Convert.ToDouble(limitRange.Maxvalue);
+            minValue = limitRange.Minvalue;
+            maxValue = limitRange.Maxvalue;
 
             return true;
         }

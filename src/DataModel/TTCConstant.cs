@@ -61,7 +61,7 @@ namespace TorvoVo.DataModel
 						// Groups must convert to 0, 1 or 2. Any other value throws
 						// IndexOutOfRangeException and the constructor fails. Example: Groups 2
 						// with Minimum 1e-6 sets freqFalen[2, 0] = 1e-6.
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						// If two rows share a type and group, the later row in list order
 						// overwrites the earlier one.
 						freqFalen[index, 0] = fr.Minimum;
@@ -70,35 +70,35 @@ namespace TorvoVo.DataModel
 						break;
 					//TTC breuk laadarm
 					case "TTC.BreukLaadArm":
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						freqBreukLaadArm[index, 0] = fr.Minimum;
 						freqBreukLaadArm[index, 1] = fr.Standard;
 						freqBreukLaadArm[index, 2] = fr.Maximum_;
 						break;
 					//TTC breuk laadslang
 					case "TTC.BreukLaadSlang":
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						freqBreukLaadSlang[index, 0] = fr.Minimum;
 						freqBreukLaadSlang[index, 1] = fr.Standard;
 						freqBreukLaadSlang[index, 2] = fr.Maximum_;
 						break;
 					//TTC lek laadarm
 					case "TTC.LekLaadArm":
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						freqLekLaadArm[index, 0] = fr.Minimum;
 						freqLekLaadArm[index, 1] = fr.Standard;
 						freqLekLaadArm[index, 2] = fr.Maximum_;
 						break;
 					//TTC lek laadslang
 					case "TTC.LekLaadSlang":
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						freqLekLaadSlang[index, 0] = fr.Minimum;
 						freqLekLaadSlang[index, 1] = fr.Standard;
 						freqLekLaadSlang[index, 2] = fr.Maximum_;
 						break;
 					//TTC overvullen
 					case "TTC.Overvullen":
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						freqOvervullen[index, 0] = fr.Minimum;
 						freqOvervullen[index, 1] = fr.Standard;
 						freqOvervullen[index, 2] = fr.Maximum_;
@@ -152,42 +152,42 @@ namespace TorvoVo.DataModel
 					//TVC falen
 					case "TVC.Falen":
 						// Groups must convert to 0..2, or the row throws IndexOutOfRangeException.
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						freqFalen[index, 0] = fr.Minimum;
 						freqFalen[index, 1] = fr.Standard;
 						freqFalen[index, 2] = fr.Maximum_;
 						break;
 					//TVC breuk laadarm
 					case "TVC.BreukLaadArm":
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						freqBreukLaadArm[index, 0] = fr.Minimum;
 						freqBreukLaadArm[index, 1] = fr.Standard;
 						freqBreukLaadArm[index, 2] = fr.Maximum_;
 						break;
 					//TVC breuk laadslang
 					case "TVC.BreukLaadSlang":
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						freqBreukLaadSlang[index, 0] = fr.Minimum;
 						freqBreukLaadSlang[index, 1] = fr.Standard;
 						freqBreukLaadSlang[index, 2] = fr.Maximum_;
 						break;
 					//TVC lek laadarm
 					case "TVC.LekLaadArm":
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						freqLekLaadArm[index, 0] = fr.Minimum;
 						freqLekLaadArm[index, 1] = fr.Standard;
 						freqLekLaadArm[index, 2] = fr.Maximum_;
 						break;
 					//TVC lek laadslang
 					case "TVC.LekLaadSlang":
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						freqLekLaadSlang[index, 0] = fr.Minimum;
 						freqLekLaadSlang[index, 1] = fr.Standard;
 						freqLekLaadSlang[index, 2] = fr.Maximum_;
 						break;
 					//TVC overvullen
 					case "TVC.Overvullen":
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						freqOvervullen[index, 0] = fr.Minimum;
 						freqOvervullen[index, 1] = fr.Standard;
 						freqOvervullen[index, 2] = fr.Maximum_;
@@ -228,25 +228,25 @@ namespace TorvoVo.DataModel
 				{
 					case "TPEC.InternLek":
 						// Groups must convert to 0..2, or the row throws IndexOutOfRangeException.
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						WWIL[index, 0] = fr.Minimum;
 						WWIL[index, 1] = fr.Standard;
 						WWIL[index, 2] = fr.Maximum_;
 						break;
 					case "TPEC.InternBreuk":
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						WWIB[index, 0] = fr.Minimum;
 						WWIB[index, 1] = fr.Standard;
 						WWIB[index, 2] = fr.Maximum_;
 						break;
 					case "TPEC.MantelLek":
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						WWML[index, 0] = fr.Minimum;
 						WWML[index, 1] = fr.Standard;
 						WWML[index, 2] = fr.Maximum_;
 						break;
 					case "TPEC.LekLaadArm":
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						WWMB[index, 0] = fr.Minimum;
 						WWMB[index, 1] = fr.Standard;
 						WWMB[index, 2] = fr.Maximum_;
@@ -282,13 +282,13 @@ namespace TorvoVo.DataModel
 					case "BPVC.ContinuFalen":
 						// Groups must convert to 0..2. A later row with the same type and group
 						// overwrites an earlier one.
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						freqContinuFalen[index, 0] = fr.Minimum;
 						freqContinuFalen[index, 1] = fr.Standard;
 						freqContinuFalen[index, 2] = fr.Maximum_;
 						break;
 					case "BPVC.InstantaanFalen":
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						freqInstantaanFalen[index, 0] = fr.Minimum;
 						freqInstantaanFalen[index, 1] = fr.Standard;
 						freqInstantaanFalen[index, 2] = fr.Maximum_;
@@ -321,13 +321,13 @@ namespace TorvoVo.DataModel
 				switch (fr.Type)
 				{
 					case "CPVC.ContinuFalen":
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						freqContinuFalen[index, 0] = fr.Minimum;
 						freqContinuFalen[index, 1] = fr.Standard;
 						freqContinuFalen[index, 2] = fr.Maximum_;
 						break;
 					case "CPVC.InstantaanFalen":
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						freqInstantaanFalen[index, 0] = fr.Minimum;
 						freqInstantaanFalen[index, 1] = fr.Standard;
 						freqInstantaanFalen[index, 2] = fr.Maximum_;
@@ -368,19 +368,19 @@ namespace TorvoVo.DataModel
 				{
 					case "TAC.InstantaanFalen":
 						// Groups must convert to 0..2, or the row throws IndexOutOfRangeException.
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						freqInstantaanFalen[index, 0] = fr.Minimum;
 						freqInstantaanFalen[index, 1] = fr.Standard;
 						freqInstantaanFalen[index, 2] = fr.Maximum_;
 						break;
 					case "TAC.Overvullen":
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						freqOvervullen[index, 0] = fr.Minimum;
 						freqOvervullen[index, 1] = fr.Standard;
 						freqOvervullen[index, 2] = fr.Maximum_;
 						break;
 					case "TAC.IncorrectAansluiten":
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						freqIncorrectAansluiten[index, 0] = fr.Minimum;
 						freqIncorrectAansluiten[index, 1] = fr.Standard;
 						freqIncorrectAansluiten[index, 2] = fr.Maximum_;
@@ -439,32 +439,32 @@ namespace TorvoVo.DataModel
 				{
 					case "TSBC.BreukArm":
 						// Groups must convert to 0..2, or the row throws IndexOutOfRangeException.
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						freqBreukArm[index, 0] = fr.Minimum;
 						freqBreukArm[index, 1] = fr.Standard;
 						freqBreukArm[index, 2] = fr.Maximum_;
 						break;
 					case "TSBC.BreukSlang":
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						freqBreukSlang[index, 0] = fr.Minimum;
 						freqBreukSlang[index, 1] = fr.Standard;
 						freqBreukSlang[index, 2] = fr.Maximum_;
 						break;
 					case "TSBC.LekArm":
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						freqLekArm[index, 0] = fr.Minimum;
 						freqLekArm[index, 1] = fr.Standard;
 						freqLekArm[index, 2] = fr.Maximum_;
 						break;
 					case "TSBC.LekSlang":
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						freqLekSlang[index, 0] = fr.Minimum;
 						freqLekSlang[index, 1] = fr.Standard;
 						freqLekSlang[index, 2] = fr.Maximum_;
 						break;
 					//TSBC overvullen
 					case "TSBC.Overvullen":
-						index = System.Convert.ToInt32(fr.Groups);
+						index = fr.Groups;
 						freqOvervullen[index, 0] = fr.Minimum;
 						freqOvervullen[index, 1] = fr.Standard;
 						freqOvervullen[index, 2] = fr.Maximum_;
@@ -509,7 +509,7 @@ namespace TorvoVo.DataModel
 					{
 						// rowIndex must be 0..3 for the 4x4 matrix. Example: Groups 2 for a type
 						// mapped to index 3 fills Frequenties[3][2, 1..3].
-						var rowIndex = System.Convert.ToInt32(fr.Groups);
+						var rowIndex = fr.Groups;
 						{
 							// Columns here run 1..3, not 0..2 as in the 3x3 tables.
 							Frequenties[index][rowIndex, 1] = fr.Minimum;
@@ -596,7 +596,7 @@ namespace TorvoVo.DataModel
 					if (index >= 1)
 					{
 						// rowIndex must be 0..3. The values go into columns 1..3.
-						var rowIndex = System.Convert.ToInt32(fr.Groups);
+						var rowIndex = fr.Groups;
 						{
 							freqFalenVerpakking[index][rowIndex, 1] = fr.Minimum;
 							freqFalenVerpakking[index][rowIndex, 2] = fr.Standard;

@@ -226,7 +226,7 @@ namespace TorvoVo.DataModel
                 return value;
             }
 
-            return value * (double)unit.ToSIUnit;
+            return value * unit.ToSIUnit;
         }
 
         public static decimal GetFromStandardValue(decimal value, string unitName)
@@ -242,7 +242,7 @@ namespace TorvoVo.DataModel
                 return value;
             }
 
-            return value * (double)unit.FromSIUnit;
+            return value * unit.FromSIUnit;
         }
 
         public static double GetFromStandardValue(double value, string unitType, string index)

@@ -505,7 +505,7 @@ namespace TorvoVo.nodes
                 QBrand = totaalOppervlak * Constant.GetConstant("BrandBronSterkte");
 
                 //Determine the duration of the fire
-                TBrand = BepaalBrandDuur(Stof, QBrand, Convert.ToDouble(curQmft.M), totaalOppervlak, Constant.BC.OBrandKlein, Constant.BC.OBrandMedium, Constant.BC.OBrandGroot, Constant.BC.TBrandNihil, Constant.BC.TBrandKlein, Constant.BC.TBrandMedium, Constant.BC.TBrandGroot);
+                TBrand = BepaalBrandDuur(Stof, QBrand, curQmft.M, totaalOppervlak, Constant.BC.OBrandKlein, Constant.BC.OBrandMedium, Constant.BC.OBrandGroot, Constant.BC.TBrandNihil, Constant.BC.TBrandKlein, Constant.BC.TBrandMedium, Constant.BC.TBrandGroot);
 
                 if (TBrand < Constant.BC.TBrandNihil)
                 {

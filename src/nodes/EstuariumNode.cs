@@ -40,13 +40,13 @@ namespace TorvoVo.nodes
             {
                 // E.g. width 500 and depth 3 give 15000000 / 15000000 = 1. A narrower or shallower
                 // estuary gives a larger factor.
-                lFactor = (Double)(15000000.0 / (10000 * Convert.ToDouble((data as EstuariumData).breedte.propertyStandardValue) *
-                    Convert.ToDouble((data as EstuariumData).diepte.propertyStandardValue)));
+                lFactor = 15000000.0 / (10000 * Convert.ToDouble((data as EstuariumData).breedte.propertyStandardValue) *
+                    Convert.ToDouble((data as EstuariumData).diepte.propertyStandardValue));
             }
             else if (effectType == EffectTypeEnum.eiOevercontaminatie)
             {
                 // with NVOK(3) : 12000/(10000[m2 per ha]*breedte*0.004) : 3 units by estuarium with convertfaktor 12000 * 0.004 INTOXOEVER
-                lFactor = (Double)(12000.0 / (10000 * Convert.ToDouble((data as EstuariumData).breedte.propertyStandardValue) * 0.004));
+                lFactor = 12000.0 / (10000 * Convert.ToDouble((data as EstuariumData).breedte.propertyStandardValue) * 0.004);
             }
 
             // The factor is never below 1; width 100 gives a bank factor of 12000 / 4000 = 3.

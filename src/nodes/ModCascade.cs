@@ -200,7 +200,7 @@ namespace TorvoVo.nodes
             // Lcel is at least 3·l/icellen, so the spill spans at most icellen/3 cells and the
             // first spill cell stays at or after icellen/2 − icellen/18. For example, icellen 100
             // and a spill over 33.3 cells give round(50 − 5.56) = 44.
-            icel_uit = Convert.ToUInt16(Math.Round(Convert.ToDouble((icellen / 2d)) - icelreceivingSpill / 6d));
+            icel_uit = Convert.ToUInt16(Math.Round(icellen / 2d - icelreceivingSpill / 6d));
             CalculationLog.LogMethodName("First cell receiving the spill = " + icel_uit.ToString());
             // The first-estimate volume is kept only when the real width exceeds the width found
             // by the search. Otherwise the volume is rebuilt from the stretched Lcel.
@@ -238,7 +238,7 @@ namespace TorvoVo.nodes
 
             icelreceivingSpill = (l) / Lcel;
             CalculationLog.LogMethodName("Number of cells receiving the spill = " + icelreceivingSpill.ToString());
-            icel_uit = Convert.ToUInt16(Math.Round(Convert.ToDouble((icellen / 2d)) - icelreceivingSpill / 6d));
+            icel_uit = Convert.ToUInt16(Math.Round(icellen / 2d - icelreceivingSpill / 6d));
             CalculationLog.LogMethodName("First cell receiving the spill = " + icel_uit.ToString());
             Vcel = bcel * Lcel * d;
             CalculationLog.LogMethodName(" END OF BerekenCel dim 1D");
@@ -541,9 +541,9 @@ namespace TorvoVo.nodes
         /// This is the divisor in the cell-volume formulas of both cascade types, so zero would
         /// make Vcel infinite.
         /// </summary>
-        public static double Bzv_conc_O2 = (double)Constant.GetConstant<double>("Bzv_conc_O2", 0.007);
-        public static double Bzv_conc_O2_verz = (double)Constant.GetConstant<double>("Bzv_conc_O2_verz", 0.009);
-        public static double Bzv_conc_O2_lc50 = (double)Constant.GetConstant<double>("Bzv_conc_O2_lc50", 0.0035);
+        public static double Bzv_conc_O2 = Constant.GetConstant<double>("Bzv_conc_O2", 0.007);
+        public static double Bzv_conc_O2_verz = Constant.GetConstant<double>("Bzv_conc_O2_verz", 0.009);
+        public static double Bzv_conc_O2_lc50 = Constant.GetConstant<double>("Bzv_conc_O2_lc50", 0.0035);
         public static int nrcel_bzv_1d = Constant.GetConstant<int>("nrcel_bzv_1d", 100);
         public static int nrcel_bzv_1r = Constant.GetConstant<int>("nrcel_bzv_1r", 50);
         public static int icellen_BZV_calculation = Constant.GetConstant<int>("icellen_BZV_calculation", 350);
@@ -553,9 +553,9 @@ namespace TorvoVo.nodes
         /// not bound by it.
         /// </summary>
         public static int max_reken_stap = Constant.GetConstant<int>("max_reken_stap", 7200);
-        public static double Bzv_D_O2_H2O = (double)Constant.GetConstant<double>("Bzv_D_O2_H2O", 0.000000002083333333333333);
-        public static double BZV_afbraakcoef = (double)Constant.GetConstant<double>("BZV_afbraakcoef", 0.000002893518518518518);
-        public static double min_conc_o2 = (double)Constant.GetConstant<double>("min_conc_o2", 0.0001);
+        public static double Bzv_D_O2_H2O = Constant.GetConstant<double>("Bzv_D_O2_H2O", 0.000000002083333333333333);
+        public static double BZV_afbraakcoef = Constant.GetConstant<double>("BZV_afbraakcoef", 0.000002893518518518518);
+        public static double min_conc_o2 = Constant.GetConstant<double>("min_conc_o2", 0.0001);
 
         /// <summary>
         /// The main function doing the actual calculation from address coordinated through

@@ -22,7 +22,7 @@ namespace TorvoVo.nodes
 			Initialize(null, "MR_PSplitter", "", GeneralForm.Node_PSplitter, 1, 2);
 			//Data Initialization
 			data = new PSplitterData();
-			((PSplitterData)data).naam.propertyValue = GeneralForm.Node_PSplitter;
+			data.naam.propertyValue = GeneralForm.Node_PSplitter;
             this.Resizable = false;
 
             //Node Properties initialization

@@ -22,9 +22,9 @@ namespace TorvoVo.nodes
         /// </summary>
         public float ic50bactlimiet = Convert.ToSingle(Constant.GetConstant<double>("ic50bactlimiet", 0.001));
         public float rwzi_oxidbed = Convert.ToSingle(Constant.GetConstant<double>("RWZI.oxidbed", 1.25));
-        public float rwzi_laag = Convert.ToSingle(Constant.GetConstant<float>("RWZI.laag", 2.0F));
+        public float rwzi_laag = Constant.GetConstant<float>("RWZI.laag", 2.0F);
         public float rwzi_hoog = Convert.ToSingle(Constant.GetConstant<double>("RWZI.hoog", 1.5));
-        public float reag_tijd = Convert.ToSingle(Constant.GetConstant<float>("reageertijd", 28800.0F));
+        public float reag_tijd = Constant.GetConstant<float>("reageertijd", 28800.0F);
 
         public PutNode()
         {

@@ -107,7 +107,7 @@ namespace TorvoVo.nodes
                         }
                         else
                         {
-                            correctedFreq = (Math.Pow((SumMinScoreFlow / SumMaxScoreFlow), Math.Log(Convert.ToDouble(ObjectFreqs[i, 1] / ObjectFreqs[i, 0])) / Math.Log(10))) * (ObjectFreqs[i, 1] - ObjectFreqs[i, 0]);
+                            correctedFreq = (Math.Pow((SumMinScoreFlow / SumMaxScoreFlow), Math.Log(ObjectFreqs[i, 1] / ObjectFreqs[i, 0]) / Math.Log(10))) * (ObjectFreqs[i, 1] - ObjectFreqs[i, 0]);
                         }
                     }
                     TotalFreq += (ObjectFreqs[i, 0] + correctedFreq);
@@ -155,7 +155,7 @@ namespace TorvoVo.nodes
                         }
                         else
                         {
-                            correctedFreq = (Math.Pow(((SumMinScoreFlow - SumMaxScoreFlow) / (SumMediaanScoreFlow - SumMaxScoreFlow)), Math.Log(Convert.ToDouble(ObjectFreqs[i, 2] / ObjectFreqs[i, 1])) / Math.Log(100))) * (ObjectFreqs[i, 2] - ObjectFreqs[i, 1]);
+                            correctedFreq = (Math.Pow(((SumMinScoreFlow - SumMaxScoreFlow) / (SumMediaanScoreFlow - SumMaxScoreFlow)), Math.Log(ObjectFreqs[i, 2] / ObjectFreqs[i, 1]) / Math.Log(100))) * (ObjectFreqs[i, 2] - ObjectFreqs[i, 1]);
                         }
                     }
 
@@ -216,7 +216,7 @@ namespace TorvoVo.nodes
 
                 MinScore = MinScore + (double)q.Score1;
                 MaxScore = MaxScore + ((string.IsNullOrEmpty(q.Answer4)) ? (double)q.Score3 : (double)q.Score4);
-                MediaanScore = MediaanScore + ((string.IsNullOrEmpty(q.Answer4)) ? (double)q.Score2 : (double)((double)q.Score2 + (double)q.Score4) / 2);
+                MediaanScore = MediaanScore + ((string.IsNullOrEmpty(q.Answer4)) ? (double)q.Score2 : ((double)q.Score2 + (double)q.Score4) / 2);
             }
             // Equal min and max would divide by zero. Total and median become 0, and Min and Max
             // keep their raw sums.

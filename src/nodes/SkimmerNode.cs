@@ -24,7 +24,7 @@ namespace TorvoVo.nodes
 			Initialize(null, "MR_Skimmer", "", GeneralForm.Node_Skimmer, 1, 1);
 			//Data Initialization
 			data = new SkimmerData();
-			((SkimmerData)data).naam.propertyValue = GeneralForm.Node_Skimmer;
+			data.naam.propertyValue = GeneralForm.Node_Skimmer;
             ((SkimmerData)data).bergendVolume.propertyVisible = true;
             this.Resizable = false;
 

@@ -52,7 +52,7 @@ namespace TorvoVo.nodes
             if (effectType == EffectTypeEnum.eiVolumeContaminatie)
             {
                 // A depth of 0 gives positive infinity here, which the clamp below passes through.
-                lFactor = (Double)(15000000.0 / (10000 * Convert.ToDouble((data as SlootData).diepte.propertyStandardValue)));
+                lFactor = 15000000.0 / (10000 * Convert.ToDouble((data as SlootData).diepte.propertyStandardValue));
             }
 
             // The factor is never below 1, so a deep ditch (depth 2000 gives 0.75) still returns

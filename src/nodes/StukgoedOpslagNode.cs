@@ -32,7 +32,7 @@ namespace TorvoVo.nodes
 			Initialize(null, "MR_StukgoedOpslag", "", GeneralForm.Node_ParcelStorage, 0, 2);
 			//Data Initialization
 			data = new StukgoedOpslagData();
-			((StukgoedOpslagData)data).naam.propertyValue = GeneralForm.Node_ParcelStorage;
+			data.naam.propertyValue = GeneralForm.Node_ParcelStorage;
             this.Resizable = false;
 
             //Node Properties initialization

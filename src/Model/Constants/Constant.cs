@@ -841,7 +841,7 @@ namespace TorvoVo.DataModel
             {
                 if (matrixConstant.Name.ToLower() == "pompaan")
                 {
-                    int row = Convert.ToInt32(matrixConstant.SN) - 1;
+                    int row = matrixConstant.SN - 1;
                     KansPompAan[row, 0] = matrixConstant.Value1.Value;
                     KansPompAan[row, 1] = matrixConstant.Value2.Value;
                     KansPompAan[row, 2] = matrixConstant.Value3.Value;
@@ -941,7 +941,7 @@ namespace TorvoVo.DataModel
             {
                 if ((c.Name.ToLower() == matrixName.ToLower()))
                 {
-                    index = Convert.ToInt32(c.SN);
+                    index = c.SN;
                     para[index, 0] = (float)c.Value1;
                     para[index, 1] = (float)c.Value2;
                     para[index, 2] = (float)c.Value3;

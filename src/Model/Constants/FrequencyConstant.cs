@@ -44,19 +44,19 @@ namespace TorvoVo.Model.Constants
                     // Type names are compared exactly, including case, unlike constant names. Rows
                     // of other types are ignored.
                     case "OTC.Continu":
-                        index = Convert.ToInt32(frequency.Groups);
+                        index = frequency.Groups;
                         freqContinueFalen[index, 0] = frequency.Minimum;
                         freqContinueFalen[index, 1] = frequency.Standard;
                         freqContinueFalen[index, 2] = frequency.Maximum_;
                         break;
                     case "OTC.Overvullen":
-                        index = Convert.ToInt32(frequency.Groups);
+                        index = frequency.Groups;
                         freqOvervullen[index, 0] = frequency.Minimum;
                         freqOvervullen[index, 1] = frequency.Standard;
                         freqOvervullen[index, 2] = frequency.Maximum_;
                         break;
                     case "OTC.Instantaan":
-                        index = Convert.ToInt32(frequency.Groups);
+                        index = frequency.Groups;
                         freqInstantaanFalen[index, 0] = frequency.Minimum;
                         freqInstantaanFalen[index, 1] = frequency.Standard;
                         freqInstantaanFalen[index, 2] = frequency.Maximum_;

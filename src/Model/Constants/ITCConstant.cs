@@ -92,13 +92,13 @@ namespace TorvoVo.Model.Constants
                     // The type must match "ITC.ContinueFalen" or "ITC.InstantaanFalen" exactly,
                     // including case. Other rows leave the tables at zero.
                     case "ITC.ContinueFalen":
-                        index = Convert.ToInt32(frequency.Groups);
+                        index = frequency.Groups;
                         freqContinueFalen[index, 0] = frequency.Minimum;
                         freqContinueFalen[index, 1] = frequency.Standard;
                         freqContinueFalen[index, 2] = frequency.Maximum_;
                         break;
                     case "ITC.InstantaanFalen":
-                        index = Convert.ToInt32(frequency.Groups);
+                        index = frequency.Groups;
                         freqInstantaanFalen[index, 0] = frequency.Minimum;
                         freqInstantaanFalen[index, 1] = frequency.Standard;
                         freqInstantaanFalen[index, 2] = frequency.Maximum_;
