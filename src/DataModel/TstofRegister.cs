@@ -43,7 +43,7 @@ namespace TorvoVo.DataModel
             var water = new TStof
             {
                 ComponentName = "Water (toegevoegd)",
-                Dichtheid = 1000,  // kg/m³
+                Dichtheid = Constant.ro_water,  // kg/m³
                 Vlampunt = "N/A",
                 Oplosbaarheid = 1000,
                 LC50Vis = 10000,
@@ -158,7 +158,7 @@ namespace TorvoVo.DataModel
             if (AddedWater > 0)
             {
                 // Example: 500 kg of water is 0.5 m³.
-                double waterVolume = AddedWater / 1000; // Convert kg to m³
+                double waterVolume = AddedWater / Constant.ro_water; // Convert kg to m³
                 double waterLm = 100 * AddedWater / TotaalMassa;
                 double waterLv = 100 * waterVolume / TotaalVolume;
 
@@ -218,7 +218,7 @@ namespace TorvoVo.DataModel
             // Water stof if present
             if (AddedWater > 0)
             {
-                double waterVolume = AddedWater / 1000; // Convert kg to m³
+                double waterVolume = AddedWater / Constant.ro_water; // Convert kg to m³
                 CalculationLog.Add($"Stof {Count + 1} (Water (toegevoegd)): Massa = {AddedWater} kg, Volume = {waterVolume} m³");
             }
 
@@ -309,7 +309,7 @@ namespace TorvoVo.DataModel
             return this
                 .Where(ss => Math.Round(ss.Opslag) != -1) // Filter out stoffen with "opslag" being -1
                 .Sum(ss => ss.Volume())
-                + (AddedWater / 1000.0); //conversion from mass to volume
+                + (AddedWater / Constant.ro_water); //conversion from mass to volume
         }
     }
 }

@@ -290,12 +290,12 @@ namespace TorvoVo.nodes
             {
                 //bufferen
                 if (i == PortsIndex[1] && tempdata.afsluiterBufferen != null &&
-                    tempdata.afsluiterBufferen.propertyValue == 1.ToString())
+                    tempdata.afsluiterBufferen.propertyValue == ((int)TAfsluiterSet.GeenAfvoer).ToString())
                     continue;
 
                 //doorstromen
                 if (i == PortsIndex[2] && tempdata.afsluiterDoorstromen != null &&
-                    tempdata.afsluiterDoorstromen.propertyValue == 1.ToString())
+                    tempdata.afsluiterDoorstromen.propertyValue == ((int)TAfsluiterSet.GeenAfvoer).ToString())
                     continue;
 
                 if (Ports.ToList()[i].LinksCount == 0)
@@ -490,17 +490,17 @@ namespace TorvoVo.nodes
             if (portOverStromen)
                 PortsIndex[0] = index++;
             else
-                PortsIndex[0] = 999;
+                PortsIndex[0] = Constant.asNullPort;
 
             if (portBufferStromen)
                 PortsIndex[1] = index++;
             else
-                PortsIndex[1] = 999;
+                PortsIndex[1] = Constant.asNullPort;
 
             if (portDoorStromen)
                 PortsIndex[2] = index++;
             else
-                PortsIndex[2] = 999;
+                PortsIndex[2] = Constant.asNullPort;
         }
 
         /// <summary>
@@ -624,8 +624,8 @@ namespace TorvoVo.nodes
         /// </summary>
         public double Pompflow(float diameter)
         {
-            CalculationLog.LogMethodName("Pompflow = " + (4.8F * diameter * diameter * Math.PI / 4));
-            return 4.8F * diameter * diameter * Math.PI / 4;
+            CalculationLog.LogMethodName("Pompflow = " + (Constant.Pompdebiet * diameter * diameter * Math.PI / 4));
+            return Constant.Pompdebiet * diameter * diameter * Math.PI / 4;
         }
 
         public static void BindStofFromDB(TStof ss,Components cpt)
@@ -643,14 +643,14 @@ namespace TorvoVo.nodes
             CalculationLog.LogMethodName($"GeleBoekUitgestroomdeMassa with A = {A}, h = {h}, d = {d}, P = {P}, rho = {rho}, t = {t}");
             double S0 = d * d * Math.PI / 4;
             CalculationLog.LogMethodName($"GeleBoekUitgestroomdeMassa: doorstroomcoëfficiënt = {Constant.doorstroomcoeff}");
-            // Subtracting 101325 Pa turns P into gauge pressure; 19.62 is 2 × 9.81 for the liquid
-            // head h.
+            // Subtracting Constant.Pa (101325 Pa) turns P into gauge pressure; 2 × gravity is for
+            // the liquid head h.
             double mdt0 = Constant.doorstroomcoeff * S0 *
-                             rho * Math.Sqrt(2 * (P - 101325) / rho + 19.62 * h);
+                             rho * Math.Sqrt(2 * (P - Constant.Pa) / rho + 2 * Constant.gravity * h);
             CalculationLog.LogMethodName($"GeleBoekUitgestroomdeMassa: initieel = {mdt0}");
             // A zero area is replaced by 1 to avoid dividing by zero.
             double Aa = (A == 0) ? 1 : A;
-            double k = Math.Pow(Constant.doorstroomcoeff * S0, 2) * rho * 9.81 / Aa;
+            double k = Math.Pow(Constant.doorstroomcoeff * S0, 2) * rho * Constant.gravity / Aa;
             CalculationLog.LogMethodName($"GeleBoekUitgestroomdeMassa: variabel = {k}");
             // When k is not positive the flow never stops, so the requested t stays as it is.
             double tt = k > 0 ? (mdt0 / k) : t;

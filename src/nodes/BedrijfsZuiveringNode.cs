@@ -96,7 +96,7 @@ namespace TorvoVo.nodes
 
             // tref is only used for the actual influent load Zact. The limit bzv_lim uses one full
             // day instead.
-            double tref = 8 * 3600; //seconds in 8 hours 28800s
+            double tref = 8 * Constant.secondsperhour; //seconds in 8 hours 28800s
 
             CalculationLog.LogMethodName(string.Format("BWZI: calculating with tRef = {0};", tref));
 
@@ -148,7 +148,7 @@ namespace TorvoVo.nodes
             //berekening voor stoffen waar Stof.IsBZVrel op true staat
             if (!mfailurefound && QMFTIn.Stof.IsBZVrel && (QMFTIn.Stof.oploskenmerk != TOplosKenmerk.okDrijver))
             {
-                double ndag = QMFTIn.T / 86400; //(s->dag)
+                double ndag = QMFTIn.T / Constant.secondsperday; //(s->dag)
                 CalculationLog.LogMethodName(string.Format("BWZI: ndag = {0};", ndag));
 
                 //BZV-beladingscontrole
@@ -169,12 +169,12 @@ namespace TorvoVo.nodes
                 {
                     // For example, ontwerpbelasting 0.01 and a factor of 2 give 86400 * 0.01 * 2 =
                     // 1728.
-                    bzv_lim = 24 * 3600 * ontwerpbelasting * rwzi_laag;
+                    bzv_lim = Constant.secondsperday * ontwerpbelasting * rwzi_laag;
                     CalculationLog.LogMethodName(string.Format("BWZI: AeroobLaagbelast: bzv_lim = tref * fBZV_Ontwerp * rwzi_laag ({1}) = {0};", bzv_lim, rwzi_laag));
                 }
                 else if (s_typeZuivering == TTypeZuivering.AeroobHoogbelast.ToString())
                 {
-                    bzv_lim = 24 * 3600 * ontwerpbelasting * rwzi_hoog;
+                    bzv_lim = Constant.secondsperday * ontwerpbelasting * rwzi_hoog;
                     CalculationLog.LogMethodName(string.Format("BWZI: AeroobHoogbelast: bzv_lim = tref * fBZV_Ontwerp * rwzi_hoog ({1}) = {0};", bzv_lim, rwzi_hoog));
                 }
                 CalculationLog.LogMethodName(string.Format("BWZI: bzv_lim = {0}; Ztot = {1}", bzv_lim, Zloz + Zact));
@@ -425,7 +425,7 @@ namespace TorvoVo.nodes
             Stof1.CopyFrom(QMFTIn.Stof);
             Stof1.Naam = data.naam.propertyValue + " Contaminant: " + QMFTIn.Stof.Naam;
             Stof1.Dampdruk = 1;
-            Stof1.Dichtheid = 1000; //densty vgl water
+            Stof1.Dichtheid = Constant.ro_water; //densty vgl water
             Stof1.Oplosbaarheid = 1000;
             return Stof1;
         }
@@ -442,7 +442,7 @@ namespace TorvoVo.nodes
             fUsedStoffen.Add(Stof1);
             Stof1.Naam = data.naam.propertyValue + " TZV-influent" + QMFTIn.Stof.Naam;
             Stof1.Dampdruk = 1;
-            Stof1.Dichtheid = 1000;
+            Stof1.Dichtheid = Constant.ro_water;
             Stof1.Oplosbaarheid = 1000;
             Stof1.LC50Vis = 1000;
             Stof1.IC50Bact = 1000;

@@ -386,7 +386,7 @@ namespace TorvoVo.nodes
                     //Calculation of area of cross cut of largest opening
                     double MaxAansluitingD = refTank.DiameterGrootsteAansluiting.ToDouble();
                     // π/4 · D², the area of a circular opening of diameter D.
-                    AperCmaal = 0.7853981633974483 * Math.Pow(MaxAansluitingD, 2);
+                    AperCmaal = Math.PI / 4 * Math.Pow(MaxAansluitingD, 2);
 
                     QMFTOverstroom.scenarioID = ((int)TScenarios.ToppingOverstroom).ToString();
                     // QmftOverstroomH now holds the spigot volume from formula 3.90, no longer the

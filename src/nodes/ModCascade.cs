@@ -42,7 +42,7 @@ namespace TorvoVo.nodes
             // The formula gives a rate per day: 3.93·√u / d^1.5. For example, u 1 and d 1 give
             // 3.93/86400 ≈ 4.5e-5 per second, which is above the floor Cc, so Ca is used.
             Ca = 3.93 * System.Math.Sqrt(u_stroom) / (diepte * System.Math.Sqrt(diepte));
-            Ca = Ca / (60 * 60 * 24); //omrekenen naar s-1 (is originele formule voor riviercel)
+            Ca = Ca / Constant.secondsperday; //omrekenen naar s-1 (is originele formule voor riviercel)
             // Flow-based reaeration applies only to moving water in a cascade of type 1 or 0.
             // Lakes and still water get the fixed Cc.
             if (u_stroom > 0 && (typecascade == 1 || typecascade == 0))

@@ -207,7 +207,7 @@ namespace TorvoVo.nodes
             QmftOut.F = lengte * F0 * QmftIn.ss.Frtransdag * frequency;
 
             float gat = (float)Math.Min(Constant.ITC.rdlb * diameter, Constant.ITC.mgg);
-            double pompflow = 4.8F * gat * gat * Math.PI / 4;
+            double pompflow = Constant.Pompdebiet * gat * gat * Math.PI / 4;
             double V0 = (float)diameter;
             double enclosed = sluitafstand * V0 * V0 * Math.PI / 4.0;
             QmftOut.V = QmftOut.T * pompflow + enclosed;

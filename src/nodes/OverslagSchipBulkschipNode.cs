@@ -317,7 +317,7 @@ namespace TorvoVo.nodes
 	        OutQMFT.scenarioID = "30";
 	        // Example: an intensity of 3600, 5 transfers and a time fraction of 2 give agsfinit
 	        // times 10.
-	        scheepsmissers = Constant.TSBC.agsfinit * Convert.ToDouble(((OverslagSchipBulkschipData)data).Scheepvaartintensiteit.propertyStandardValue) * AantalOverslagen * OutQMFT.ss.tijdfractie / 3600;
+	        scheepsmissers = Constant.TSBC.agsfinit * Convert.ToDouble(((OverslagSchipBulkschipData)data).Scheepvaartintensiteit.propertyStandardValue) * AantalOverslagen * OutQMFT.ss.tijdfractie / Constant.secondsperhour;
 	        OutQMFT.F = scheepsmissers * Constant.TSBC.agsfklein;
 	        OutQMFT.M = Constant.TSBC.agsvklein * OutQMFT.Stof.Dichtheid;
 	        OutQMFT.V = Constant.TSBC.agsvklein;
@@ -393,7 +393,7 @@ namespace TorvoVo.nodes
 
             // The frequency is scaled by the transfer duration divided by 3600. Example: a
             // duration of 7200 doubles F.
-            OutQMFT.F = OutQMFT.F * Overslagduur / 3600;
+            OutQMFT.F = OutQMFT.F * Overslagduur / Constant.secondsperhour;
 	        OutQMFT.V = pompflow * OutQMFT.T;
 	        OutQMFT.M = OutQMFT.V * OutQMFT.Stof.Dichtheid;
 	        CalculationLog.LogMethodName("   Falen overslagverbinding Resulting QMFT: ", OutQMFT);
@@ -434,7 +434,7 @@ namespace TorvoVo.nodes
                     break;
             }
 
-            OutQMFT.F = OutQMFT.F * Overslagduur / 3600;
+            OutQMFT.F = OutQMFT.F * Overslagduur / Constant.secondsperhour;
 	        // Assumed factor of 10 leak (lek) compared to break (brk), therefore reduction by factor of 100 compared to a flexible leak hose inner diameter
             pompflow *= Math.Pow((float)Constant.GetConstant<double>("Lek2DiameterVerhouding", 0.1), 2);
             CalculationLog.LogMethodName("   Falen overslagverbinding q = " + pompflow.ToString());

@@ -151,7 +151,7 @@ namespace TorvoVo.nodes
             }
             // Scales the frequency by Overslagduur divided by 3600; an Overslagduur of 1800 halves
             // the table value.
-            QmftOut.F = QmftOut.F * Overslagduur / 3600;
+            QmftOut.F = QmftOut.F * Overslagduur / Constant.secondsperhour;
             QmftOut.T = TorvoVo.DataModel.Constant.TTC.TUitstroming;
 
             QmftOut.V = TPomp * QmftOut.T;
@@ -184,7 +184,7 @@ namespace TorvoVo.nodes
                     QmftOut.F = TorvoVo.DataModel.Constant.TTC.freqLekLaadSlang[1, 1];
                 }
             }
-            QmftOut.F = QmftOut.F * Overslagduur / 3600;
+            QmftOut.F = QmftOut.F * Overslagduur / Constant.secondsperhour;
             QmftOut.T = TorvoVo.DataModel.Constant.TTC.TUitstroming;
 
             // Scales the breach flow by the square of the leak-to-diameter ratio, as flow follows

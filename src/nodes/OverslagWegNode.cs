@@ -133,7 +133,7 @@ namespace TorvoVo.nodes
                 }
             // The frequency is scaled by transfer duration over 3600. For example, an Overslagduur
             // of 7200 gives a factor 2.
-            new_QMFT.F = new_QMFT.F * Overslagduur / 3600.0;
+            new_QMFT.F = new_QMFT.F * Overslagduur / Constant.secondsperhour;
             new_QMFT.T = Constant.TVC.TUitstroming;
             new_QMFT.V = q * new_QMFT.T;
             // M must follow V, because the mass is derived from the released volume times density.
@@ -165,7 +165,7 @@ namespace TorvoVo.nodes
                 {
                     new_QMFT.F = Constant.TVC.freqLekLaadSlang[1, 1]; 
                 }
-            new_QMFT.F = new_QMFT.F * Overslagduur / 3600.0;
+            new_QMFT.F = new_QMFT.F * Overslagduur / Constant.secondsperhour;
             new_QMFT.T = Constant.TVC.TUitstroming;
             //correcteer nu het volume stroming voor de kleinere diameter
             q *= Math.Pow(Constant.Lek2DiameterVerhouding, 2.0);

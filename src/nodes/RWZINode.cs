@@ -23,8 +23,6 @@ namespace TorvoVo.nodes
         double fVolume;
         double influentTZV;
         double fTZV_Ontwerp;
-        static double tref_4_Hours = 60*60*4;        // référence time  = 4 hours in seconds
-        static double tref_24_Hours = 24 * 60 * 60;  // référence time  = 24 hours in seconds
 
 
         /// <summary>
@@ -324,7 +322,7 @@ namespace TorvoVo.nodes
             bool ret = false;
             CalculationLog.LogMethodName("<<<<<<<<<<<<<<<<<<<<<<<< RWZI; Inhibition by bacteria >>>>>>>>>>>>>>>>>>>>>>>");
             // The inhibition check works with the 4-hour reference time.
-            QMFT TempQMFT = NodeCalculation.CreateQmftForInhibitionByBacteria(srcNode.doorstroming, srcNode.fVolume, srcNode.fTZV_Ontwerp, srcNode.influentTZV, srcNode.fDwa, tref_4_Hours, srcNode.fUsedStoffen, QMFTIn);
+            QMFT TempQMFT = NodeCalculation.CreateQmftForInhibitionByBacteria(srcNode.doorstroming, srcNode.fVolume, srcNode.fTZV_Ontwerp, srcNode.influentTZV, srcNode.fDwa, Constant.tref_4_Hours, srcNode.fUsedStoffen, QMFTIn);
             
             // A null result means nothing is sent downstream, and the method returns false.
             if (TempQMFT != null)
@@ -420,7 +418,7 @@ namespace TorvoVo.nodes
 
             TempQMFT24H.Remark += "|NO TZV overbelasting RWZI";
             TempQMFT24H.effectType = EffectTypeEnum.eiNOFalenRWZI;
-            TempQMFT24H.T = 24 * 60 * 60;
+            TempQMFT24H.T = Constant.tref_24_Hours;
 
             CalculationLog.LogMethodName("Resulting QMFT not mixed in RWZI, T set to 24 hours: ", TempQMFT24H);
             CalculateNextUnit(srcNode, NextUD, 1, TempQMFT24H);

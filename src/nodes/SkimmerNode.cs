@@ -64,7 +64,7 @@ namespace TorvoVo.nodes
             CalculationLog.Add("Skimmer Stof.dichtheid: {0}, Stof.Oplosbaarheid: {1}", QMFTIn.Stof.Dichtheid, QMFTIn.Stof.Oplosbaarheid);
             // Product lighter than water (density below 1000) and not well soluble floats and can
             // be skimmed. Anything else passes with volume and mass unchanged.
-            if ((QMFTIn.Stof.Dichtheid < 1000) && (QMFTIn.Stof.Oplosbaarheid < QMFTIn.Stof.Cstof_Goedoplosbaar))
+            if ((QMFTIn.Stof.Dichtheid < Constant.ro_water) && (QMFTIn.Stof.Oplosbaarheid < QMFTIn.Stof.Cstof_Goedoplosbaar))
             {
                 CalculationLog.Add(" Skimmer (QMFTIn.Stof.Dichtheid < 1000) && (QMFTIn.Stof.Oplosbaarheid < QMFTIn.Stof.Cstof_Goedoplosbaar)");
 

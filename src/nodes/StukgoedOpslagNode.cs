@@ -495,7 +495,7 @@ namespace TorvoVo.nodes
             // Massa has to be recalculated!!!
             var M = qmft.M;
             // Firewater is taken at 1000 kg per m3.
-            var MWater = qmft.Bluswatervolume * 1000; // [m3] -> [kg]
+            var MWater = qmft.Bluswatervolume * Constant.ro_water; // [m3] -> [kg]
 
             var resultStof = new TStof();
             // Copy stof from rescQMFT

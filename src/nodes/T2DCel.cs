@@ -70,7 +70,7 @@ namespace TorvoVo.nodes
                 // First-order decay at rate 0.25 per day, with delta_time in seconds. One day
                 // (86400 s) at conc 1.0 gives 1 - e^-0.25 ≈ 0.221. The decrease is returned;
                 // neither array is changed.
-                bzv_down = conc_bzv[old] * (1.0 - Math.Exp(-bzv_down_const * (delta_time / 86400)));
+                bzv_down = conc_bzv[old] * (1.0 - Math.Exp(-bzv_down_const * (delta_time / DataModel.Constant.secondsperday)));
 
                 O2_aanwezig = GetMassO2At(old);
                 O2_residu = O2_aanwezig - o2_lower * volume;

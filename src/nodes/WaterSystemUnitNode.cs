@@ -97,10 +97,10 @@ namespace TorvoVo.nodes
             switch (QMFTIn.Stof.oploskenmerk)
             {
                 case TOplosKenmerk.okZinker:
-                    Result = QMFTIn.M / (0.1 * QMFTIn.Stof.Dichtheid);
+                    Result = QMFTIn.M / (Constant.ws_dplas_onderwater * QMFTIn.Stof.Dichtheid);
                     break;
                 case TOplosKenmerk.okDrijver:
-                    Result = QMFTIn.M / (0.004 * QMFTIn.Stof.Dichtheid);
+                    Result = QMFTIn.M / (Constant.ws_dplas_opwater * QMFTIn.Stof.Dichtheid);
                     break;
             }
             CalculationLog.Add("Statisch PlasOppervlak: {0}", Result);
@@ -121,11 +121,11 @@ namespace TorvoVo.nodes
                 case TOplosKenmerk.okZinker:
                     //Zinkers only water
                     Result = dM / (DM2_H2O(instof) + 0.000000000001);
-                    Result = Result / (instof.Dichtheid * 0.1);
+                    Result = Result / (instof.Dichtheid * Constant.ws_dplas_onderwater);
                     break;
                 case TOplosKenmerk.okDrijver:
                     Result = dM / (DM2_H2O(instof) + DM2_air(instof) + 0.000000000001);
-                    Result = Result / (instof.Dichtheid * 0.004);
+                    Result = Result / (instof.Dichtheid * Constant.ws_dplas_opwater);
                     break;
             }
             CalculationLog.Add("Dynamisch PlasOppervlak: {0}", Result);
@@ -612,7 +612,7 @@ namespace TorvoVo.nodes
                 if (stof.Dampdruk < 91192.5)
                 {
                     CalculationLog.Add("dM2_air dampdruk < 0.9 atmosfeer: ");
-                    result = DM2 * stof.Molmassa * Math.Log10(101325 + (stof.Dampdruk + 0.001) / (101325 - stof.Dampdruk)) / 2434.83;
+                    result = DM2 * stof.Molmassa * Math.Log10(Constant.Pa + (stof.Dampdruk + 0.001) / (Constant.Pa - stof.Dampdruk)) / 2434.83;
                 }
                 else
             {

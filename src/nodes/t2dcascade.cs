@@ -218,12 +218,12 @@ namespace TorvoVo.nodes
 
             // Fraction of BZV decayed in one step, first order at 0.25 per day. With deltaT 300 s
             // this is 1 - exp(-0.25 × 300 / 86400) ≈ 0.000868.
-            double decayPerSecondO2 = 1 - Math.Exp(-1 * BZV_afbraakcoef * (deltaT / (3600*24)));
+            double decayPerSecondO2 = 1 - Math.Exp(-1 * BZV_afbraakcoef * (deltaT / Constant.secondsperday));
 
             double reaerationVersnelling = CalculateReaerationConstantPerSecond(spillVelocity, depthWater);
             // Stays close to 0.002 while reaeration over one step is small, and shrinks as
             // reaeration times deltaT grows.
-            double verschilO2 = 0.001999999999999999 * Math.Exp(-1 * reaerationVersnelling * deltaT);
+            double verschilO2 = (Bzv_conc_O2_verz - Bzv_conc_O2) * Math.Exp(-1 * reaerationVersnelling * deltaT);
 
 
             // Oxygen-to-BZV ratio used to size a cell. With deltaT 300 s and a reaeration constant
@@ -866,15 +866,15 @@ namespace TorvoVo.nodes
         public bool RekenEndCondition(int stepInIteration, double Tspill)
         {
             int maxNumberOfCellsContaminated = 40;
-            int maxTime = 2000000;
+            int maxTime = Constant.endOfTZVSimulationInSeconds;
 
-            if (Tspill > 7 * 24 * 3600)
+            if (Tspill > 7 * Constant.secondsperday)
             {
                 maxTime = 5 * maxTime;
             }
             else
             {
-                maxTime = 2000000;
+                maxTime = Constant.endOfTZVSimulationInSeconds;
             }
 
             return (timeInSimulation >= maxTime || (maximumNumberOfCellsContaminated == 0 && stepInIteration > maxNumberOfCellsContaminated)
