@@ -74,7 +74,7 @@ namespace TorvoVo.nodes
             int i;
             double Zact = 0d;
 
-            double nullVar = 0d;
+            double f1 = 0d;
 
             double conc_rwzi = 0d;
             double bzv_lim = 0d;
@@ -202,7 +202,7 @@ namespace TorvoVo.nodes
 
                 i = (int)DataModel.TCalcResult.WorkingScenario;
                 //eerst inhoud en stof berekenen
-                conc_rwzi = calculateResultingQMFT(QMFTIn, nullVar, 1000, fdebiet, fVolume, InfluentBZV, out fQMFTwrk, out fStofmengsel, out fStof1);
+                conc_rwzi = calculateResultingQMFT(QMFTIn, f1, 1000, fdebiet, fVolume, InfluentBZV, out fQMFTwrk, out fStofmengsel, out fStof1);
                 //--- guardclauses voor berekening met resulterende (stof)eigenschappen ---
                 if ((fQMFTwrk.F <= 0d) || (fQMFTwrk.V <= 0d) || (fQMFTwrk.M <= 0d) || (fQMFTwrk.T <= 0d))
                 {
@@ -229,7 +229,7 @@ namespace TorvoVo.nodes
             else if (mfailurefound) //vastleggen=BWZI faalt op nitrificatieremming of overbelasting
             {
                 CalculationLog.LogMethodName("BWZI: failure. Resulting concentration must be calculated.");
-                conc_rwzi = calculateResultingQMFT(QMFTIn, nullVar, 1000, fdebiet, fVolume, InfluentBZV, out fQMFTwrk, out fStofmengsel, out fStof1);
+                conc_rwzi = calculateResultingQMFT(QMFTIn, f1, 1000, fdebiet, fVolume, InfluentBZV, out fQMFTwrk, out fStofmengsel, out fStof1);
                 //--- Connected node moet nog verantwoordelijk blijven om zelf het pad bij te werken --- 
                 if (fQMFTwrk.AppendPathSuccess(1, (nextUnit as APUNode).data.Id) == false)
                 { //Stel nieuwe route/pad voor QMFT vast

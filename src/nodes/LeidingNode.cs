@@ -217,12 +217,12 @@ namespace TorvoVo.nodes
         /// </summary>
         private double EnclosedVolumeSpill(QMFT QmftIn)
         {
-            double time = 0;
+            double enclosedVolume = 0;
             double length_closed = Convert.ToDouble((this.data as LeidingData).Lengte_Insluitsysteem.propertyStandardValue);
             double V0 = (float)QmftIn.ss.vullingsGraad;
-            time = length_closed * V0 * V0 * Math.PI / 4.0;
-            CalculationLog.LogMethodName("Enclosed volume spill (will be added to Nett volume)) = " + time.ToString());
-            return time;
+            enclosedVolume = length_closed * V0 * V0 * Math.PI / 4.0;
+            CalculationLog.LogMethodName("Enclosed volume spill (will be added to Nett volume)) = " + enclosedVolume.ToString());
+            return enclosedVolume;
         }
 
         public override void UpdateStofCount()

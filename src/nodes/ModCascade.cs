@@ -275,7 +275,7 @@ namespace TorvoVo.nodes
         /// </summary>
         public TCascade(DataModel.QMFT qmftin, double bwater, double dwater, double ustroom, double dx)
         {
-            double deltaO2 = 0.0;
+            double bcel = 0.0;
             oud = 0;
             nieuw = 1; // dit is index tijdreeks
             //HET AANTAL CELLEN BEPAALT EEN CATEGORIE VERDERE BEREKENINGEN //////
@@ -303,7 +303,7 @@ namespace TorvoVo.nodes
 
             UInt16 icelcount;
             TCel tmpCel;
-            double deltaX;
+            double kx;
             if (bwater > 0.01)
             {
                 // Any width above 0.01 is a 1D channel. A narrower or zero width is treated as a
@@ -313,15 +313,15 @@ namespace TorvoVo.nodes
                 BerekenVcel_1d(ustroom, (qmftin.M * qmftin.Stof.BZV), qmftin.T);
                 if (bwater < 75)
                 {
-                    Berekenceldim_1d_oud(qmftin.T, ustroom, bwater, dwater, dx, ref deltaO2);
+                    Berekenceldim_1d_oud(qmftin.T, ustroom, bwater, dwater, dx, ref bcel);
                 }
                 else if (bwater <= 300)
                 {
-                    Berekenceldim_1d_oud(qmftin.T, ustroom, bwater, dwater, dx, ref deltaO2);
+                    Berekenceldim_1d_oud(qmftin.T, ustroom, bwater, dwater, dx, ref bcel);
                 }
                 else
                 {
-                    Berekenceldim_1d(qmftin.T, ustroom, bwater, dwater, dx, ref deltaO2);
+                    Berekenceldim_1d(qmftin.T, ustroom, bwater, dwater, dx, ref bcel);
                 }
                 // This reads Lcel from the dimensioning step. dx serves as the dispersion
                 // coefficient here and in BerekenKx.
@@ -338,10 +338,10 @@ namespace TorvoVo.nodes
                 {
                     tijdstap = 100000.0;
                 }
-                deltaX = BerekenKx(dx, Lcel);
+                kx = BerekenKx(dx, Lcel);
                 for (icelcount = 0; icelcount < icellen; icelcount++)
                 {
-                    tmpCel = new TCel(deltaX);
+                    tmpCel = new TCel(kx);
                     cCel.Add(tmpCel);
                 }
             }
@@ -353,8 +353,8 @@ namespace TorvoVo.nodes
                 for (icelcount = 0; icelcount < icellen; icelcount++)
                 {
                     // In 1R the coefficient depends on the ring index, so it is computed per cell.
-                    deltaX = BerekenKr(icelcount, dx, Lcel);
-                    tmpCel = new TCel(deltaX);
+                    kx = BerekenKr(icelcount, dx, Lcel);
+                    tmpCel = new TCel(kx);
                     cCel.Add(tmpCel);
                 }
                 CalculationLog.LogMethodName("Cells for iteration intialized. Number of cells = " + icellen.ToString());

@@ -282,9 +282,9 @@ namespace TorvoVo.nodes
 
             basisQMFT = null; 
 
-            // Clears StofSectie, which the next line reassigns to the register's Voorbeeldstof
-            // renamed as this section's combustion product.
-            this.freeUsedStoffen();
+            // StofSectie is cleared here and then set to the register's Voorbeeldstof, renamed as
+            // this section's combustion product.
+            this.ClearStofSectie();
 
             this.StofSectie = this.StofRegister.Voorbeeldstof;
             this.StofSectie.Naam = " Verbr.prod sectie: " + this.data.naam.propertyValue; 
@@ -301,7 +301,7 @@ namespace TorvoVo.nodes
             return rescStatus; 
         } 
 
-        public void freeUsedStoffen()
+        public void ClearStofSectie()
         {
             this.StofSectie = null; 
         }

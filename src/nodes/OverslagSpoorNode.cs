@@ -109,7 +109,7 @@ namespace TorvoVo.nodes
         }
 
         /// <summary>
-        /// Adds two scenarios to RescQMFT, breach first, then leak; the leak reuses TPomp after
+        /// Adds two scenarios to RescQMFT, breach first, then leak; the leak reuses pompflow after
         /// scaling it, so this order must be kept.
         /// </summary>
         public override int FalenOverslagVerbinding(ref List<QMFT> RescQMFT, QMFT BasisQMFT)
@@ -120,9 +120,9 @@ namespace TorvoVo.nodes
            
             String sType = (data as OverslagSpoorData).Typeoverslagverbinding.propertyStandardValue;
             QMFT QmftOut;
-            double TPomp;
+            double pompflow;
             float diameterOverslagMap = Convert.ToSingle((data as OverslagSpoorData).Diameteroverslagverbinding.propertyStandardValue);
-            TPomp = Pompflow(diameterOverslagMap);
+            pompflow = Pompflow(diameterOverslagMap);
 
             // Breuk
             QmftOut = BasisQMFT.Copy();
@@ -154,7 +154,7 @@ namespace TorvoVo.nodes
             QmftOut.F = QmftOut.F * Overslagduur / Constant.secondsperhour;
             QmftOut.T = TorvoVo.DataModel.Constant.TTC.TUitstroming;
 
-            QmftOut.V = TPomp * QmftOut.T;
+            QmftOut.V = pompflow * QmftOut.T;
             QmftOut.M = QmftOut.V * QmftOut.Stof.Dichtheid;
             RescQMFT.Add(QmftOut);
             CalculationLog.LogMethodName("   Falen overslagverbinding QMFT: ", QmftOut);
@@ -189,8 +189,8 @@ namespace TorvoVo.nodes
 
             // Scales the breach flow by the square of the leak-to-diameter ratio, as flow follows
             // the opening area; a ratio of 0.1 leaves 1 % of the flow.
-            TPomp *= Math.Pow(TorvoVo.DataModel.Constant.Lek2DiameterVerhouding, 2);
-            QmftOut.V = QmftOut.T * TPomp;
+            pompflow *= Math.Pow(TorvoVo.DataModel.Constant.Lek2DiameterVerhouding, 2);
+            QmftOut.V = QmftOut.T * pompflow;
             QmftOut.M = QmftOut.V * QmftOut.Stof.Dichtheid;
             RescQMFT.Add(QmftOut);
             CalculationLog.LogMethodName("   Lek QMFT: ", QmftOut);
@@ -242,10 +242,10 @@ namespace TorvoVo.nodes
 
             String sType = (data as OverslagSpoorData).Typeoverslagverbinding.propertyStandardValue;
             float diameterOverslagMap = Convert.ToSingle((data as OverslagSpoorData).Diameteroverslagverbinding.propertyStandardValue);
-            double TPomp;
+            double pompflow;
             QMFT QmftOut;
 
-            TPomp = Pompflow(diameterOverslagMap);
+            pompflow = Pompflow(diameterOverslagMap);
 
             QmftOut = BasisQMFT.Copy();
             QmftOut.scenarioID = ((int)TScenarios.OVERVULLEN_SKW).ToString();
@@ -259,7 +259,7 @@ namespace TorvoVo.nodes
             }
             QmftOut.T = TorvoVo.DataModel.Constant.TTC.TUitstroming;
 
-            QmftOut.V = QmftOut.T * TPomp;
+            QmftOut.V = QmftOut.T * pompflow;
             QmftOut.M = QmftOut.V * QmftOut.Stof.Dichtheid;
             RescQMFT.Add(QmftOut);
             CalculationLog.LogMethodName("   Overvullen QMFT: ", QmftOut);

@@ -103,8 +103,8 @@ namespace TorvoVo.nodes
             string typeV = (data as OverslagWegData).Typeoverslagverbinding.propertyStandardValue;
             double q;
 
-            float Doorlaten = Convert.ToSingle( (data as OverslagWegData).Diameteroverslagverbinding.propertyStandardValue);
-            q = Pompflow(Doorlaten);
+            float diameterOverslag = Convert.ToSingle( (data as OverslagWegData).Diameteroverslagverbinding.propertyStandardValue);
+            q = Pompflow(diameterOverslag);
 
             QMFT new_QMFT = BasisQMFT.Copy();
             new_QMFT.scenarioID = "13";
@@ -210,8 +210,8 @@ namespace TorvoVo.nodes
             int ret = 0;
             double q;
 
-            float Doorlaten = Convert.ToSingle((data as OverslagWegData).Diameteroverslagverbinding.propertyStandardValue);
-            q = Pompflow(Doorlaten);
+            float diameterOverslag = Convert.ToSingle((data as OverslagWegData).Diameteroverslagverbinding.propertyStandardValue);
+            q = Pompflow(diameterOverslag);
 
             QMFT new_QMFT = BasisQMFT.Copy();
 

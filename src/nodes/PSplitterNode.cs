@@ -62,19 +62,19 @@ namespace TorvoVo.nodes
             double kans;
             QMFT tempQmft;
 
-            var nextOverstronenNode = GetNextAttachedUnit(2);
-            var nextDoorstronenNextUnit = GetNextAttachedUnit(0);
+            var nextDoorstromenUnit = GetNextAttachedUnit(2);
+            var nextOverstromenUnit = GetNextAttachedUnit(0);
 
             var kansBoven = Convert.ToDouble(((PSplitterData)data).kansTop.propertyStandardValue);
 
             // Without a unit at index 2, the whole frequency stays on QMFTIn.
-            if (nextOverstronenNode != null)
+            if (nextDoorstromenUnit != null)
                 kans = 1 - kansBoven;
             else
                 kans = 1;
 
 
-            if (kans * QMFTIn.F > 1E-20 && nextOverstronenNode != null)
+            if (kans * QMFTIn.F > 1E-20 && nextDoorstromenUnit != null)
             {
                 tempQmft = QMFTIn.Copy();
 
@@ -92,13 +92,13 @@ namespace TorvoVo.nodes
                 {
                     // A path that can't be extended ends the calculation with ErrorTooComplex, and
                     // the other branch is then not run.
-                    if (!tempQmft.AppendPathSuccess(2, ((APUNode)nextOverstronenNode).data.Id))
+                    if (!tempQmft.AppendPathSuccess(2, ((APUNode)nextDoorstromenUnit).data.Id))
                         return (int)Defines.SimulatieCode.ErrorTooComplex;
                     
-                    if (APUNode.InheritsFrom(nextOverstronenNode.GetType(), typeof(ProteusUnitNode)))
-                        errCode = ((ProteusUnitNode)nextOverstronenNode).BerekenOntwikkelingen(tempQmft);
-                    else if (APUNode.InheritsFrom(nextOverstronenNode.GetType(), typeof(WaterSystemUnitNode)))
-                        ((WaterSystemUnitNode)nextOverstronenNode).BerekenEffecten(tempQmft);
+                    if (APUNode.InheritsFrom(nextDoorstromenUnit.GetType(), typeof(ProteusUnitNode)))
+                        errCode = ((ProteusUnitNode)nextDoorstromenUnit).BerekenOntwikkelingen(tempQmft);
+                    else if (APUNode.InheritsFrom(nextDoorstromenUnit.GetType(), typeof(WaterSystemUnitNode)))
+                        ((WaterSystemUnitNode)nextDoorstromenUnit).BerekenEffecten(tempQmft);
                 }
                 else
                 {
@@ -106,19 +106,19 @@ namespace TorvoVo.nodes
                 }
             }
 
-            if (QMFTIn.F > 0 && nextDoorstronenNextUnit != null && QMFTIn.V > 0 && QMFTIn.M > 0 && QMFTIn.T > 0)
+            if (QMFTIn.F > 0 && nextOverstromenUnit != null && QMFTIn.V > 0 && QMFTIn.M > 0 && QMFTIn.T > 0)
             {
-                if (!QMFTIn.AppendPathSuccess(0, ((APUNode)nextDoorstronenNextUnit).data.Id))
+                if (!QMFTIn.AppendPathSuccess(0, ((APUNode)nextOverstromenUnit).data.Id))
                     return (int)Defines.SimulatieCode.ErrorTooComplex;
 
-                if (APUNode.InheritsFrom(nextDoorstronenNextUnit.GetType(), typeof(ProteusUnitNode)))
+                if (APUNode.InheritsFrom(nextOverstromenUnit.GetType(), typeof(ProteusUnitNode)))
                 {
-                    var doorstromenCode = ((ProteusUnitNode)nextDoorstronenNextUnit).BerekenOntwikkelingen(QMFTIn);
+                    var overstromenCode = ((ProteusUnitNode)nextOverstromenUnit).BerekenOntwikkelingen(QMFTIn);
                     if (errCode == 0)
-                        errCode = doorstromenCode;
+                        errCode = overstromenCode;
                 }
-                else if (APUNode.InheritsFrom(nextDoorstronenNextUnit.GetType(), typeof(WaterSystemUnitNode)))
-                    ((WaterSystemUnitNode)nextDoorstronenNextUnit).BerekenEffecten(QMFTIn);
+                else if (APUNode.InheritsFrom(nextOverstromenUnit.GetType(), typeof(WaterSystemUnitNode)))
+                    ((WaterSystemUnitNode)nextOverstromenUnit).BerekenEffecten(QMFTIn);
             }
             else
             {

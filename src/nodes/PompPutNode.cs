@@ -39,8 +39,8 @@ namespace TorvoVo.nodes
             PortsUtl.setAllPort(this.Ports);
             GoGeneralNodePort portOverstromen = (GoGeneralNodePort)this.Ports.ElementAt(1);
             PortsUtl.setOverstromenPort(portOverstromen, true);
-            GoGeneralNodePort portbufferen = (GoGeneralNodePort)this.Ports.ElementAt(2);
-            PortsUtl.setDoorstromenPort(portbufferen, true);
+            GoGeneralNodePort portDoorstromen = (GoGeneralNodePort)this.Ports.ElementAt(2);
+            PortsUtl.setDoorstromenPort(portDoorstromen, true);
 
             SetPortSN(true, false, true);
         }

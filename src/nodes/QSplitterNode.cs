@@ -31,13 +31,13 @@ namespace TorvoVo.nodes
             portNoneFlow.Height = 14; 
             portNoneFlow.Width = 10; 
 
-            GoGeneralNodePort portTopping = (GoGeneralNodePort)this.Ports.ElementAt(1);
-            portTopping.IsValidSingleLink = true;
-            PortsUtl.setOverstromenPort(portTopping, true);
+            GoGeneralNodePort portOverstromen = (GoGeneralNodePort)this.Ports.ElementAt(1);
+            portOverstromen.IsValidSingleLink = true;
+            PortsUtl.setOverstromenPort(portOverstromen, true);
 
-            GoGeneralNodePort portbufferen = (GoGeneralNodePort)this.Ports.ElementAt(2);
-            portbufferen.IsValidSingleLink = true;
-            PortsUtl.setDoorstromenPort(portbufferen, true);
+            GoGeneralNodePort portDoorstromen = (GoGeneralNodePort)this.Ports.ElementAt(2);
+            portDoorstromen.IsValidSingleLink = true;
+            PortsUtl.setDoorstromenPort(portDoorstromen, true);
 
             SetPortSN(true, false, true);
         }

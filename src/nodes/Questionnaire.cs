@@ -41,9 +41,9 @@ namespace TorvoVo.nodes
 
             for (int i = 0; i < 3; i++)  //Per object is er een score 2 = lage freq., 4 = medium, 5 = hogerfreq.!!
             {
-                double SumMinScoreFlow = 0;
-                double SumMaxScoreFlow = 0;
+                double SumTotaalScoreFlow = 0;
                 double SumMediaanScoreFlow = 0;
+                double SumMaxScoreFlow = 0;
 
                 #region sum Score
                 for (int j = 0; j < QuestionList.Count; j++)
@@ -59,12 +59,9 @@ namespace TorvoVo.nodes
                     {
                         break;
                     }
-                    // As written, SumMinScoreFlow sums TotaalScore, SumMaxScoreFlow sums
-                    // MediaanScore and SumMediaanScoreFlow sums MaxScore, each weighted by the
-                    // group frequency.
-                    SumMinScoreFlow += TotaalScore * FGroupFreq;
-                    SumMaxScoreFlow += MediaanScore * GetFunctionGroupFreq((int)QuestionList[j].GroupID, i);
-                    SumMediaanScoreFlow += MaxScore * GetFunctionGroupFreq((int)QuestionList[j].GroupID, i);
+                    SumTotaalScoreFlow += TotaalScore * FGroupFreq;
+                    SumMediaanScoreFlow += MediaanScore * GetFunctionGroupFreq((int)QuestionList[j].GroupID, i);
+                    SumMaxScoreFlow += MaxScore * GetFunctionGroupFreq((int)QuestionList[j].GroupID, i);
                 }
                 #endregion
 
@@ -73,16 +70,16 @@ namespace TorvoVo.nodes
                 // Below the weighted median the result is lower +
                 // (sum/median)^log10(middle/lower)·(middle−lower). For example, lower 1e-4, middle
                 // 1e-3 and ratio 0.5 give 1e-4 + 0.5·9e-4 = 5.5e-4.
-                if (SumMinScoreFlow < SumMaxScoreFlow)
+                if (SumTotaalScoreFlow < SumMediaanScoreFlow)
                 {
                     #region sum Score lower than mediaan value
 
-                    if (SumMaxScoreFlow == 0)
+                    if (SumMediaanScoreFlow == 0)
                     {
                         correctedFreq = 0;
                     }
 
-                    if (SumMinScoreFlow == 0)
+                    if (SumTotaalScoreFlow == 0)
                     {
                         correctedFreq = 0;
                     }
@@ -107,7 +104,7 @@ namespace TorvoVo.nodes
                         }
                         else
                         {
-                            correctedFreq = (Math.Pow((SumMinScoreFlow / SumMaxScoreFlow), Math.Log(ObjectFreqs[i, 1] / ObjectFreqs[i, 0]) / Math.Log(10))) * (ObjectFreqs[i, 1] - ObjectFreqs[i, 0]);
+                            correctedFreq = (Math.Pow((SumTotaalScoreFlow / SumMediaanScoreFlow), Math.Log(ObjectFreqs[i, 1] / ObjectFreqs[i, 0]) / Math.Log(10))) * (ObjectFreqs[i, 1] - ObjectFreqs[i, 0]);
                         }
                     }
                     TotalFreq += (ObjectFreqs[i, 0] + correctedFreq);
@@ -118,17 +115,17 @@ namespace TorvoVo.nodes
                     #region sum Score greater than mediaan value
 
 
-                    if (SumMaxScoreFlow == 1)
+                    if (SumMediaanScoreFlow == 1)
                     {
-                        SumMaxScoreFlow = 1;
+                        SumMediaanScoreFlow = 1;
                     }
 
-                    if (SumMaxScoreFlow == 0)
+                    if (SumMediaanScoreFlow == 0)
                     {
                         correctedFreq = 0;
                     }
 
-                    if (SumMinScoreFlow == 0)
+                    if (SumTotaalScoreFlow == 0)
                     {
                         correctedFreq = 0;
                     }
@@ -155,7 +152,7 @@ namespace TorvoVo.nodes
                         }
                         else
                         {
-                            correctedFreq = (Math.Pow(((SumMinScoreFlow - SumMaxScoreFlow) / (SumMediaanScoreFlow - SumMaxScoreFlow)), Math.Log(ObjectFreqs[i, 2] / ObjectFreqs[i, 1]) / Math.Log(100))) * (ObjectFreqs[i, 2] - ObjectFreqs[i, 1]);
+                            correctedFreq = (Math.Pow(((SumTotaalScoreFlow - SumMediaanScoreFlow) / (SumMaxScoreFlow - SumMediaanScoreFlow)), Math.Log(ObjectFreqs[i, 2] / ObjectFreqs[i, 1]) / Math.Log(100))) * (ObjectFreqs[i, 2] - ObjectFreqs[i, 1]);
                         }
                     }
 

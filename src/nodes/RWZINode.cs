@@ -140,10 +140,10 @@ namespace TorvoVo.nodes
                 data = d.ConvertBzv2Tzv();
                 if (Ports.Count == 1)
                 {
-                    GoGeneralNodePort tempVar2 = new GoGeneralNodePort();
-                    tempVar2.Label = new GoGeneralNodePortLabel();
-                    AddRightPort(tempVar2);
-                    PortsUtl.setBufferenPort(tempVar2, true);
+                    GoGeneralNodePort rightPort = new GoGeneralNodePort();
+                    rightPort.Label = new GoGeneralNodePortLabel();
+                    AddRightPort(rightPort);
+                    PortsUtl.setBufferenPort(rightPort, true);
                 }
                 InitNode();
             }

@@ -58,15 +58,15 @@ namespace TorvoVo.nodes
         }
         public void afbraak_bzv(double tijdstap, ushort oud, ushort nieuw)
         {
-            double bzv_rearatie;
+            double bzv_afbraak;
 
             // First-order decay at 0.25 per day, with tijdstap in seconds. Example: tijdstap 86400
             // removes 1 − e^−0.25 ≈ 22% of the BZV. The removal is limited to oxygen above
             // min_conc_o2, and both concentrations are floored at 0.
-            bzv_rearatie = conc_bzv[oud] * (1 - Math.Exp(-0.25 * (tijdstap / Constant.secondsperday)));
-            bzv_rearatie = Math.Max(Math.Min(conc_O2[oud] - ModCascade.min_conc_o2, bzv_rearatie), 0);
-            conc_bzv[nieuw] = Math.Max(conc_bzv[nieuw] - bzv_rearatie, 0);
-            conc_O2[nieuw] = Math.Max(conc_O2[nieuw] - bzv_rearatie, 0);
+            bzv_afbraak = conc_bzv[oud] * (1 - Math.Exp(-0.25 * (tijdstap / Constant.secondsperday)));
+            bzv_afbraak = Math.Max(Math.Min(conc_O2[oud] - ModCascade.min_conc_o2, bzv_afbraak), 0);
+            conc_bzv[nieuw] = Math.Max(conc_bzv[nieuw] - bzv_afbraak, 0);
+            conc_O2[nieuw] = Math.Max(conc_O2[nieuw] - bzv_afbraak, 0);
         }
         public void make_newconc(TCel nextcel, TCel prevcel, double tijdstap, double rearatie_const, ushort oud, ushort nieuw, ref int celYes, ref int celno)
         {

@@ -797,9 +797,9 @@ namespace TorvoVo.nodes
             double stroomsnelheid = AlgorithmHelper.CDouble(WU.stroomsnelheid.propertyStandardValue);
 
             double toxiciteit;
-            double c, xRes, dc_dsqrtx_2D, dcdx_2D, dcdx05_2D;
+            double xTmp, xRes, dc_dsqrtx_2D, dcdx_2D, dcdx05_2D;
             double xx2_x, xx_x05, cx2_x, cx_x05;
-            double b, Vwolk;
+            double bTmp, Vwolk;
 
             toxiciteit = QMFTin.Stof.LC50;
             CalculationLog.Add("2D: toxiciteit: {0}", toxiciteit);
@@ -844,23 +844,22 @@ namespace TorvoVo.nodes
                 CalculationLog.Add("2D: F1 xRes: {0}", xRes);
             }
 
-            // Despite its name, c holds a distance here (logged as xTmp). Once the plume width
-            // b*sqrt(c) exceeds the channel width, the distance is recomputed for a fully mixed
-            // cross-section.
-            c = Math.Pow(QMFTin.M / (toxiciteit * diepte * 2 * Math.Sqrt(Math.PI * dispersieY / stroomsnelheid)), (2.0 / 3.0));
-            CalculationLog.Add("2D: xTmp: {0}", c);
-            b = (2 * Math.Sqrt(Math.PI * dispersieY / stroomsnelheid));
-            CalculationLog.Add("2D: bTmp: {0}", b);
-            if (b * Math.Sqrt(c) > breedte)
+            // Once the plume width bTmp*sqrt(xTmp) exceeds the channel width, the distance is
+            // recomputed for a fully mixed cross-section.
+            xTmp = Math.Pow(QMFTin.M / (toxiciteit * diepte * 2 * Math.Sqrt(Math.PI * dispersieY / stroomsnelheid)), (2.0 / 3.0));
+            CalculationLog.Add("2D: xTmp: {0}", xTmp);
+            bTmp = (2 * Math.Sqrt(Math.PI * dispersieY / stroomsnelheid));
+            CalculationLog.Add("2D: bTmp: {0}", bTmp);
+            if (bTmp * Math.Sqrt(xTmp) > breedte)
             {
-                c = QMFTin.M / (toxiciteit * diepte * breedte);
-                CalculationLog.Add("2D: xTmp: {0}", c);
+                xTmp = QMFTin.M / (toxiciteit * diepte * breedte);
+                CalculationLog.Add("2D: xTmp: {0}", xTmp);
             }
             // The mixed-distance result replaces xRes only while it lies within the stretch the
             // release covers in T + DThaven seconds.
-            if (c <= (stroomsnelheid * (QMFTin.T + DThaven)))
+            if (xTmp <= (stroomsnelheid * (QMFTin.T + DThaven)))
             {
-                xRes = c;
+                xRes = xTmp;
                 CalculationLog.Add("2D: xRes: {0}", xRes);
             }
 

@@ -218,7 +218,7 @@ namespace TorvoVo.nodes
 
             // Fraction of BZV decayed in one step, first order at 0.25 per day. With deltaT 300 s
             // this is 1 - exp(-0.25 × 300 / 86400) ≈ 0.000868.
-            double decayPerSecondO2 = 1 - Math.Exp(-1 * BZV_afbraakcoef * (deltaT / Constant.secondsperday));
+            double bzvDecayFractionPerStep = 1 - Math.Exp(-1 * BZV_afbraakcoef * (deltaT / Constant.secondsperday));
 
             double reaerationVersnelling = CalculateReaerationConstantPerSecond(spillVelocity, depthWater);
             // Stays close to 0.002 while reaeration over one step is small, and shrinks as
@@ -228,7 +228,7 @@ namespace TorvoVo.nodes
 
             // Oxygen-to-BZV ratio used to size a cell. With deltaT 300 s and a reaeration constant
             // of 9.37e-6 /s, this is (0.0035 + 0.001994) / 0.000868 ≈ 6.33.
-            double Bzv_conc_o2_new = ((Bzv_conc_O2_lc50 + (verschilO2)) / (decayPerSecondO2));
+            double Bzv_conc_o2_new = ((Bzv_conc_O2_lc50 + (verschilO2)) / (bzvDecayFractionPerStep));
 
 
 
@@ -377,9 +377,9 @@ namespace TorvoVo.nodes
         /// <param name="lengthCell"></param>
         /// <param name="breadthCell"></param>
         /// <param name="depthCell"></param>
-        /// <param name="dispersionX"></param>
-        /// <param name="dispersionY"></param>
-        private void InitializeCellsInPlug(double lengthCell, double breadthCell, double depthCell, double dispersionX, double dispersionY)
+        /// <param name="kX"></param>
+        /// <param name="kY"></param>
+        private void InitializeCellsInPlug(double lengthCell, double breadthCell, double depthCell, double kX, double kY)
         {
             for (int k = 0; k < nrCellsX; k++)
             {
@@ -388,7 +388,7 @@ namespace TorvoVo.nodes
 
                 for (int i = 0; i < nrCellsY; i++)
                 {
-                    T2DCel cel = new T2DCel(lengthCell, breadthCell, depthCell, dispersionX, dispersionY);
+                    T2DCel cel = new T2DCel(lengthCell, breadthCell, depthCell, kX, kY);
                     list.Add(cel);
                 }
                 plug.Add(list);
