@@ -456,7 +456,7 @@ namespace TorvoVo.nodes
 
                 CalculationLog.Add("MSI factored based upon theoretical volume at 20 mg/l is not negligible. Calculating with Mod2DCascade.");
                 // The Remark is copied onto the effect explicitly because Berekeneffectenzuurstof
-                // appended to QMFTIn.Remark after ImportQmft ran at 374 or 352.
+                // appended to QMFTIn.Remark after the ImportQmft calls above.
                 anEffect.QMFT.Remark = QMFTIn.Remark;
                 
                 CalculationLog.Add("Effect na ToxRel en TZVRel: Volumecontaminatie grootte: {0}", anEffect.effectGrootte);
@@ -880,7 +880,7 @@ namespace TorvoVo.nodes
         }
 
         /// <summary>
-        /// M is not used here; callers multiply by M themselves (see 701 and 719).
+        /// M is not used here; callers multiply by M themselves (see BerekenTox_2D).
         /// </summary>
         public double Berekendcdx05_2D(double M)
         {
