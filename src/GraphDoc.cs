@@ -57,16 +57,16 @@ namespace TorvoVo
         /// <summary>
         /// The inner diagram of a unit, read from its graphDocBuffer.
         /// </summary>
-        public static GoDocument ToGrapDoc(APUNode node)
+        public static GoDocument ToGraphDoc(APUNode node)
         {
-            return ToGrapDoc(node.graphDocBuffer);
+            return ToGraphDoc(node.graphDocBuffer);
         }
 
         /// <summary>
         /// A document from the bytes ToBytes made; an empty document when there are none yet (a
         /// new project file, or a unit whose inside was never edited).
         /// </summary>
-        public static GoDocument ToGrapDoc(byte[] bytes)
+        public static GoDocument ToGraphDoc(byte[] bytes)
         {
             if (bytes == null)
             {

@@ -751,7 +751,7 @@ namespace TorvoVo
                 if (node.graphDocBuffer != null)
                 {
                     node.subGraphView = new GraphView();
-                    node.subGraphView.Document = GraphDoc.ToGrapDoc(node);
+                    node.subGraphView.Document = GraphDoc.ToGraphDoc(node);
                     foreach (GoObject obj2 in node.subGraphView.Document)
                     {
                         if (obj2 is APUNode)

@@ -287,7 +287,7 @@ namespace TorvoVo
                     // back. The buffer therefore remains the stored form, and subGraphView is
                     // replaced by a fresh view.
                     node.subGraphView = new GraphView();
-                    node.subGraphView.Document = GraphDoc.ToGrapDoc(node);
+                    node.subGraphView.Document = GraphDoc.ToGraphDoc(node);
                     this.FormatPropertyValue(node.subGraphView, separator);
                     // This must follow FormatPropertyValue, or the buffer would keep the old
                     // separators.

@@ -113,7 +113,7 @@ namespace TorvoVo
                 byte[] buffer = SqlCeHelper.ReadNetwork(dataSource);
 
                 // The new document is installed before InitializeView, which reads it from myView.
-                myView.Document = GraphDoc.ToGrapDoc(buffer);
+                myView.Document = GraphDoc.ToGraphDoc(buffer);
                 InitializeView(myView);
 
                 HandleVersionCompatibility(myView, dataSource);

@@ -339,7 +339,7 @@ namespace TorvoVo
             PropertyDataStruct.Register(UnitHelper.GetToStandardValue);
             PropertyDataStruct.Register(EnumHelper.GetEnumDescriptionByValue);
             GoUtils.Register(doc => { return GraphDoc.ToBytes(doc); });
-            GoUtils.Register(node => { return GraphDoc.ToGrapDoc((APUNode)node); });
+            GoUtils.Register(node => { return GraphDoc.ToGraphDoc((APUNode)node); });
             GoUtils.Register(() => { return new GraphView(); });
 
             UserDefinedData.RegisterStoffenEditor(() => { return new StoffenEditorUserDefine(); });

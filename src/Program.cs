@@ -134,7 +134,7 @@ namespace TorvoVo
             {
                 // Opened once so both table loads share one connection.
                 DataProvider.ProteusEntities.Connection.Open();
-                DataProvider.ComponentsDt = DataProvider.FindAllComponenst(null);
+                DataProvider.ComponentsDt = DataProvider.FindAllComponents(null);
                 DataProvider.MixtureDt = DataProvider.FindAllMixtureComponents(null);
                 DataProvider.ProteusEntities.Connection.Close();
             }

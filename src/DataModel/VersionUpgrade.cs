@@ -84,7 +84,7 @@ namespace TorvoVo.DataModel
                 return false;
             }
 
-            DataTable components = SqlCeHelper.ExecuteDateTable(connectionString, "SELECT * FROM Components");
+            DataTable components = SqlCeHelper.ExecuteDataTable(connectionString, "SELECT * FROM Components");
             foreach (var column in AcidBaseColumns)
             {
                 if (!components.Columns.Contains(column.Key))
@@ -105,7 +105,7 @@ namespace TorvoVo.DataModel
             {
                 return new List<string>();
             }
-            return SqlCeHelper.ExecuteDateTable(connectionString, "SELECT Name, ZbFlag FROM Components").Rows.Cast<DataRow>()
+            return SqlCeHelper.ExecuteDataTable(connectionString, "SELECT Name, ZbFlag FROM Components").Rows.Cast<DataRow>()
                 .Where(r => r["ZbFlag"] == DBNull.Value || Convert.ToInt32(r["ZbFlag"]) < 0)
                 .Select(r => r["Name"].ToString())
                 .ToList();

@@ -36,7 +36,7 @@ namespace TorvoVo.Database
         /// <summary>
         /// The Components table of the given database, or of ProteusEntities when it is null.
         /// </summary>
-        public static DataTable FindAllComponenst(ProteusEntities entities)
+        public static DataTable FindAllComponents(ProteusEntities entities)
         {
             return (entities ?? ProteusEntities).ReadTable("Components");
         }
@@ -57,7 +57,7 @@ namespace TorvoVo.Database
             ProteusEntities.Connection.Open();
             try
             {
-                ComponentsDt = FindAllComponenst(null);
+                ComponentsDt = FindAllComponents(null);
                 MixtureDt = FindAllMixtureComponents(null);
                 Components = ProteusEntities.Components.ToArray();
                 MeasurementUnits = ProteusEntities.MeasurementUnit.ToArray();

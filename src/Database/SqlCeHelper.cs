@@ -44,7 +44,7 @@ namespace TorvoVo.Database
             return string.Format(template, filePath);
         }
 
-        public static DataTable ExecuteDateTable(string connectionString, string sql)
+        public static DataTable ExecuteDataTable(string connectionString, string sql)
         {
             var table = new DataTable();
             using (var connection = new SqlCeConnection(connectionString))
@@ -280,7 +280,7 @@ namespace TorvoVo.Database
 
         public static DataTable GetDataCurrentUnits()
         {
-            return ExecuteDateTable(currentUnitsConnection, "SELECT * FROM CurrentUnits");
+            return ExecuteDataTable(currentUnitsConnection, "SELECT * FROM CurrentUnits");
         }
 
         #endregion

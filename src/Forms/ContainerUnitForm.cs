@@ -58,7 +58,7 @@ namespace TorvoVo.Forms
             base.OnLoad(e);
             if (parentNode.graphDocBuffer != null)
             {
-                view.Document = GoUtils.ToGrapDoc(parentNode);
+                view.Document = GoUtils.ToGraphDoc(parentNode);
             }
             view.SetBottomLabelText(AppStatus.NodeBottomLabelType);
         }
@@ -136,7 +136,7 @@ namespace TorvoVo.Forms
             properties.myGrids.ForEach(grid => grid.EndEdit());
             parentNode.graphDocBuffer = GoUtils.ToBytes(view.Document);
             parentNode.subGraphView = GoUtils.CreateView();
-            parentNode.subGraphView.Document = GoUtils.ToGrapDoc(parentNode);
+            parentNode.subGraphView.Document = GoUtils.ToGraphDoc(parentNode);
             parentNode.RefreshTankList();
             acceptFlg = true;
             // The buffer is no part of the main diagram's changes, so the project is marked here.

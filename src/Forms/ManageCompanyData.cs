@@ -48,7 +48,7 @@ namespace TorvoVo.Forms
         /// </summary>
         internal static string[] Read(string connectionString)
         {
-            DataTable table = SqlCeHelper.ExecuteDateTable(connectionString, "SELECT PropertyName, PropertyValue FROM ProjectProperty");
+            DataTable table = SqlCeHelper.ExecuteDataTable(connectionString, "SELECT PropertyName, PropertyValue FROM ProjectProperty");
             return PropertyNames
                 .Select(name => table.Rows.Cast<DataRow>()
                     .Where(row => name.Equals(Convert.ToString(row["PropertyName"])))

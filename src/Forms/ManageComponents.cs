@@ -579,10 +579,10 @@ namespace TorvoVo.Forms
             }
             CheckAndUpdateComponentFile(filePath);
 
-            _Dt = SqlCeHelper.ExecuteDateTable(AppConfigHelper.GetValue("DbConnectStringTemplete") + filePath, "SELECT * FROM Components");
+            _Dt = SqlCeHelper.ExecuteDataTable(AppConfigHelper.GetValue("DbConnectStringTemplete") + filePath, "SELECT * FROM Components");
             // Must run before binding, so the isMixtureText column exists for the Mengsel column.
             AddMixtureTextField(_Dt);
-            _DtMix = SqlCeHelper.ExecuteDateTable(AppConfigHelper.GetValue("DbConnectStringTemplete") + filePath, "SELECT * FROM MixtureComponents");
+            _DtMix = SqlCeHelper.ExecuteDataTable(AppConfigHelper.GetValue("DbConnectStringTemplete") + filePath, "SELECT * FROM MixtureComponents");
 
             // Rows are marked Added so a later update inserts all of them. SetAdded throws on any
             // state other than Unchanged, hence the check.
@@ -651,7 +651,7 @@ namespace TorvoVo.Forms
                     // Project properties come from the currently open project file, not from the
                     // file the list was loaded from.
                     var ds = SqlCeHelper.GetDataSource(DataProvider.FilePath);
-                    DataTable prpDt = SqlCeHelper.ExecuteDateTable(ds, "SELECT * FROM ProjectProperty");
+                    DataTable prpDt = SqlCeHelper.ExecuteDataTable(ds, "SELECT * FROM ProjectProperty");
 
                     // "WHERE 1=2" returns no rows. It only supplies the schema for the insert.
                     SqlCeHelper.UpdateDataTable(AppConfigHelper.GetValue("DbConnectStringTemplete") + targetPath, mixListDt, "SELECT * FROM MixtureComponents WHERE 1=2");

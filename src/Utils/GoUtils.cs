@@ -21,10 +21,10 @@ namespace TorvoVo.Utils
             documentToBytes = toBytes;
         }
 
-        /// <summary>Registers how a unit's stored inner diagram is read back (GraphDoc.ToGrapDoc).</summary>
-        public static void Register(Func<GoObject, GoDocument> toGrapDoc)
+        /// <summary>Registers how a unit's stored inner diagram is read back (GraphDoc.ToGraphDoc).</summary>
+        public static void Register(Func<GoObject, GoDocument> toGraphDoc)
         {
-            nodeToDocument = toGrapDoc;
+            nodeToDocument = toGraphDoc;
         }
 
         /// <summary>Registers the factory of a diagram view (a new GraphView).</summary>
@@ -40,7 +40,7 @@ namespace TorvoVo.Utils
         }
 
         /// <summary>The inner diagram the unit keeps (its graphDocBuffer) as a document.</summary>
-        public static GoDocument ToGrapDoc(this GoObject node)
+        public static GoDocument ToGraphDoc(this GoObject node)
         {
             return nodeToDocument(node);
         }

@@ -397,7 +397,7 @@ namespace TorvoVo.nodes
             }
 
             // The exact type is compared, so subclasses of these five types are not collected.
-            foreach (GoObject item in GoUtils.ToGrapDoc(node))
+            foreach (GoObject item in GoUtils.ToGraphDoc(node))
             {
                 APUNode subNode = null;
                 Type type = item.GetType();
@@ -479,7 +479,7 @@ namespace TorvoVo.nodes
                         if (node.graphDocBuffer != null)
                         {
                             node.subGraphView = GoUtils.CreateView();
-                            node.subGraphView.Document = GoUtils.ToGrapDoc(node);
+                            node.subGraphView.Document = GoUtils.ToGraphDoc(node);
                             ResetAllDataId(node.subGraphView.Document);
                             node.graphDocBuffer = GoUtils.ToBytes(node.subGraphView.Document);
                         }

@@ -65,7 +65,7 @@ namespace TorvoVo.nodes
                 "mod2dCascadeY",
                 "mod2dCascadeMinTime");
 
-            DataTable result = SqlCeHelper.ExecuteDateTable(SqlCeHelper.GetDataSource(DataProvider.FilePath), query);
+            DataTable result = SqlCeHelper.ExecuteDataTable(SqlCeHelper.GetDataSource(DataProvider.FilePath), query);
 
             int x = Constant.Mod2dCascadeXValue;
             int y = Constant.Mod2dCascadeYValue;

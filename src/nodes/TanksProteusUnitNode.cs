@@ -20,7 +20,7 @@ namespace TorvoVo.nodes
             // Cleared first; the list stays empty when there is no stored graph.
             SubNodeList.Clear();
             if (graphDocBuffer == null) { return; }
-            foreach (var one in this.ToGrapDoc())
+            foreach (var one in this.ToGraphDoc())
             {
                 if (one is T node)
                 {

@@ -55,7 +55,7 @@ namespace TorvoVo.Tests
             DataProvider.ProteusEntities = new ProteusEntities(ConfigurationManager.ConnectionStrings["ProteusEntities"].ToString());
             DataProvider.FilePath = DataProvider.ProteusEntities.Connection.DataSource;
             DataProvider.ProteusEntities.Connection.Open();
-            DataProvider.ComponentsDt = DataProvider.FindAllComponenst(null);
+            DataProvider.ComponentsDt = DataProvider.FindAllComponents(null);
             DataProvider.MixtureDt = DataProvider.FindAllMixtureComponents(null);
             DataProvider.ProteusEntities.Connection.Close();
 

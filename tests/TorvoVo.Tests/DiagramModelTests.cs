@@ -46,7 +46,7 @@ namespace TorvoVo.Tests
             GraphView view = new GraphView();
             LeidingNode pipe = PipeIntoRiver(view.Document, out _, out _);
 
-            GoDocument loaded = GraphDoc.ToGrapDoc(GraphDoc.ToBytes(view.Document));
+            GoDocument loaded = GraphDoc.ToGraphDoc(GraphDoc.ToBytes(view.Document));
 
             LeidingNode pipe2 = loaded.OfType<LeidingNode>().Single();
             Assert.Equal(pipe.UniqueId, pipe2.UniqueId);

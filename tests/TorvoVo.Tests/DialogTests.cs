@@ -103,7 +103,7 @@ namespace TorvoVo.Tests
                 view.Document.Add(river);
                 view.Document.Add(road);
                 SqlCeHelper.SaveNetwork(SqlCeHelper.GetDataSource(project), GraphDoc.ToBytes(view.Document));
-                view.Document = GraphDoc.ToGrapDoc(SqlCeHelper.ReadNetwork(SqlCeHelper.GetDataSource(project)));
+                view.Document = GraphDoc.ToGraphDoc(SqlCeHelper.ReadNetwork(SqlCeHelper.GetDataSource(project)));
 
                 // What the last calculation left on the river.
                 QMFT flow = new QMFT();

@@ -37,7 +37,7 @@ namespace TorvoVo.Tests
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Proteus.sdf"), project);
             DataProvider.ProteusEntities = new ProteusEntities(SqlCeHelper.GetDataSource(ConfigurationManager.AppSettings["EFConnectionTemplate"], project));
             DataProvider.FilePath = project;
-            DataProvider.ComponentsDt = DataProvider.FindAllComponenst(null);
+            DataProvider.ComponentsDt = DataProvider.FindAllComponents(null);
             DataProvider.MixtureDt = DataProvider.FindAllMixtureComponents(null);
         }
 

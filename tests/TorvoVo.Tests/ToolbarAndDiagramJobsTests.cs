@@ -206,7 +206,7 @@ namespace TorvoVo.Tests
                 }
                 // Each unit button is wide enough for its image and its whole text.
                 Assert.All(buttons.Cast<ToolStripItem>(), b => Assert.True(b.Width >= b.Image.Width + TextRenderer.MeasureText(b.Text, b.Font).Width, b.Text));
-                APUNode inner = GraphDoc.ToGrapDoc(unit).OfType<APUNode>().Single();
+                APUNode inner = GraphDoc.ToGraphDoc(unit).OfType<APUNode>().Single();
                 Assert.Equal("Binnen", inner.data.omschrijving.propertyValue);
                 Assert.Equal(unit.UniqueId, SqlCeHelper.GetDataCurrentUnits().Select($"UniqueID = '{inner.UniqueId}'").Single()["ParentUniqueID"]);
             }
