@@ -18,8 +18,7 @@ namespace TorvoVo.Forms
 {
     /// <summary>
     /// Editing form for the project's substance list. It works on copies of DataProvider's tables,
-    /// and changes reach DataProvider only through SaveChanges, except copyComponent_Click, which
-    /// assigns ComponentsDt at once.
+    /// and changes reach DataProvider only through SaveChanges.
     /// </summary>
     public class ManageComponents : Form
     {
@@ -1039,7 +1038,6 @@ namespace TorvoVo.Forms
                         return;
                     }
                     _Dt.Rows.Add(newRow);
-                    DataProvider.ComponentsDt = _Dt;
                     OpenComponentEdit(newRow, "edit");
                 }
             }

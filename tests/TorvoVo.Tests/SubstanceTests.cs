@@ -140,6 +140,24 @@ namespace TorvoVo.Tests
         }
 
         [Fact]
+        public void ACopiedSubstanceIsKeptOnlyWhenTheManagerIsClosedWithOk()
+        {
+            AddMixtureAndSave();
+            foreach (string close in new[] { "cancleToolStripMenuItem", "okToolStripMenuItem" })
+            {
+                using (var manager = new ManageComponents())
+                using (new DialogDriver())
+                {
+                    manager.Show();
+                    Open(manager, "Teststof A");
+                    Click(manager, "copyComponent");
+                    Click(manager, close);
+                }
+                Assert.Equal(close == "okToolStripMenuItem", DataProvider.ComponentsDt.Select("Name = 'Kopie Teststof A'").Any());
+            }
+        }
+
+        [Fact]
         public void ToolbarManagerKeepsASubstanceAUnitUsesAndItsClosingRevalidatesTheUnits()
         {
             AddMixtureAndSave();
