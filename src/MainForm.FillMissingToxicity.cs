@@ -39,7 +39,7 @@ namespace TorvoVo
             List<int> List_InvalidMixtureId = new List<int>();
 
             // Update Stofs
-            List_InvalidStofs.ToList().ForEach(v =>
+            DataProvider.ProteusEntities.Components.Where(v => v.LC50Vis == null && v.isMixture == 0).ToList().ForEach(v =>
             {
                 if (!hasLC50Error)
                 {
@@ -108,7 +108,7 @@ namespace TorvoVo
             List<int> List_InvalidMixtureId = new List<int>();
 
             // Update Stofs
-            List_InvalidStofs.ToList().ForEach(v =>
+            DataProvider.ProteusEntities.Components.Where(v => v.EC50Daphnia == null && v.isMixture == 0).ToList().ForEach(v =>
             {
                 if (!hasError)
                 {
@@ -171,7 +171,7 @@ namespace TorvoVo
             List<int> List_InvalidMixtureId = new List<int>();
 
             // Update Stofs
-            List_InvalidStofs.ToList().ForEach(v =>
+            DataProvider.ProteusEntities.Components.Where(v => v.IC50Algae == null && v.isMixture == 0).ToList().ForEach(v =>
             {
                 if (!hasError)
                 {
@@ -232,7 +232,7 @@ namespace TorvoVo
             List<int> List_InvalidMixtureId = new List<int>();
 
             // Update Stofs
-            List_InvalidStofs.ToList().ForEach(v =>
+            DataProvider.ProteusEntities.Components.Where(v => v.IC50Bacterie == null && v.isMixture == 0).ToList().ForEach(v =>
             {
                 if (!hasError)
                 {
