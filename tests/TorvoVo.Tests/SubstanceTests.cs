@@ -145,13 +145,18 @@ namespace TorvoVo.Tests
             AddMixtureAndSave();
             foreach (string close in new[] { "cancleToolStripMenuItem", "okToolStripMenuItem" })
             {
-                using (var manager = new ManageComponents())
-                using (new DialogDriver())
+                using (new DialogDriver
                 {
-                    manager.Show();
-                    Open(manager, "Teststof A");
-                    Click(manager, "copyComponent");
-                    Click(manager, close);
+                    OnEditor = form =>
+                    {
+                        var manager = (ManageComponents)form;
+                        Open(manager, "Teststof A");
+                        Click(manager, "copyComponent");
+                        Click(manager, close);
+                    },
+                })
+                {
+                    Click(TestProgram.MainForm, "Tsmi_Stoffen");
                 }
                 Assert.Equal(close == "okToolStripMenuItem", DataProvider.ComponentsDt.Select("Name = 'Kopie Teststof A'").Any());
             }
